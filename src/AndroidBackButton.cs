@@ -1,0 +1,104 @@
+using UnityEngine;
+
+/// <summary>
+/// Maps the Android back key, which Unity reports as Escape, to a quit, menu, pause or
+/// previous-scene action per scene.
+/// </summary>
+public class AndroidBackButton : MonoBehaviour {
+
+	public enum TipoAccion
+	{
+		QUIT = 0,
+		MENU_PPAL = 1,
+		POPUP_PAUSE = 2,
+		BACK = 3,
+	}
+
+	public TipoAccion tipo = TipoAccion.BACK;
+	public GameObject loadingMsg; 
+	public UIPanel pnlPause, pnlPauseMP, pnlMasterClientMP;
+
+		
+	void LateUpdate()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+        {
+			switch(tipo)
+			{
+				case TipoAccion.QUIT:
+					// Collects garbage just before quitting.
+					System.GC.Collect();
+					Application.Quit();
+					break;
+				case TipoAccion.MENU_PPAL:
+					loadingMsg.SetActive(true);
+					Application.LoadLevel(1);
+		            break;
+				case TipoAccion.POPUP_PAUSE:
+					if (Singleton.isMultiplayer) {
+						// While the master-client panel is open the back key does nothing, so that
+						// choice cannot be skipped.
+						if (!pnlMasterClientMP.gameObject.activeSelf) { //si me piden tipo de juego, ignoro
+							if (pnlPauseMP.gameObject.activeSelf) {
+								pnlPauseMP.gameObject.SetActive (false);
+							}
+							else {
+								pnlPauseMP.gameObject.SetActive (true);
+							}
+						}
+					}
+					else {
+						// Single-player pause freezes time with a time scale of 0 and resumes at
+						// 1; multiplayer only toggles the panel because time is not stopped.
+						if (Time.timeScale != 0) {
+							Time.timeScale = 0;
+							pnlPause.gameObject.SetActive (true);
+						}
+						else {
+							Time.timeScale = 1;
+							pnlPause.gameObject.SetActive (false);
+						}
+					}
+					break;
+				case TipoAccion.BACK:
+					loadingMsg.SetActive(true);
+					// Multiplayer always goes back to scene 10, whatever scene is loaded.
+					if (Singleton.isMultiplayer) { Application.LoadLevel(10); }
+					else if (Application.loadedLevel == 2 || Application.loadedLevel == 3 || Application.loadedLevel ==6)
+					{
+						Application.LoadLevel(1);
+					}
+					else if (Application.loadedLevel == 4)
+					{
+						// Scene 4 goes back to scene 3 in a championship and to scene 2 otherwise.
+						if (Singleton.GetInstance().gameType == Singleton.type.ChampionShip)
+						{
+							Application.LoadLevel(3);
+						}
+						else
+						{
+							Application.LoadLevel(2);
+						}
+					}
+					else if (Application.loadedLevel == 5)
+					{
+						Application.LoadLevel(4);
+					}
+					else if (Application.loadedLevel == 8)
+					{
+						Application.LoadLevel(9);
+					}
+					else if (Application.loadedLevel == 9)
+					{
+						Application.LoadLevel(1);
+					}
+					else 
+					{
+						// Any scene not listed falls back to scene 1.
+						Application.LoadLevel(1);
+					}
+					break;
+			}
+		}
+	}
+}

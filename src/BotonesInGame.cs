@@ -1,0 +1,178 @@
+using UnityEngine;
+
+/// <summary>
+/// In-race buttons; one script serves each button and the selected type decides what a tap does.
+/// </summary>
+public class BotonesInGame : MonoBehaviour
+{
+    public enum TipoBoton
+	{
+		PAUSE, RESUME, RETRY, NEXT, MAIN_MENU
+	};
+	
+	public TipoBoton tipo;
+	public UIPanel pnlPause;
+	public UIPanel pnlPauseMP;
+	public UIPanel pnlEndRace;
+	public UIPanel pnlMasterClientMP;
+	public UIPanel notEnoughtGas;
+
+	private SoundManager SoundMngrScript;
+	private LapCounterMP LapCounterMPScript;
+	
+	private int i;
+	
+	// Use this for initialization
+	void Start () 
+	{
+	    SoundMngrScript = GameObject.Find("SoundMngr").GetComponent<SoundManager>() as SoundManager;
+		
+		if( !Singleton.isMultiplayer)
+		{
+			string trackNameComplete = Singleton.GetInstance().trackSelected;
+			// The track number is parsed from the name after 'k', e.g. "Track3" gives 3. A name
+			// without a 'k' followed by digits throws.
+			i = int.Parse(trackNameComplete.Split('k')[1]);
+		}
+		
+		// In multiplayer, Retry is turned into a "close" button that behaves like Resume, because
+		// a shared race cannot restart.
+		if(Singleton.isMultiplayer && tipo==TipoBoton.RETRY)
+		{
+			GetComponentInChildren<UILabel>().text="close";
+			tipo=TipoBoton.RESUME;
+		}
+			
+		if(Singleton.isMultiplayer)
+		{
+			 // This is only looked up in multiplayer, so the Resume branch depends on this same
+			 // check.
+			 LapCounterMPScript= GameObject.Find("Goal").GetComponent<LapCounterMP>() as LapCounterMP;
+			 if(tipo==TipoBoton.NEXT)
+			{
+				gameObject.SetActive(false);
+			}
+			
+		}
+		
+		if( !Singleton.isMultiplayer && tipo==TipoBoton.NEXT 
+			 && Singleton.GetInstance().gameType == Singleton.type.ChampionShip)
+		{			
+			// Since i is 1-based, trackList[i] is the next track, e.g. i = 3 checks trackList[3],
+			// the fourth track. When i >= 8 the test stops before indexing, so the list is never
+			// read past its end.
+			if(i >= 8 || Singleton.GetInstance().trackList[i].isLocked)
+			{
+				gameObject.SetActive(false);
+			}
+					
+		}
+	}
+	
+	void OnPress (bool isPressed)
+	{
+		if (enabled && !isPressed) {
+			switch (tipo) {
+				case TipoBoton.PAUSE:
+				{
+					if(Singleton.isMultiplayer)
+					{
+						// The multiplayer pause panel stays hidden while the master client panel
+						// is showing, and time is never stopped because the race is shared.
+						if(!pnlMasterClientMP.gameObject.activeSelf)
+						{
+							pnlPauseMP.gameObject.SetActive(true);
+						}
+					}
+					else
+					{
+						// A timeScale of 0 freezes physics and updates in single player; every
+						// route out of the race sets it back to 1.
+						Time.timeScale = 0f;
+						SoundMngrScript.PauseSoundEffects();
+						pnlPause.gameObject.SetActive(true);
+					}
+
+				}
+				break;
+				case TipoBoton.RESUME:
+				{			
+					if(Singleton.isMultiplayer)
+					{
+						LapCounterMPScript.DisableScores();
+						pnlPauseMP.gameObject.SetActive(false);
+						pnlEndRace.gameObject.SetActive(false);
+					}
+					else
+					{
+						Time.timeScale = 1f;
+						SoundMngrScript.ResumeSoundEffects();
+						pnlPause.gameObject.SetActive(false);
+					}
+				}
+				break;
+				case TipoBoton.RETRY:
+				{
+				
+                    // The time scale is restored before the level loads, or the new race would
+                    // start frozen.
+                    Time.timeScale = 1f;
+                    // Each race costs fuel; with an empty tank the refill panel is shown instead.
+                    if (Singletone<InAppShop>.instance.gasTank > 0)
+                    {
+                        Application.LoadLevel(Application.loadedLevel);
+                    }
+                    else
+                        notEnoughtGas.gameObject.SetActive(true);
+				}
+				break;
+				case TipoBoton.NEXT:
+				{
+                    Time.timeScale = 1f;
+
+                    if (i < 8)
+                    {
+                        if (Singletone<InAppShop>.instance.gasTank > 0)
+                        {
+                            Singleton.GetInstance().trackSelected = "Track" + (i + 1);
+                            // tracks[i] is the next track for the same 1-based reason, e.g. i = 3
+                            // selects "Track4" and tracks[3].
+                            Singleton.GetInstance().trackNameSelected = Singleton.GetInstance().tracks[i].trackName;
+                            Application.LoadLevel(Singleton.GetInstance().trackSelected);
+                        }
+                        else
+                            notEnoughtGas.gameObject.SetActive(true);
+                    }
+                    else if (i == 8)
+                    {
+                        // After the eighth track, the next race wraps round to Track1.
+                        if (Singletone<InAppShop>.instance.gasTank > 0)
+                        {
+                            Singleton.GetInstance().trackSelected = "Track1";
+                            Singleton.GetInstance().trackNameSelected = Singleton.GetInstance().tracks[0].trackName;
+                            Application.LoadLevel(Singleton.GetInstance().trackSelected);
+                        }
+                        else
+                            notEnoughtGas.gameObject.SetActive(true);
+                    }
+				}
+				break;
+				case TipoBoton.MAIN_MENU:
+				{
+					if(Singleton.isMultiplayer)
+					{
+					    GameObject tmp = GameObject.FindGameObjectWithTag("TrackLogic");
+						tmp.SendMessage("ILeaveTheGame");
+					}
+					else
+					{
+						Time.timeScale = 1f;
+						Application.LoadLevel(1);
+					}
+				}
+				break;
+			}
+		}
+	}
+	
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class FixStartPosition : MonoBehaviour {
+	
+	void OnTriggerEnter(Collider other) {
+		
+		if(other.CompareTag("KartCollider"))
+        {
+			int a = 0;
+            // Only counts below 25 are reset to zero; higher counts stay unchanged.
+            if(other.gameObject.GetComponent<PlayerPositioner>().distanceSensor < 25f)
+			{
+				other.gameObject.GetComponent<PlayerPositioner>().distanceSensor = 0f;
+				a++;
+			}
+			Debug.Log(a);
+			
+        }
+	}
+}
