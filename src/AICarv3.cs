@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Drives a computer kart. Each frame it follows waypoints, and its raycast sensors can override
 /// steering to dodge karts, avoid oil or head for turbo pads. Its top speed also tracks the gap to
-/// the player's race position.
+/// the player's race position. Race karts, whose speed StartLevel sets, hold that speed instead (times
+/// multPursuitSpeed behind the player) and take the turbo, oil, slow, grass and slope messages.
 /// </summary>
 public class AICarv3 : MonoBehaviour {
 	#region Global Variables
@@ -68,7 +69,7 @@ public class AICarv3 : MonoBehaviour {
 	public float capturingRange = 20;
 	public GameObject waypointContainer;
 	private Transform[] waypoints;
-	private int currentWaypoint;
+	public int currentWaypoint;
 	
 	// Sensores y comunicación con ellos
 	float turboBoostForce = 500;
@@ -156,6 +157,20 @@ public class AICarv3 : MonoBehaviour {
 	private float internalIATurboTime = 0;
 	
 	private float DestAngle;	
+	
+	// Karts de carrera: StartLevel y AIManager ponen speed (km/h). Con speed 0 el kart conduce como arriba.
+	public float speed;
+	public float multPursuitSpeed = 1;
+	public float waypointFollower = 5;
+	public float deactivateTimeSensors;
+	public AudioSource engineAS;
+	public AudioSource effectsAS;
+	public AudioSource slipAS;
+	private float slowTime = 2;
+	private float slowMultiplier = 0.6f;
+	private float internalSlowTime;
+	private float internalSensorsTime;
+	private bool isObstacleDetectorOff;
 	#endregion
 	
 	#region IA Functions
@@ -328,6 +343,64 @@ public class AICarv3 : MonoBehaviour {
 		return PlayerPosition;
 	}
 	
+	public bool IsTurboActive(){
+		return isInTurboMode;
+	}
+	
+	public float GetHorizontalAxis(){
+		return steerAngle;
+	}
+	
+	// Mensajes que reciben todos los karts (SendMessage); como en los metodos IA, solo reacciona si esta activo
+	public void SetTurbo(bool _active){
+		SetTurboIA(_active);
+	}
+	
+	public void SetTurboTime(float _time){
+		SetTurboTimeIA(_time);
+	}
+	
+	public void SetTurboMultiplier(float _boost){
+		SetTurboMultiplierIA(_boost);
+	}
+	
+	public void SetOilMode(bool _active){
+		SetOilModeIA(_active);
+	}
+	
+	public void SetOilTime(float _time){
+		SetOilTimeIA(_time);
+	}
+	
+	public void SetGrassZoneMode(bool _active){
+		SetGrassZoneModeIA(_active);
+	}
+	
+	public void SetSlowMode(bool _active){
+		if(enabled){
+			internalSlowTime = _active ? Time.time + slowTime : 0;
+		}
+	}
+	
+	public void SetSlowTime(float _time){
+		slowTime = _time;
+	}
+	
+	public void SetSlowMultiplier(float _multiplier){
+		slowMultiplier = _multiplier;
+	}
+	
+	public void DeactivateObstacleDetector(bool _deactivate){
+		isObstacleDetectorOff = _deactivate;
+	}
+	
+	// Sin comprobar el suelo: el kart vuelve a fijar Y en cuanto acaba la rampa.
+	public void ReactivateFreezeYWhenGrounded(){
+		if(enabled){
+			rigidbody.constraints = RigidbodyConstraints.FreezePositionY;
+		}
+	}
+	
 	void UpdateCarEnginePitch(){
 		float pitch;
 		float enginePitch;
@@ -354,6 +427,7 @@ public class AICarv3 : MonoBehaviour {
 		// Base speed for rubber-banding, turbo and grass. It is captured once, so later edits to
 		// maxSpeed in the inspector do not change it.
 		maxSpeedOrig = maxSpeed;
+		internalSensorsTime = Time.time + deactivateTimeSensors;
 	}
 	
 	void Update(){
@@ -431,7 +505,11 @@ public class AICarv3 : MonoBehaviour {
 		// The order matters. This step resets canGoTowaypoint. The oil and turbo steps then return
 		// early once an earlier step has taken over steering, and waypoint steering runs only if
 		// none did.
-		AvoidOtherVehicles();
+		if(!isObstacleDetectorOff && Time.time >= internalSensorsTime){
+			AvoidOtherVehicles();
+		}else{
+			canGoTowaypoint = true;
+		}
 		AvoidOilSpots();
 		GetTurboSpots();
 		if(canGoTowaypoint){
@@ -442,6 +520,27 @@ public class AICarv3 : MonoBehaviour {
 	}// End update
 	
 	void FixedUpdate(){
+		// Karts de carrera: van hacia donde miran a la velocidad pedida (en un segundo), sin depender del suelo.
+		if(speed > 0 && !isInOilMode){
+			float targetSpeed = speed;
+			if(IACarPosition > PlayerPosition){
+				targetSpeed *= multPursuitSpeed;
+			}
+			if(isInTurboMode){
+				targetSpeed *= turboMultiplier;
+			}else if(isInGrassZone){
+				targetSpeed *= 0.8f;
+			}
+			if(Time.time < internalSlowTime){
+				targetSpeed *= slowMultiplier;
+			}
+			Vector3 localVelocity = transform.InverseTransformDirection(rigidbody.velocity);
+			localVelocity.x = 0;
+			localVelocity.z = Mathf.MoveTowards(localVelocity.z, targetSpeed / 3.6f, targetSpeed / 3.6f * Time.deltaTime);
+			rigidbody.velocity = transform.TransformDirection(localVelocity);
+			return;
+		}
+		
 		// Aplica la fuerza motora
 		motorForce = Mathf.Clamp(-(2*velocity^2)+maxSpeed, -maxSpeed, maxSpeed);
 			
@@ -502,7 +601,12 @@ public class AICarv3 : MonoBehaviour {
 		// This is the sine of the bearing, in −1..1. A waypoint at local (10, 0, 10) gives
 		// 10/14.14 ≈ 0.71.
 		steerAngle = relativeWaypointPosition.x / relativeWaypointPosition.magnitude;
-		transform.Rotate(new Vector3( 0, steerAngle, 0 ));
+		if(speed > 0){
+			// Karts de carrera: giran hacia el punto de ruta a razon de waypointFollower por segundo.
+			transform.Rotate(0, Mathf.Atan2(relativeWaypointPosition.x, relativeWaypointPosition.z) * Mathf.Rad2Deg * Mathf.Clamp01(waypointFollower * Time.deltaTime), 0);
+		}else{
+			transform.Rotate(new Vector3( 0, steerAngle, 0 ));
+		}
 		
 		// The kart moves on to the next waypoint within capturingRange (20 by default) and wraps
 		// to 0 for the next lap.

@@ -10,7 +10,7 @@ public class AIManager : MonoBehaviour {
 		if(other.CompareTag("KartCollider") && other.GetType() == typeof(BoxCollider)){
 
 			Transform car = other.transform.root;
-			AICarv2 asset = car.GetComponent<AICarv2>();
+			AICarv3 asset = car.GetComponent<AICarv3>();
 			// First-lap karts get the shared bonus, which then shrinks by 0.01 to 0.1 per kart. On
 			// later laps speed is multiplied by 0 to 1.16, so it can drop.
 			if(car.GetComponent<PlayerPositioner>().lap == 1){

@@ -16,7 +16,7 @@ public class CharacterAnimScript : MonoBehaviour {
 	//Player controller 
 	private PlayerControllerFinal1 playerScript;
 	
-	private AICarv2 IAScript;
+	private AICarv3 IAScript;
 	
 	private KartWeapon WeaponScript;
 	
@@ -52,7 +52,7 @@ public class CharacterAnimScript : MonoBehaviour {
 			// isPlayerKart.
 			playerScript = kartRoot.GetComponent<PlayerControllerFinal1>();
 		}else{
-			IAScript = kartRoot.GetComponent<AICarv2>();
+			IAScript = kartRoot.GetComponent<AICarv3>();
 		}
 		
 		WeaponScript = kartRoot.GetComponent<KartWeapon>();

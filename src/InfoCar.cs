@@ -24,9 +24,9 @@ public class InfoCar : MonoBehaviour {
 	// Funciones para activar si el coche sera IA, Player, Garage o Ninguno
     public void SetIA()
 	{
-		// AICarv2, PlayerControllerFinal1 and GUIPlayer must all be on this object; GetComponent
+		// AICarv3, PlayerControllerFinal1 and GUIPlayer must all be on this object; GetComponent
 		// returns null otherwise and setting enabled throws.
-		this.GetComponent<AICarv2>().enabled = true;
+		this.GetComponent<AICarv3>().enabled = true;
 		this.GetComponent<PlayerControllerFinal1>().enabled = false;
 		this.GetComponent<GUIPlayer>().enabled = false;
 		
@@ -49,7 +49,7 @@ public class InfoCar : MonoBehaviour {
 	
 	public void SetPlayer()
 	{
-		this.GetComponent<AICarv2>().enabled = false;
+		this.GetComponent<AICarv3>().enabled = false;
 		this.GetComponent<PlayerControllerFinal1>().enabled = true;
 		this.GetComponent<GUIPlayer>().enabled = true;
 		
@@ -69,7 +69,7 @@ public class InfoCar : MonoBehaviour {
 	public void SetGarage()
 	{
 		// Garage and None set the same components; only the status text differs.
-		this.GetComponent<AICarv2>().enabled = false;
+		this.GetComponent<AICarv3>().enabled = false;
 		this.GetComponent<PlayerControllerFinal1>().enabled = false;
 		this.GetComponent<GUIPlayer>().enabled = false;
 		
@@ -88,7 +88,7 @@ public class InfoCar : MonoBehaviour {
 	
 	public void SetNone()
 	{
-		this.GetComponent<AICarv2>().enabled = false;
+		this.GetComponent<AICarv3>().enabled = false;
 		this.GetComponent<PlayerControllerFinal1>().enabled = false;
 		this.GetComponent<GUIPlayer>().enabled = false;
 		

@@ -455,7 +455,7 @@ public class KartWeapon : MonoBehaviour {
 				{
 					// A tornado cancels an active turbo instead of slowing; otherwise it applies
 					// oil for 1.5 s and 0.6× speed for 1.5 s.
-					if (aCar.GetComponent<AICarv2>().IsTurboActive()) 
+					if (aCar.GetComponent<AICarv3>().IsTurboActive()) 
 					{					
 						aCar.SendMessage("SetTurbo", false);	
 						

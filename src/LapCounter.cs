@@ -100,13 +100,13 @@ public class LapCounter : MonoBehaviour
                     GameObject.Find("_Spectator Cameras").SendMessage("PlayerArrived");
 
                     //Cambiar AI y IAControl
-                    car.GetComponent<AICarv2>().waypointContainer = car.GetComponent<PlayerControllerFinal1>().waypointContainer;
+                    car.GetComponent<AICarv3>().waypointContainer = car.GetComponent<PlayerControllerFinal1>().waypointContainer;
                     // The AI continues from the player's current waypoint, so the kart keeps
                     // driving on after the finish instead of steering back toward an earlier
                     // waypoint.
-                    car.GetComponent<AICarv2>().currentWaypoint = car.GetComponent<PlayerControllerFinal1>().currentWaypoint;
+                    car.GetComponent<AICarv3>().currentWaypoint = car.GetComponent<PlayerControllerFinal1>().currentWaypoint;
                     car.GetComponent<PlayerControllerFinal1>().enabled = false;
-                    car.GetComponent<AICarv2>().enabled = true;
+                    car.GetComponent<AICarv3>().enabled = true;
                 }
                 else if(!isArrivedFirstIACar)
                 {
@@ -276,7 +276,7 @@ public class LapCounter : MonoBehaviour
 				}else{
 
 					// ia
-					PosData.carPosition = ppos.transform.GetComponent<AICarv2>().GetIACarPosition();
+					PosData.carPosition = ppos.transform.GetComponent<AICarv3>().GetIACarPosition();
 					PositionsList.Add(PosData);
 
 				}

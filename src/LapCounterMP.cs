@@ -196,10 +196,10 @@ public class LapCounterMP : Photon.MonoBehaviour
 				StartLvlMPScript.hasShownPublicity = false;
 				
 				GameObject.Find("_Spectator Cameras").SendMessage("PlayerArrived");
-				obj.GetComponent<AICarv2>().waypointContainer = obj.GetComponent<PlayerControllerFinal1>().waypointContainer;
-				obj.GetComponent<AICarv2>().currentWaypoint = obj.GetComponent<PlayerControllerFinal1>().currentWaypoint;
+				obj.GetComponent<AICarv3>().waypointContainer = obj.GetComponent<PlayerControllerFinal1>().waypointContainer;
+				obj.GetComponent<AICarv3>().currentWaypoint = obj.GetComponent<PlayerControllerFinal1>().currentWaypoint;
 				obj.GetComponent<PlayerControllerFinal1>().enabled = false;
-				obj.GetComponent<AICarv2>().enabled = true;
+				obj.GetComponent<AICarv3>().enabled = true;
 			}
 			else
 			{

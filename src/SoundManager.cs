@@ -110,9 +110,9 @@ public class SoundManager : MonoBehaviour {
                 KartAudio tmpKartAudio = new KartAudio();
 
                 IAkarts.Add(iaKartsPlayers[i].transform);
-                tmpKartAudio.engineAS = iaKartsPlayers[i].GetComponent<AICarv2>().engineAS;
-                tmpKartAudio.effectsAS = iaKartsPlayers[i].GetComponent<AICarv2>().effectsAS;
-                tmpKartAudio.slipAS = iaKartsPlayers[i].GetComponent<AICarv2>().slipAS;
+                tmpKartAudio.engineAS = iaKartsPlayers[i].GetComponent<AICarv3>().engineAS;
+                tmpKartAudio.effectsAS = iaKartsPlayers[i].GetComponent<AICarv3>().effectsAS;
+                tmpKartAudio.slipAS = iaKartsPlayers[i].GetComponent<AICarv3>().slipAS;
 
                 tmpKartAudio.engineAS.volume = effectsVolume;
                 tmpKartAudio.effectsAS.volume = effectsVolume;

@@ -67,7 +67,7 @@ public class StartLevel : MonoBehaviour
 				currentCharacter.name = (i+1).ToString()+"IA"+tempName[0].ToString();
 				currentCharacter.GetComponent<InfoCar>().nameCar= currentCharacter.name;
 				currentCharacter.GetComponent<InfoCar>().SetNone();
-				currentCharacter.GetComponent<AICarv2>().waypointContainer = waypointsTrack;
+				currentCharacter.GetComponent<AICarv3>().waypointContainer = waypointsTrack;
 
 				//SPEED MODE (EASY, HARD)
 				if(isSingleton)
@@ -76,15 +76,15 @@ public class StartLevel : MonoBehaviour
 					{
 						// Each later grid slot is 25 slower than the one before, so slot 0 gets
 						// the base speed and slot 3 gets base minus 75.
-						currentCharacter.GetComponent<AICarv2>().speed = Singleton.GetInstance().IAEasySpeed.speed-(i*25);
-						currentCharacter.GetComponent<AICarv2>().multPursuitSpeed=Singleton.GetInstance().IAEasySpeed.multPursuitSpeed;
-						currentCharacter.GetComponent<AICarv2>().waypointFollower=Singleton.GetInstance().IAEasySpeed.waypointFollower;
+						currentCharacter.GetComponent<AICarv3>().speed = Singleton.GetInstance().IAEasySpeed.speed-(i*25);
+						currentCharacter.GetComponent<AICarv3>().multPursuitSpeed=Singleton.GetInstance().IAEasySpeed.multPursuitSpeed;
+						currentCharacter.GetComponent<AICarv3>().waypointFollower=Singleton.GetInstance().IAEasySpeed.waypointFollower;
 					}
 					else if(Singleton.GetInstance().gameLevel == Singleton.level.Hard)
 					{
-						currentCharacter.GetComponent<AICarv2>().speed = Singleton.GetInstance().IAHardSpeed.speed-(i*25);
-						currentCharacter.GetComponent<AICarv2>().multPursuitSpeed=Singleton.GetInstance().IAHardSpeed.multPursuitSpeed;
-						currentCharacter.GetComponent<AICarv2>().waypointFollower=Singleton.GetInstance().IAHardSpeed.waypointFollower;
+						currentCharacter.GetComponent<AICarv3>().speed = Singleton.GetInstance().IAHardSpeed.speed-(i*25);
+						currentCharacter.GetComponent<AICarv3>().multPursuitSpeed=Singleton.GetInstance().IAHardSpeed.multPursuitSpeed;
+						currentCharacter.GetComponent<AICarv3>().waypointFollower=Singleton.GetInstance().IAHardSpeed.waypointFollower;
 					}
 				}
 				
@@ -96,25 +96,25 @@ public class StartLevel : MonoBehaviour
 				{
 					// Slot 0 supplies the prefab's original time. If the player takes slot 0, the
 					// default 5 is used.
-					sensorActiveAux=currentCharacter.GetComponent<AICarv2>().deactivateTimeSensors;
+					sensorActiveAux=currentCharacter.GetComponent<AICarv3>().deactivateTimeSensors;
 				}
 				
 				//SENSORS TIME
 				if(i>=0 && i<2)
 				{
-					currentCharacter.GetComponent<AICarv2>().deactivateTimeSensors=1.0f;
+					currentCharacter.GetComponent<AICarv3>().deactivateTimeSensors=1.0f;
 				}
 				else if(i>=2 && i<4)
 				{
-					currentCharacter.GetComponent<AICarv2>().deactivateTimeSensors=sensorActiveAux*0.4f;
+					currentCharacter.GetComponent<AICarv3>().deactivateTimeSensors=sensorActiveAux*0.4f;
 				}
 				else if(i>=4 && i<6)
 				{
-					currentCharacter.GetComponent<AICarv2>().deactivateTimeSensors=sensorActiveAux*0.7f;
+					currentCharacter.GetComponent<AICarv3>().deactivateTimeSensors=sensorActiveAux*0.7f;
 				}
 				else if(i>=6 && i<8)
 				{
-					currentCharacter.GetComponent<AICarv2>().deactivateTimeSensors=sensorActiveAux;
+					currentCharacter.GetComponent<AICarv3>().deactivateTimeSensors=sensorActiveAux;
 				}
 				
 				//RANDOM SKIN FOR IA KART

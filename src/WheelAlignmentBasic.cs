@@ -21,10 +21,10 @@
 
 
 	   void Start(){
-	   		// Karts whose root name contains "IAKart" take the slip sound from AICarv2; all others
+	   		// Karts whose root name contains "IAKart" take the slip sound from AICarv3; all others
 	   		// take it from PlayerControllerFinal1.
 	   		if(transform.root.name.Contains("IAKart")){
-	   				slipAS = transform.parent.GetComponent<AICarv2>().slipAS;//El sonido es del kart no de la rueda
+	   				slipAS = transform.parent.GetComponent<AICarv3>().slipAS;//El sonido es del kart no de la rueda
 				}else{
 					playerScript = transform.parent.GetComponent<PlayerControllerFinal1>();
 					slipAS = playerScript.slipAS;

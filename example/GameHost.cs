@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>
+	/// Unity's part of the game: builds scene 0, loads the main menu, runs the frames and turns
+	/// typed commands into a player's taps, keys and time.
+	/// </summary>
+	public class GameHost
+	{
+		readonly TextWriter output;
+
+		public GameHost(TextWriter output = null) { this.output = output ?? Console.Out; }
+
+		/// <summary>Starts the game as the player does: scene 0's persistent objects, then the main menu.</summary>
+		public void Start()
+		{
+			Engine.Reset();
+			Scenes.Register();
+			Application.LoadLevel(0);
+			Frames(1);
+			Application.LoadLevel(Singleton.SCENE_MENU);
+			Frames(2);
+		}
+
+		/// <summary>Ends the run as closing the app does: the prefs are saved.</summary>
+		public void Stop() { PlayerPrefs.Save(); }
+
+		public void Frames(int n) { for (int i = 0; i < n && !Engine.quitRequested; i++) Engine.Frame(); }
+
+		public void Run(TextReader input)
+		{
+			string line;
+			while (!Engine.quitRequested && (line = input.ReadLine()) != null) Do(line);
+		}
+
+		/// <summary>Runs one command line, echoed first.</summary>
+		public void Do(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) return;
+			output.WriteLine("> " + line);
+			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			string rest = line.Substring(words[0].Length).Trim();
+			switch (words[0])
+			{
+				case "load":
+					int level;
+					if (int.TryParse(rest, out level)) Application.LoadLevel(level); else Application.LoadLevel(rest);
+					Frames(2);
+					break;
+				case "press":
+					GameObject target = Find(rest);
+					if (target == null) { output.WriteLine("no active object " + rest); break; }
+					NGUIHost.Tap(target);
+					Frames(2);
+					break;
+				case "type":
+					string name = words[1];
+					GameObject field = Find(name);
+					UIInput input = field != null ? field.GetComponent<UIInput>() : null;
+					if (input == null) { output.WriteLine("no active UIInput " + name); break; }
+					input.HostType(rest.Substring(name.Length).Trim());
+					Frames(2);
+					break;
+				case "key":
+					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+					Frames(2);
+					break;
+				case "axis":
+					Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+					break;
+				case "button":
+					Input.SetButton(words[1], words[2] == "on");
+					break;
+				case "wait":
+					Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime));
+					break;
+				case "frames":
+					Frames(int.Parse(rest));
+					break;
+				case "gui":
+					GuiHost.pendingPress = rest;
+					Frames(2);
+					if (GuiHost.pendingPress != null) { output.WriteLine("no OnGUI button " + rest); GuiHost.pendingPress = null; }
+					break;
+				case "trigger":
+					Trigger(words[1], words[2]);
+					break;
+				case "add":
+				case "enable":
+					Component(words[0], words[1], words[2], words.Length > 3 ? words[3] : "on");
+					break;
+				case "show":
+					Show();
+					break;
+				case "prefs":
+					PlayerPrefs.Save();
+					foreach (string l in PlayerPrefs.Lines()) output.WriteLine(l);
+					break;
+				case "peer":
+					PhotonHost.AddPeer(rest.Length > 0 ? rest : "Peer");
+					Frames(2);
+					break;
+				case "answer":
+					if (!RateUsHost.Answer(rest)) output.WriteLine("no open dialog");
+					Frames(2);
+					break;
+				default:
+					output.WriteLine("unknown command " + words[0]);
+					break;
+			}
+		}
+
+		static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go != null) return go;
+			// A button whose name differs in case or spacing is still the one the player sees.
+			return Engine.Scene().FirstOrDefault(g => g.activeInHierarchy && string.Equals(g.name, path, StringComparison.OrdinalIgnoreCase));
+		}
+
+		void Trigger(string a, string b)
+		{
+			GameObject mover = Find(a), trigger = Find(b);
+			if (mover == null || trigger == null) { output.WriteLine("no active object " + (mover == null ? a : b)); return; }
+			Vector3 was = mover.transform.position;
+			mover.transform.position = trigger.transform.position;
+			float step = Time.fixedTime;
+			for (int i = 0; i < 5 && Time.fixedTime == step; i++) Engine.Frame();
+			if (mover) mover.transform.position = was;
+			Frames(1);
+		}
+
+		void Component(string verb, string objectName, string type, string state)
+		{
+			GameObject go = Find(objectName);
+			Type t = Engine.FindType(type);
+			if (go == null || t == null) { output.WriteLine(go == null ? "no active object " + objectName : "no component " + type); return; }
+			if (verb == "add") go.AddComponent(t);
+			else
+			{
+				Behaviour b = go.GetComponent(t) as Behaviour;
+				if (b == null) { output.WriteLine(objectName + " has no " + type); return; }
+				b.enabled = state == "on";
+			}
+			Frames(2);
+		}
+
+		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+		/// <summary>The scene as the player sees it: labels, sprites, panels and the OnGUI controls.</summary>
+		public void Show()
+		{
+			output.WriteLine("scene " + Application.loadedLevel + " " + Application.loadedLevelName);
+			foreach (GameObject g in Engine.Scene().Where(g => g.activeInHierarchy))
+			{
+				UIPanel panel = g.GetComponent<UIPanel>();
+				if (panel != null) output.WriteLine("panel " + PathOf(g.transform));
+				UILabel label = g.GetComponent<UILabel>();
+				if (label != null && label.enabled) output.WriteLine("label " + PathOf(g.transform) + ": " + label.text);
+				UISprite sprite = g.GetComponent<UISprite>();
+				if (sprite != null && sprite.enabled) output.WriteLine("sprite " + PathOf(g.transform) + ": " + sprite.spriteName);
+			}
+			foreach (string c in GuiHost.lastPass) output.WriteLine("gui " + c);
+		}
+	}
+}
