@@ -21,6 +21,7 @@ namespace Example
 		public void Start()
 		{
 			Engine.Reset();
+			PhotonHost.Reset();
 			Scenes.Register();
 			Application.LoadLevel(0);
 			Frames(1);

@@ -17,7 +17,23 @@ namespace Example
 		{
 			Engine.RegisterScene(0, "Persistent", Persistent);
 			Engine.RegisterScene(Singleton.SCENE_MENU, "MainMenu", MainMenu);
+			RegisterMenus();
+			RegisterSelection();
+			RegisterShop();
+			RegisterTracks();
+			RegisterMultiplayer();
+			RegisterServices();
+			RegisterExtras();
 		}
+
+		// Each group of scenes registers itself in its own file.
+		static partial void RegisterMenus();
+		static partial void RegisterSelection();
+		static partial void RegisterShop();
+		static partial void RegisterTracks();
+		static partial void RegisterMultiplayer();
+		static partial void RegisterServices();
+		static partial void RegisterExtras();
 
 		/// <summary>The eight tracks as the inspector holds them (names, ids, miles and weather).</summary>
 		public static InfoTrack[] Tracks()
