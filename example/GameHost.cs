@@ -86,6 +86,8 @@ namespace Example
 					Frames(int.Parse(rest));
 					break;
 				case "gui":
+					int eq = rest.IndexOf(" = ");
+					if (eq > 0) { GuiHost.pendingText[rest.Substring(0, eq)] = rest.Substring(eq + 3); Frames(2); break; }
 					GuiHost.pendingPress = rest;
 					Frames(2);
 					if (GuiHost.pendingPress != null) { output.WriteLine("no OnGUI button " + rest); GuiHost.pendingPress = null; }

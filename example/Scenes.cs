@@ -60,6 +60,8 @@ namespace Example
 				s.tracks = Tracks();
 				s.IAEasySpeed = new Singleton.IASpeed { speed = 16f, multPursuitSpeed = 1.1f, waypointFollower = 6f };
 				s.IAHardSpeed = new Singleton.IASpeed { speed = 22f, multPursuitSpeed = 1.3f, waypointFollower = 8f };
+				s.trackSelectedMP = "Track1";
+				s.trackNameSelectedMP = TrackNames[0];
 			});
 			O("InAppShop").With<InAppShop>(shop =>
 			{
