@@ -58,8 +58,8 @@ namespace Example
 			O("Singleton").With<Singleton>(s =>
 			{
 				s.tracks = Tracks();
-				s.IAEasySpeed = new Singleton.IASpeed { speed = 16f, multPursuitSpeed = 1.1f, waypointFollower = 6f };
-				s.IAHardSpeed = new Singleton.IASpeed { speed = 22f, multPursuitSpeed = 1.3f, waypointFollower = 8f };
+				s.IAEasySpeed = new Singleton.IASpeed { speed = 250f, multPursuitSpeed = 1.1f, waypointFollower = 6f };
+				s.IAHardSpeed = new Singleton.IASpeed { speed = 300f, multPursuitSpeed = 1.3f, waypointFollower = 8f };
 			});
 			O("InAppShop").With<InAppShop>(shop =>
 			{
