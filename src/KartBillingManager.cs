@@ -51,12 +51,16 @@ public class KartBillingManager {
 	private static void OnProductConsumed(CEvent e) {
 		BillingResult result = (BillingResult)e.data;
 		int pack = System.Array.IndexOf(skus, result.purchase.SKU);
-		if (!result.isSuccess || pack < 0) return;
+		BotonBuy boton = (BotonBuy)Object.FindObjectOfType(typeof(BotonBuy));
+		// A pack the store could not consume gives no gold: the player is told so.
+		if (!result.isSuccess || pack < 0) {
+			if (boton != null) boton.ShowBuyFailedMessage();
+			return;
+		}
 		InAppShop shop = Singletone<InAppShop>.instance;
 		shop.AddGold(shop.GoldBuyUnits[pack].cantidad);
 		shop.SaveInAppValues();
 		shop.SaveToCloud();
-		BotonBuy boton = (BotonBuy)Object.FindObjectOfType(typeof(BotonBuy));
 		if (boton != null) boton.ShowBuyedMessage();
 	}
 }
