@@ -123,7 +123,12 @@ namespace Example
 			GameObject go = GameObject.Find(path);
 			if (go != null) return go;
 			// A button whose name differs in case or spacing is still the one the player sees.
-			return Engine.Scene().FirstOrDefault(g => g.activeInHierarchy && string.Equals(g.name, path, StringComparison.OrdinalIgnoreCase));
+			go = Engine.Scene().FirstOrDefault(g => g.activeInHierarchy && string.Equals(g.name, path, StringComparison.OrdinalIgnoreCase));
+			if (go != null) return go;
+			// Cells cloned from one prefab share a name: such a cell is tapped by the text it shows.
+			UILabel shown = Engine.Scene().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<UILabel>()).FirstOrDefault(l => l != null && l.text == path);
+			for (Transform t = shown != null ? shown.transform : null; t != null; t = t.parent) if (t.GetComponent<Collider>() != null) return t.gameObject;
+			return null;
 		}
 
 		void Trigger(string a, string b)
@@ -167,6 +172,8 @@ namespace Example
 				if (label != null && label.enabled) output.WriteLine("label " + PathOf(g.transform) + ": " + label.text);
 				UISprite sprite = g.GetComponent<UISprite>();
 				if (sprite != null && sprite.enabled) output.WriteLine("sprite " + PathOf(g.transform) + ": " + sprite.spriteName);
+				UISlider slider = g.GetComponent<UISlider>();
+				if (slider != null) output.WriteLine("slider " + PathOf(g.transform) + ": " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
 			}
 			foreach (string c in GuiHost.lastPass) output.WriteLine("gui " + c);
 		}
