@@ -413,7 +413,7 @@ public class KartWeapon : MonoBehaviour {
 		goTurbo.transform.localPosition = new Vector3(-0.6f,1.9f,-4.5f);
 		goTurbo.transform.localEulerAngles = new Vector3(-90,0,0);
 		// Turbo gives 2× speed for 3 s; TurboDoble below gives the same 2× for 6 s.
-		gameObject.gameObject.SendMessage("SetTurboTime", 3);
+		gameObject.gameObject.SendMessage("SetTurboTime", 3f);
 		gameObject.gameObject.SendMessage("SetTurboMultiplier", 2.0f);
 		gameObject.gameObject.SendMessage("SetTurbo", true);
 		Invoke("SetMarkersToFalse",0.2f);
@@ -427,7 +427,7 @@ public class KartWeapon : MonoBehaviour {
 		goTurboDoble.transform.parent = transform;
 		goTurboDoble.transform.localPosition = new Vector3(-0.6f,1.9f,-4.5f);
 		goTurboDoble.transform.localEulerAngles = new Vector3(-90,0,0);
-		gameObject.gameObject.SendMessage("SetTurboTime", 6);
+		gameObject.gameObject.SendMessage("SetTurboTime", 6f);
 		gameObject.gameObject.SendMessage("SetTurboMultiplier", 2.0f);
 		gameObject.gameObject.SendMessage("SetTurbo", true);
 		Invoke("SetMarkersToFalse",0.2f);

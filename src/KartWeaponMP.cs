@@ -330,7 +330,7 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 		particula.transform.localPosition = new Vector3(-0.6f, 1.9f, -4.5f);
 		particula.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
 
-		gameObject.SendMessage("SetTurboTime", 3);
+		gameObject.SendMessage("SetTurboTime", 3f);
 		gameObject.SendMessage("SetTurboMultiplier", 2f);
 		gameObject.SendMessage("SetTurbo", true);
 		
@@ -349,7 +349,7 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 		particula.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
 
 		// Twice as long as the single turbo (6 s against 3 s) at the same 2x multiplier.
-		gameObject.SendMessage("SetTurboTime", 6);
+		gameObject.SendMessage("SetTurboTime", 6f);
 		gameObject.SendMessage("SetTurboMultiplier", 2f);
 		gameObject.SendMessage("SetTurbo", true);
 		
@@ -449,7 +449,7 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 	/// </summary>
 	[RPC] void ActivateDecallPintura(){
 		if(photonView.isMine && WeaponsMngrScript.PantallaPintura!=null){
-			WeaponsMngrScript.PantallaPintura.SendMessage("ActivateDecall", 3);
+			WeaponsMngrScript.PantallaPintura.SendMessage("ActivateDecall", 3f);
 		}
 	}
 

@@ -35,7 +35,7 @@ public class PinturaInstantiate : MonoBehaviour {
             Kart.SendMessage("SetSlowMode", true);
 			//Si no es la IA, cogerá el mensaje de activar la pantalla de la Pintura
 			if(!Kart.name.Contains("IAKart") ){
-            	PantallaPintura.SendMessage("ActivateDecall", 3);
+            	PantallaPintura.SendMessage("ActivateDecall", 3f);
             }
 			SoundMngrScript.PlayWeaponEffect(Kart.transform, SoundMngrScript.PinturaDmg);
             Destroy(gameObject);
