@@ -62,6 +62,8 @@ namespace Example
 				s.IAHardSpeed = new Singleton.IASpeed { speed = 300f, multPursuitSpeed = 1.3f, waypointFollower = 8f };
 				s.trackSelectedMP = "Track1";
 				s.trackNameSelectedMP = TrackNames[0];
+				s.kartSelectedMP = Karts()[0];
+				s.characterSelectedMP = Characters(1)[0];
 			});
 			O("InAppShop").With<InAppShop>(shop =>
 			{

@@ -1,16 +1,27 @@
+using System.Linq;
 using UnityEngine;
 using static Example.Make;
 
 namespace Example
 {
-	/// <summary>Multiplayer: the lobby (scene 10) and its room-list row.</summary>
+	/// <summary>
+	/// Multiplayer: the lobby (scene 10) with its room-list row, the network races "Track1_MP".."Track8_MP"
+	/// (scenes 19..26, the tracks' layout with StartLevelMP and LapCounterMP) and the prefabs PhotonNetwork
+	/// instantiates: the karts "KartN_MP", the drivers "CharacterN_SkinS_MP" and the network weapons.
+	/// </summary>
 	public static partial class Scenes
 	{
-		static GameObject roomRow;
+		static GameObject roomRow, weaponsMP;
+		static bool networkPrefabs;
 
 		static partial void RegisterMultiplayer()
 		{
 			Engine.RegisterScene(Singleton.SCENE_MENU_MULTIPLAYER, "MenuMultiplayer", Lobby);
+			for (int n = 1; n <= 8; n++)
+			{
+				int track = n;
+				Engine.RegisterScene(FirstTrackScene + 7 + track, "Track" + track + "_MP", () => TrackMP(track));
+			}
 		}
 
 		/// <summary>A UIInput field with the label that shows its text.</summary>
@@ -67,6 +78,119 @@ namespace Example
 			O("BackButton", root).With<AndroidBackButton>(b => { b.tipo = AndroidBackButton.TipoAccion.MENU_PPAL; b.loadingMsg = loading; });
 			O("_PhotonMngr").With<PhotonManager>(p => { p.PopupLostConnection = lost; p.PopupJoinRandomFailed = randomFailed; });
 			O("_MainMenuVik").With<MainMenuVik>(v => v.enableButtons = root.GetComponentsInChildren<UIButton>());
+		}
+
+		/// <summary>A scene PhotonView (owned by the master) with its ID.</summary>
+		static GameObject SceneView(GameObject go, int id) { return go.With<PhotonView>(v => v.viewID = id); }
+
+		/// <summary>A prefab for PhotonNetwork.Instantiate: a PhotonView, registered under its name.</summary>
+		static GameObject Net(GameObject prefab)
+		{
+			prefab.With<PhotonView>();
+			PhotonHost.RegisterPrefab(prefab.name, prefab);
+			return prefab;
+		}
+
+		/// <summary>A network copy of a prefab, named NAME_MP, without the single-race script T.</summary>
+		static GameObject NetCopy<T>(GameObject prefab) where T : Component
+		{
+			return Engine.Asset(() =>
+			{
+				GameObject copy = Object.Instantiate(prefab);
+				copy.name = prefab.name + "_MP";
+				Object.DestroyImmediate(copy.GetComponent<T>());
+				return copy;
+			});
+		}
+
+		/// <summary>The karts and drivers of a network race, each a copy of its single-race prefab with the network scripts.</summary>
+		static void NetworkPrefabs()
+		{
+			if (networkPrefabs) return;
+			networkPrefabs = true;
+			foreach (GameObject kart in Karts())
+				Net(NetCopy<KartWeapon>(kart)).With<NetworkKart>().With<NetworkRigidbody>().With<KartWeaponMP>();
+			foreach (GameObject driver in Characters(1).Concat(Characters(2)))
+			{
+				GameObject copy = Net(NetCopy<CharacterAnimScript>(driver));
+				copy.With<CharacterAnimMPScript>(c => c.HandBone = copy.transform.Find("HandBone")).With<NetworkDriver>();
+			}
+		}
+
+		static GameObject Effect(string name, float seconds)
+		{
+			return Net(O(name).With<ParticleSystem>(p => { p.loop = false; p.duration = p.startLifetime = seconds; }).With<CFX_AutoDestructShurikenMP>());
+		}
+
+		/// <summary>"WeaponsMngrMP": the network weapons that KartWeaponMP instantiates, built and registered once.</summary>
+		static GameObject WeaponPrefabsMP()
+		{
+			return weaponsMP ?? (weaponsMP = Engine.Asset(() =>
+			{
+				GameObject oilPatch = Net(O("ZonaAceite_MP").With<BoxCollider>(c => { c.size = new Vector3(4f, 4f, 2f); c.isTrigger = true; })
+					.With<OilWeaponModeMP>().With<NetworkZonaAceitePro>());
+				O("Mancha", oilPatch).With<MeshRenderer>().With<OilRotation>();
+				GameObject tnt = Net(Prop("TNT_MP", 1f, falls: true).With<TNTTimedEnabledTriggerMP>().With<NetworkTNT>());
+				tnt.Get<TNTTimedEnabledTriggerMP>().tntTrigger = O("Trigger", tnt, active: false).With<BoxCollider>(c => { c.size = Vector3.one * 3f; c.isTrigger = true; })
+					.With<TNTExplosionMP>(t => t.tntExplosion = Effect("TNTExplosion_MP", 1f));
+				GameObject balloon = Net(O("GloboFalso_MP").With<MeshRenderer>().With<SphereCollider>(c => { c.radius = 1.5f; c.isTrigger = true; }).With<GloboWeaponModeMP>());
+				return O("WeaponsMngrMP").With<WeaponsManager>(w =>
+				{
+					w.TNTPrefab = tnt;
+					w.BOOMExplosion = Effect("BOOMExplosion_MP", 1f);
+					w.tornadoParticula = Effect("Tornado_MP", 1.5f).With<NetworkWeaponGeneric>();
+					w.turboParticula = Net(O("TurboParticula_MP").With<ParticleSystem>().With<NetworkWeaponGeneric>().With<TimedAutoDestroyMP>(t => t.timeOut = 3f));
+					w.turboDobleParticula = Net(O("TurboDobleParticula_MP").With<ParticleSystem>().With<NetworkWeaponGeneric>().With<TimedAutoDestroyMP>(t => t.timeOut = 6f));
+					w.lataAceite = Net(Prop("LataAceite_MP", 0.6f, falls: true).With<OilInstantiateMP>(o => o.ZonaAceiteProv = oilPatch).With<NetworkLataAceite>());
+					w.globoFalso = Net(Prop("GloboFalsoLanzado_MP", 0.8f, falls: true).With<GloboInstantiateMP>(g => g.GloboFalsoMP = balloon).With<NetworkGlobo3D>());
+					w.botePintura = Net(Prop("BotePintura_MP", 1.5f, trigger: true, drag: 8f).With<AudioSource>().With<PhysicsMissile>().With<PinturaInstantiateMP>().With<NetworkBotePintura>());
+					w.TirachinasPrefabs.bola = Net(Prop("Bola_MP", 1.5f, trigger: true, drag: 8f).With<AudioSource>().With<PhysicsMissile>().With<TirachinasGiroMP>().With<NetworkAbeja>());
+					w.TirachinasPrefabs.tirachinas = Net(O("Tirachinas_MP").With<MeshRenderer>().With<NetworkTirachinas>());
+				});
+			}));
+		}
+
+		/// <summary>
+		/// A network race: the tracks' layout with StartLevelMP on "Start" and LapCounterMP on "Goal" under one parent
+		/// (StartLevelMP looks for the lap counter beside it), scene views for their RPCs and the boxes', the network
+		/// weapons, the waiting message and the master's button, and the multiplayer pause panel.
+		/// </summary>
+		static void TrackMP(int track)
+		{
+			NetworkPrefabs();
+			TrackLayout layout = BuildTrackLayout(track);
+			GameObject logic = O("RaceMP");
+			GameObject goal = GameObject.Find("Goal");
+			LapCounter single = goal.Get<LapCounter>();
+			SceneView(goal, 2).With<LapCounterMP>(l => { l.panelEndRace = single.panelEndRace; l.labelPositions = single.labelPositions; });
+			Object.DestroyImmediate(single);
+			goal.transform.parent = layout.start.transform.parent = logic.transform;
+			int id = 3;
+			foreach (WeaponCollectionable box in Engine.Scene().Select(g => g.Get<WeaponCollectionable>()).Where(b => b != null))
+			{
+				SceneView(box.gameObject, id++).With<WeaponCollectionableMP>();
+				Object.DestroyImmediate(box);
+			}
+			((GameObject)Object.Instantiate(WeaponPrefabsMP())).name = "WeaponsMngrMP";
+
+			GameObject hud = GameObject.Find("NGUI");
+			Label("LbMsgMP", GameObject.Find("PanelHUD"));
+			UIPanel master = O("PanelMasterClient", hud, active: false).With<UIPanel>().Get<UIPanel>();
+			GameObject masterButton = Button("BtnMaster", hud, active: false);
+			foreach (GameObject go in Engine.Scene())
+			{
+				BotonesInGame b = go.Get<BotonesInGame>();
+				if (b != null) { b.pnlPauseMP = b.pnlPause; b.pnlMasterClientMP = master; }
+				AndroidBackButton back = go.Get<AndroidBackButton>();
+				if (back != null) { back.pnlPauseMP = back.pnlPause; back.pnlMasterClientMP = master; }
+			}
+			SceneView(layout.start, 1).With<StartLevelMP>(s =>
+			{
+				s.positions = layout.grid;
+				s.waypointsTrack = layout.waypoints;
+				s.startSensor = layout.startSensor;
+				s.masterButton = masterButton;
+			});
 		}
 	}
 }
