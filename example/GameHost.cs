@@ -137,8 +137,9 @@ namespace Example
 			if (mover == null || trigger == null) { output.WriteLine("no active object " + (mover == null ? a : b)); return; }
 			Vector3 was = mover.transform.position;
 			mover.transform.position = trigger.transform.position;
+			// Two fixed steps on it, as a kart driving through gets: OnTriggerEnter, then OnTriggerStay.
 			float step = Time.fixedTime;
-			for (int i = 0; i < 5 && Time.fixedTime == step; i++) Engine.Frame();
+			for (int i = 0; i < 10 && Time.fixedTime < step + 1.5f * Time.fixedDeltaTime; i++) Engine.Frame();
 			if (mover) mover.transform.position = was;
 			Frames(1);
 		}
