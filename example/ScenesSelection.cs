@@ -178,7 +178,8 @@ namespace Example
 
 		/// <summary>
 		/// A race kart: tagged CPUPlayer, with its rigidbody, both controllers (InfoCar switches them), weapon slot,
-		/// race place, the body's BoxCollider tagged KartCollider, wheels, AI sensors, sounds and SKIN_1..3.
+		/// race place, the body's BoxCollider tagged KartCollider, wheels, AI sensors, sounds, and SKIN_1..3 hidden
+		/// (the kart screen and StartLevel show one).
 		/// </summary>
 		static GameObject Kart(int i)
 		{
@@ -188,7 +189,7 @@ namespace Example
 			for (int s = 0; s < 3; s++)
 			{
 				Texture2D color = colors[s];
-				O("SKIN_" + (s + 1), kart, active: s == 0).With<MeshRenderer>(r => r.material = new Material(Shader.Find("Diffuse")) { mainTexture = color });
+				O("SKIN_" + (s + 1), kart, active: false).With<MeshRenderer>(r => r.material = new Material(Shader.Find("Diffuse")) { mainTexture = color });
 			}
 			O("Body", kart, "KartCollider").With<BoxCollider>(b => b.size = new Vector3(2f, 1f, 3f));
 			string[] wheelNames = { "WheelFL", "WheelFR", "WheelBL", "WheelBR" };
