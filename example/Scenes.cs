@@ -73,6 +73,12 @@ namespace Example
 				shop.ImprovementWheels = Stages("Wheels", 30, 60, 120);
 				shop.ImprovementControl = Stages("Control", 30, 60, 120);
 			});
+			O("ConnectGooglePlay").With<ConnectGooglePlay>();
+			O("KartGoogleCloud").With<KartGoogleCloud>();
+			O("FacebookMngr").With<FacebookMngr>();
+			O("TwitterMngr").With<TwitterMngr>();
+			O("PubliMngr").With<PubliMngr>();
+			O("RateMeApp").With<RateMeApp>();
 		}
 
 		/// <summary>Scene 1: the main menu.</summary>
@@ -85,6 +91,9 @@ namespace Example
 				Button(tipo.ToString(), root).With<BotonesMenu>(b => { b.tipo = tipo; b.loadingMsg = loading; })
 					.transform.Find("Background").GetComponent<UISprite>().spriteName = "boton-" + tipo.ToString().ToLower();
 			O("BackButton", root).With<AndroidBackButton>(b => { b.tipo = AndroidBackButton.TipoAccion.QUIT; b.loadingMsg = loading; });
+			Button("GooglePlayButton", root).With<UIImageButton>().With<BotonGooglePlay>().transform.Find("Background").GetComponent<UISprite>().spriteName = "Google-Play";
+			Button("GoogleCloudButton", root).With<UIImageButton>().With<BotonGoogleCloud>().transform.Find("Background").GetComponent<UISprite>().spriteName = "GGcloud";
+			O("AdPositionChanger", root).With<AdPositionChanger>(a => a.tipo = GADBannerSize.SMART_BANNER);
 		}
 	}
 }

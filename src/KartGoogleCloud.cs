@@ -444,15 +444,16 @@ public class KartGoogleCloud : Singletone<KartGoogleCloud>{
 		CloudData.Track8Locked = bufferLocked;
 		
 		
-		// The higher medal value wins, so medal values must rise with medal quality.
-		CloudData.Track1Medal =  DataLocal.Track1Medal > DataCloud.Track1Medal  ?  DataLocal.Track1Medal  :  DataCloud.Track1Medal ;
-		CloudData.Track2Medal =  DataLocal.Track2Medal > DataCloud.Track2Medal  ?  DataLocal.Track2Medal  :  DataCloud.Track2Medal ;
-		CloudData.Track3Medal =  DataLocal.Track3Medal > DataCloud.Track3Medal  ?  DataLocal.Track3Medal  :  DataCloud.Track3Medal ;
-		CloudData.Track4Medal =  DataLocal.Track4Medal > DataCloud.Track4Medal  ?  DataLocal.Track4Medal  :  DataCloud.Track4Medal ;
-		CloudData.Track5Medal =  DataLocal.Track5Medal > DataCloud.Track5Medal  ?  DataLocal.Track5Medal  :  DataCloud.Track5Medal ;
-		CloudData.Track6Medal =  DataLocal.Track6Medal > DataCloud.Track6Medal  ?  DataLocal.Track6Medal  :  DataCloud.Track6Medal ;
-		CloudData.Track7Medal =  DataLocal.Track7Medal > DataCloud.Track7Medal  ?  DataLocal.Track7Medal  :  DataCloud.Track7Medal ;
-		CloudData.Track8Medal =  DataLocal.Track8Medal > DataCloud.Track8Medal  ?  DataLocal.Track8Medal  :  DataCloud.Track8Medal ;
+		// The better medal wins: 0 gold, 1 silver, 2 bronze, so the lower value wins, and -1 (no
+		// medal) loses to any medal.
+		CloudData.Track1Medal =  DataLocal.Track1Medal != -1 && (DataCloud.Track1Medal == -1 || DataLocal.Track1Medal < DataCloud.Track1Medal)  ?  DataLocal.Track1Medal  :  DataCloud.Track1Medal ;
+		CloudData.Track2Medal =  DataLocal.Track2Medal != -1 && (DataCloud.Track2Medal == -1 || DataLocal.Track2Medal < DataCloud.Track2Medal)  ?  DataLocal.Track2Medal  :  DataCloud.Track2Medal ;
+		CloudData.Track3Medal =  DataLocal.Track3Medal != -1 && (DataCloud.Track3Medal == -1 || DataLocal.Track3Medal < DataCloud.Track3Medal)  ?  DataLocal.Track3Medal  :  DataCloud.Track3Medal ;
+		CloudData.Track4Medal =  DataLocal.Track4Medal != -1 && (DataCloud.Track4Medal == -1 || DataLocal.Track4Medal < DataCloud.Track4Medal)  ?  DataLocal.Track4Medal  :  DataCloud.Track4Medal ;
+		CloudData.Track5Medal =  DataLocal.Track5Medal != -1 && (DataCloud.Track5Medal == -1 || DataLocal.Track5Medal < DataCloud.Track5Medal)  ?  DataLocal.Track5Medal  :  DataCloud.Track5Medal ;
+		CloudData.Track6Medal =  DataLocal.Track6Medal != -1 && (DataCloud.Track6Medal == -1 || DataLocal.Track6Medal < DataCloud.Track6Medal)  ?  DataLocal.Track6Medal  :  DataCloud.Track6Medal ;
+		CloudData.Track7Medal =  DataLocal.Track7Medal != -1 && (DataCloud.Track7Medal == -1 || DataLocal.Track7Medal < DataCloud.Track7Medal)  ?  DataLocal.Track7Medal  :  DataCloud.Track7Medal ;
+		CloudData.Track8Medal =  DataLocal.Track8Medal != -1 && (DataCloud.Track8Medal == -1 || DataLocal.Track8Medal < DataCloud.Track8Medal)  ?  DataLocal.Track8Medal  :  DataCloud.Track8Medal ;
 		
 		// Applies the merged values locally before they are serialized. SetLocalValues also resets
 		// the offline-gold baseline to the merged total.
