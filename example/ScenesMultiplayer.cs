@@ -181,6 +181,7 @@ namespace Example
 			{
 				BotonesInGame b = go.Get<BotonesInGame>();
 				if (b != null) { b.pnlPauseMP = b.pnlPause; b.pnlMasterClientMP = master; }
+				if (b != null && b.tipo == BotonesInGame.TipoBoton.RETRY) Label("Label", go, "retry");
 				AndroidBackButton back = go.Get<AndroidBackButton>();
 				if (back != null) { back.pnlPauseMP = back.pnlPause; back.pnlMasterClientMP = master; }
 			}

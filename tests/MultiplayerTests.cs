@@ -21,6 +21,7 @@ namespace Game.Tests
 				Assert.Equal(2, room.customProperties["m"]);
 				Assert.Equal(5, room.customProperties["nl"]);
 				Assert.Equal("Ana", PhotonNetwork.playerName);
+				Assert.Equal("Track1_MP", Application.loadedLevelName);
 				string prefs = s.Do("prefs");
 				Assert.Contains("int\tnumberLaps\t5", prefs);
 				Assert.Contains("int\tminimunNumUsers\t2", prefs);
@@ -39,6 +40,50 @@ namespace Game.Tests
 				Assert.Contains("lblError: room does not exist or is full.", s.Do("show"));
 				Assert.Null(PhotonNetwork.room);
 				Assert.Equal(Singleton.SCENE_MENU_MULTIPLAYER, Application.loadedLevel);
+			}
+		}
+
+		static StartLevelMP Race() { return GameObject.FindWithTag("TrackLogic").GetComponent<StartLevelMP>(); }
+
+		[Fact]
+		public void RoomWaitsForItsMinimumAndStartsWhenPeerJoins()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "type UserName Ana", "press Min2", "press Create Room", "wait 3");
+				GameObject kart = Race().PlayerCar;
+				Assert.Equal("Ana", kart.name);
+				Assert.Contains("LbMsgMP: Waiting for Players", s.Do("show"));
+				Assert.False(kart.GetComponent<PlayerControllerFinal1>().enabled);
+				Assert.Contains("Starting a new race in 14 seconds", s.Do("peer", "show"));
+				Assert.Contains("PanelSemaphore/red1", s.Do("wait 17.5", "show"));
+				Assert.True(PhotonNetwork.room.open == false && Race().isInRace);
+				Assert.False(kart.GetComponent<PlayerControllerFinal1>().enabled);
+				Assert.Contains("PanelSemaphore/green", s.Do("wait 2", "show"));
+				Assert.True(kart.GetComponent<PlayerControllerFinal1>().enabled);
+				s.Do("wait 1");
+				Assert.True(kart.transform.position.z > -7f, "the kart drives off the grid");
+			}
+		}
+
+		[Fact]
+		public void FinishedMultiplayerRaceGivesItsRewardThenLeavesToMenu()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "type UserName Ana", "type Laps 1", "press Min2", "press Create Room", "frames 3", "peer", "wait 22");
+				int gold = InAppShop.instance.goldCurrency;
+				for (int i = 1; i <= 12; i++) s.Do("trigger Ana S" + i);
+				s.Do("wait 9", "trigger Ana Goal", "wait 4");
+				Assert.True(Race().hasFinishedRace);
+				Assert.Equal(gold + 10, InAppShop.instance.goldCurrency);
+				string shown = s.Do("show", "prefs");
+				Assert.Matches("LbPositions: 1.- Ana_+00:1[0-9]:[0-9][0-9]", shown);
+				Assert.Contains("int\tgold\t" + (gold + 10), shown);
+				Assert.Contains("Starting a new race in", s.Do("wait 25", "show"));
+				s.Do("press PAUSE", "press PanelPause/MAIN_MENU", "wait 1");
+				Assert.Equal(Singleton.SCENE_MENU, Application.loadedLevel);
+				Assert.False(PhotonNetwork.connected);
 			}
 		}
 	}
