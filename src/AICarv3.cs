@@ -601,8 +601,8 @@ public class AICarv3 : MonoBehaviour {
 		// This is the sine of the bearing, in −1..1. A waypoint at local (10, 0, 10) gives
 		// 10/14.14 ≈ 0.71.
 		steerAngle = relativeWaypointPosition.x / relativeWaypointPosition.magnitude;
-		if(speed > 0){
-			// Karts de carrera: giran hacia el punto de ruta a razon de waypointFollower por segundo.
+		if(speed > 0 && !isInOilMode){
+			// Karts de carrera: giran hacia el punto de ruta a razon de waypointFollower por segundo (en aceite, el trompo manda).
 			transform.Rotate(0, Mathf.Atan2(relativeWaypointPosition.x, relativeWaypointPosition.z) * Mathf.Rad2Deg * Mathf.Clamp01(waypointFollower * Time.deltaTime), 0);
 		}else{
 			transform.Rotate(new Vector3( 0, steerAngle, 0 ));
