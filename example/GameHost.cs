@@ -77,7 +77,10 @@ namespace Example
 					Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
 					break;
 				case "button":
-					Input.SetButton(words[1], words[2] == "on");
+					// A finger held on an NGUI button (a side button, FIRE...) or else an input button held.
+					GameObject held = GameObject.Find(words[1]);
+					if (held != null && held.GetComponent<Collider>() != null) NGUIHost.Press(held, words[2] == "on");
+					else Input.SetButton(words[1], words[2] == "on");
 					break;
 				case "wait":
 					Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime));

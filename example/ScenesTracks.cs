@@ -16,7 +16,6 @@ namespace Example
 		public const int FirstTrackScene = 11;
 		// The loop is a circle of this radius through the goal at the origin, driven towards +z and round to +x.
 		const float LoopRadius = 150f;
-		static GameObject weapon;
 
 		static partial void RegisterTracks()
 		{
@@ -109,13 +108,7 @@ namespace Example
 			Trigger(Place(O("SlopeEnd"), 260f), 30f, 6f, 2f).With<SlopeDetector>(d => d.isSlopeStart = false);
 			for (int i = 0; i < 4; i++)
 				Place(O("WeaponBox" + (i + 1)), 60f, i * 4f - 6f).With<SphereCollider>(c => c.isTrigger = true).With<MeshRenderer>().With<WeaponCollectionable>();
-			// The weapons' own prefabs and scripts come with issue 8 (branch weapons); until then each weapon is a bare body.
-			O("WeaponsMngr").With<WeaponsManager>(w =>
-			{
-				GameObject bare = weapon ?? (weapon = Engine.Asset(() => O("Weapon").With<Rigidbody>()));
-				w.TNTPrefab = w.BOOMExplosion = w.tornadoParticula = w.lataAceite = w.botePintura = w.turboParticula = w.turboDobleParticula = w.globoFalso = bare;
-				w.TirachinasPrefabs.tirachinas = w.TirachinasPrefabs.bola = bare;
-			});
+			TrackWeapons(hud);
 
 			layout.start = O("Start", tag: "TrackLogic").With<GUIPositioner>();
 			layout.grid = new Transform[8];

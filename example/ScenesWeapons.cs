@@ -5,7 +5,7 @@ namespace Example
 {
 	/// <summary>
 	/// The weapons of single races: the prefabs WeaponsManager holds for KartWeapon, and what a track
-	/// holds for them (the manager, the HUD icon, the paint splash, item boxes, turbo pads, an oil patch).
+	/// holds for them besides the item boxes and the HUD icon of its layout.
 	/// </summary>
 	public static partial class Scenes
 	{
@@ -51,24 +51,18 @@ namespace Example
 		}
 
 		/// <summary>
-		/// What a track holds for the weapons: "WeaponsMngr" with the prefabs, the weapon icon
-		/// "SpriteVacio" and the paint splash "DecallPintura" on the HUD, an item box at each of
-		/// <paramref name="boxes"/>, turbo pads at <paramref name="pads"/> and an oil patch at <paramref name="oil"/>.
+		/// What a track holds for the weapons besides its boxes and icon: "WeaponsMngr" with the prefabs, the
+		/// paint splash "DecallPintura", the ground the thrown props land on, two turbo pads and an oil patch
+		/// (named as AICarv3's sensors look for them).
 		/// </summary>
-		public static void Weapons(GameObject hud, Vector3[] boxes, Vector3[] pads, Vector3[] oil)
+		public static void TrackWeapons(GameObject hud)
 		{
 			((GameObject)Object.Instantiate(WeaponPrefabs())).name = "WeaponsMngr";
-			Sprite("SpriteVacio", hud, new weaponIcons().vacio);
 			O("DecallPintura", hud).With<MeshRenderer>().With<DecalActivator>();
-			for (int i = 0; i < boxes.Length; i++)
-				O("WeaponBox" + (i + 1), null, null, true, boxes[i].x, boxes[i].y, boxes[i].z).With<MeshRenderer>()
-					.With<SphereCollider>(c => { c.radius = 1.5f; c.isTrigger = true; }).With<WeaponCollectionable>();
-			for (int i = 0; i < pads.Length; i++)
-				O("Turbo" + (i + 1), null, null, true, pads[i].x, pads[i].y, pads[i].z)
-					.With<BoxCollider>(c => { c.size = new Vector3(4f, 2f, 3f); c.isTrigger = true; }).With<TurboMode>();
-			for (int i = 0; i < oil.Length; i++)
-				O("Aceite" + (i + 1), null, null, true, oil[i].x, oil[i].y, oil[i].z)
-					.With<BoxCollider>(c => { c.size = new Vector3(4f, 2f, 4f); c.isTrigger = true; }).With<OilMode>();
+			// Below the karts' bodies and wheels, so only what falls meets it.
+			O("Ground", tag: "Track", x: LoopRadius, y: -1.5f).With<BoxCollider>(c => c.size = new Vector3(2f * LoopRadius + 100f, 1f, 2f * LoopRadius + 100f));
+			foreach (float degrees in new[] { 120f, 300f }) Trigger(Place(O("Turbo"), degrees), 8f, 6f, 3f).With<TurboMode>();
+			Trigger(Place(O("T_OilTest"), 210f, 5f), 4f, 6f, 4f).With<OilMode>();
 		}
 	}
 
