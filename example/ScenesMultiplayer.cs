@@ -181,7 +181,8 @@ namespace Example
 			{
 				BotonesInGame b = go.Get<BotonesInGame>();
 				if (b != null) { b.pnlPauseMP = b.pnlPause; b.pnlMasterClientMP = master; }
-				if (b != null && b.tipo == BotonesInGame.TipoBoton.RETRY) Label("Label", go, "retry");
+				// In a network race RETRY becomes "close": its label says so.
+				if (b != null && b.tipo == BotonesInGame.TipoBoton.RETRY && go.GetComponentInChildren<UILabel>() == null) Label("Label", go, "retry");
 				AndroidBackButton back = go.Get<AndroidBackButton>();
 				if (back != null) { back.pnlPauseMP = back.pnlPause; back.pnlMasterClientMP = master; }
 			}
