@@ -15,7 +15,7 @@ namespace Example
 	{
 		public const int FirstTrackScene = 11;
 		// The loop is a circle of this radius through the goal at the origin, driven towards +z and round to +x.
-		const float LoopRadius = 150f;
+		const float LoopRadius = 200f;
 		static GameObject weapon;
 
 		static partial void RegisterTracks()
@@ -172,8 +172,10 @@ namespace Example
 				inGame(pause.gameObject, tipo);
 			foreach (BotonesInGame.TipoBoton tipo in new[] { BotonesInGame.TipoBoton.RETRY, BotonesInGame.TipoBoton.NEXT, BotonesInGame.TipoBoton.MAIN_MENU })
 				inGame(endPanel, tipo);
-			Button("Facebook Button", endPanel).With<UIImageButton>().With<BotonFacebook>(b => b.isEndRace = true);
-			Button("Twiter Button", endPanel).With<UIImageButton>().With<BotonTwitter>(b => b.isEndRace = true);
+			GameObject posted = O("PostedPanel", endPanel, active: false).With<UIPanel>();
+			Label("FacebookMsgLabel", posted);
+			Button("Facebook Button", endPanel).With<UIImageButton>().With<BotonFacebook>(b => { b.isEndRace = true; b.onPostPanel = posted; });
+			Button("Twiter Button", endPanel).With<UIImageButton>().With<BotonTwitter>(b => { b.isEndRace = true; b.onPostPanel = posted; b.image = new Texture2D(256, 256) { name = "kartoon-share" }; });
 			O("BackButton", hud).With<AndroidBackButton>(b => { b.tipo = AndroidBackButton.TipoAccion.POPUP_PAUSE; b.pnlPause = pause; });
 			return layout;
 		}

@@ -135,6 +135,7 @@ public class BotonesInGame : MonoBehaviour
                         if (Singletone<InAppShop>.instance.gasTank > 0)
                         {
                             Singleton.GetInstance().trackSelected = "Track" + (i + 1);
+                            Singleton.GetInstance().currentTrack = Singleton.GetInstance().trackSelected;
                             // tracks[i] is the next track for the same 1-based reason, e.g. i = 3
                             // selects "Track4" and tracks[3].
                             Singleton.GetInstance().trackNameSelected = Singleton.GetInstance().tracks[i].trackName;
@@ -149,6 +150,7 @@ public class BotonesInGame : MonoBehaviour
                         if (Singletone<InAppShop>.instance.gasTank > 0)
                         {
                             Singleton.GetInstance().trackSelected = "Track1";
+                            Singleton.GetInstance().currentTrack = Singleton.GetInstance().trackSelected;
                             Singleton.GetInstance().trackNameSelected = Singleton.GetInstance().tracks[0].trackName;
                             Application.LoadLevel(Singleton.GetInstance().trackSelected);
                         }

@@ -224,9 +224,9 @@ public class LapCounter : MonoBehaviour
                             {
 
 
-                                // Indexes trackID + 1, so a podium on the last track in trackList
-                                // reads past its end.
-                                Singleton.GetInstance().trackList[trackID + 1].isLocked = false;
+                                // The last track in trackList has no next track to unlock.
+                                if (trackID + 1 < Singleton.GetInstance().trackList.Length)
+                                    Singleton.GetInstance().trackList[trackID + 1].isLocked = false;
 
                                 // -1 marks a record not yet set; it is filled first and then
                                 // improved by the checks below.

@@ -847,32 +847,31 @@ public class Singleton : MonoBehaviour
 		ScoreUnit[] tempScoreList = new ScoreUnit[NUM_SCORES];
 		int num = 0;
 		
-		// Quick-race names are matched with a leading zero ("Track01" to "Track08"), unlike the
-		// championship switch. Any other value falls through to row 0.
+		// Any other value than "Track1" to "Track8" falls through to row 0.
 		switch (currentTrack) 
 		{
-		case "Track01": 
+		case "Track1": 
 			num = 0;
 			break;
-		case "Track02": 
+		case "Track2": 
 			num = 1;	
 			break;
-		case "Track03": 
+		case "Track3": 
 			num = 2;	
 			break;
-		case "Track04": 
+		case "Track4": 
 			num = 3;
 			break;
-		case "Track05": 
+		case "Track5": 
 			num = 4;	
 			break;
-		case "Track06":
+		case "Track6":
 			num = 5;
 			break;
-		case "Track07": 
+		case "Track7": 
 			num = 6;	
 			break;
-		case "Track08": 
+		case "Track8": 
 			num = 7;
 			break;
 		default: 

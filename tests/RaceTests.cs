@@ -1,5 +1,6 @@
+using System;
+using System.IO;
 using System.Linq;
-using Example;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,57 @@ namespace Game.Tests
 				Assert.True(AIKarts().Count(k => k.GetComponent<PlayerPositioner>().nsensors >= 2) >= 3);
 				Assert.Contains("label NGUI/PanelHUD/LbLap: 1/3", race);
 				Assert.Contains("label NGUI/PanelHUD/LbPosition: 8/8", race);
+			}
+		}
+
+		// A one-lap race driven round by the player: over the line after the green, past the twelve sensors, over the line.
+		static string DriveOneLap(Session s, params string[] menus)
+		{
+			Singleton.GetInstance().numberOfLaps = 1;
+			s.Do(menus);
+			s.Do("wait 4.2", "trigger Kart1 Goal", "wait 10");
+			for (int i = 1; i <= 12; i++) s.Do("trigger Kart1 S" + i);
+			return s.Do("wait 0.5", "trigger Kart1 Goal", "wait 4", "show", "prefs");
+		}
+
+		[Fact]
+		public void FinishedRaceGivesThePlacesRewardRecordMedalAndUnlockSaved()
+		{
+			using (Session s = new Session())
+			{
+				string end = DriveOneLap(s, "press QUICK_RACE", "press RIGHT", "press RIGHT", "press NEXT", "press NEXT", "press NEXT");
+				Assert.Equal("Track3", Application.loadedLevelName);
+				Assert.Contains("label NGUI/PanelEndRace/LbPositions: 1.- Rocco _________00:1", end);
+				Assert.Contains("int\tgold\t160", end);
+				Assert.Contains("int\tTRACKID2 BestPosition:\t1", end);
+				Assert.Contains("int\tTRACKID2 MedalType:\t0", end);
+				Assert.Contains("float\tTRACKID2 BestTime:\t11.", end);
+				Assert.Contains("string\tTRACKID3 Looked:\tFalse", end);
+				Assert.Contains("string\tTRACKID4 Looked:\tTrue", end);
+				Assert.Contains("float\tQuickleaderboard2:score0Position:\t1", end);
+				Assert.Contains("float\tQuickleaderboard0:score0Position:\t999999", end);
+				Assert.Single(GooglePlayManager.instance.GetLeaderBoard("leaderboard_cake_paradise_quickrace").scores);
+				Assert.StartsWith("Kartoon Racing. Cake Paradise ended in 1 position at 00:1", GameObject.Find("Twiter Button").GetComponent<BotonTwitter>().text);
+			}
+		}
+
+		[Fact]
+		public void PodiumOnTrack8SavesItsRecordsAndNextWrapsToTrack1()
+		{
+			string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+			File.WriteAllText(prefs, "string\tTRACKID7 Looked:\tFalse\n");
+			using (Session s = new Session(prefs))
+			{
+				string end = DriveOneLap(s, "press QUICK_RACE", "press RIGHT", "press RIGHT", "press RIGHT", "press RIGHT", "press RIGHT", "press RIGHT", "press RIGHT", "press NEXT", "press NEXT", "press NEXT");
+				Assert.Equal("Track8", Application.loadedLevelName);
+				Assert.DoesNotContain("IndexOutOfRange", end);
+				Assert.Contains("int\tTRACKID7 BestPosition:\t1", end);
+				Assert.Contains("int\tTRACKID7 MedalType:\t0", end);
+				Assert.Contains("float\tQuickleaderboard7:score0Position:\t1", end);
+
+				s.Do("press NEXT");
+				Assert.Equal("Track1", Application.loadedLevelName);
+				Assert.Equal("Track1", Singleton.GetInstance().currentTrack);
 			}
 		}
 	}
