@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Example
@@ -95,7 +96,7 @@ namespace Example
 					break;
 				case "add":
 				case "enable":
-					Component(words[0], words[1], words[2], words.Length > 3 ? words[3] : "on");
+					Component(words[0], Words(rest));
 					break;
 				case "show":
 					Show();
@@ -138,19 +139,55 @@ namespace Example
 			Frames(1);
 		}
 
-		void Component(string verb, string objectName, string type, string state)
+		// The words after a command; a backslash keeps a space inside a name (UI\ Root).
+		static List<string> Words(string text)
 		{
-			GameObject go = Find(objectName);
-			Type t = Engine.FindType(type);
-			if (go == null || t == null) { output.WriteLine(go == null ? "no active object " + objectName : "no component " + type); return; }
-			if (verb == "add") go.AddComponent(t);
+			return text.Replace("\\ ", "\0").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(w => w.Replace("\0", " ")).ToList();
+		}
+
+		// add NAME COMPONENT [FIELD=VALUE ...]: the script with its inspector values, set before its Awake as a scene load
+		// does; a value names a number, flag, enum, text, or an object (under NAME first) whose component of the field's
+		// type goes in. enable NAME COMPONENT on|off: the component's checkbox.
+		void Component(string verb, List<string> args)
+		{
+			GameObject go = args.Count > 1 ? Find(args[0]) : null;
+			Type t = go != null ? Engine.FindType(args[1]) : null;
+			if (go == null || t == null) { output.WriteLine(go == null ? "no active object " + args.FirstOrDefault() : "no component " + args[1]); return; }
+			if (verb == "add")
+				Engine.Build(() =>
+				{
+					Component c = go.AddComponent(t);
+					foreach (string pair in args.Skip(2))
+					{
+						string[] kv = pair.Split(new[] { '=' }, 2);
+						FieldInfo f = t.GetField(kv[0]);
+						object value = f != null && kv.Length == 2 ? Value(go, f.FieldType, kv[1]) : null;
+						if (value == null) output.WriteLine("cannot set " + pair); else f.SetValue(c, value);
+					}
+				});
 			else
 			{
-				Behaviour b = go.GetComponent(t) as Behaviour;
-				if (b == null) { output.WriteLine(objectName + " has no " + type); return; }
-				b.enabled = state == "on";
+				Component c = go.GetComponent(t);
+				PropertyInfo on = c != null ? t.GetProperty("enabled") : null;
+				if (on == null) { output.WriteLine(args[0] + " has no " + args[1] + " to switch"); return; }
+				on.SetValue(c, args.Count < 3 || args[2] == "on");
 			}
 			Frames(2);
+		}
+
+		static object Value(GameObject go, Type type, string text)
+		{
+			if (type == typeof(string)) return text;
+			try
+			{
+				if (type.IsEnum) return Enum.Parse(type, text, true);
+				if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			}
+			catch (Exception) { return null; }
+			Transform under = go.transform.Find(text);
+			GameObject named = under != null ? under.gameObject : Find(text);
+			if (named == null) return null;
+			return type == typeof(GameObject) ? named : (object)named.GetComponent(type);
 		}
 
 		static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }

@@ -96,6 +96,7 @@ namespace UnityEngine
 			RunInvokes();
 			ResumeCoroutines(y => !(y is WaitForFixedUpdate) && !(y is WaitForEndOfFrame));
 			foreach (MonoBehaviour mb in Runnable()) if (mb.started) Call(mb, "LateUpdate");
+			Renderer.SendVisibility();
 			GuiHost.BeginFrame();
 			foreach (MonoBehaviour mb in Runnable()) if (mb.started) Call(mb, "OnGUI");
 			ResumeCoroutines(y => y is WaitForEndOfFrame);
@@ -111,6 +112,7 @@ namespace UnityEngine
 			pendingLevel = -1; fixedAccumulator = 0f; quitRequested = false; buildDepth = 0;
 			Time.Reset();
 			Input.Reset();
+			Network.Reset();
 			PlayerPrefs.Reload();
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
@@ -460,6 +462,7 @@ namespace UnityEngine
 				result = CloneTree(source, null, map);
 				foreach (KeyValuePair<object, object> pair in map.ToList())
 					if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
+				result.transform.parentTransform = null; // Unity 4 puts the copy at the root, even of a child
 				result.name = source.name + "(Clone)";
 				if (position.HasValue) result.transform.position = position.Value;
 				if (rotation.HasValue) result.transform.rotation = rotation.Value;

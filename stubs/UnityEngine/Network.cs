@@ -110,6 +110,9 @@ namespace UnityEngine
 			self = new NetworkPlayer(-1, LocalAddress(), 0);
 		}
 
+		// A new run starts disconnected, as a new process does.
+		internal static void Reset() { peer = NetworkPeerType.Disconnected; self = new NetworkPlayer(-1, LocalAddress(), 0); allowed = 0; spawned.Clear(); }
+
 		// A local Instantiate; the copy's NetworkViews belong to this peer.
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
 		{

@@ -149,6 +149,21 @@ namespace UnityEngine
 			}
 		}
 
+		static HashSet<Renderer> seen = new HashSet<Renderer>();
+
+		// After LateUpdate, as Unity's culling does: OnBecameVisible to an object whose renderer came into view,
+		// OnBecameInvisible to one whose renderer left it.
+		internal static void SendVisibility()
+		{
+			HashSet<Renderer> now = new HashSet<Renderer>();
+			bool cameraOn = Array.Exists((Camera[])FindObjectsOfType(typeof(Camera)), c => c.enabled);
+			foreach (Renderer r in (Renderer[])FindObjectsOfType(typeof(Renderer)))
+				if (cameraOn && r.isEnabled && now.Add(r) && !seen.Contains(r)) r.gameObject.SendMessage("OnBecameVisible", SendMessageOptions.DontRequireReceiver);
+			foreach (Renderer r in seen)
+				if (!now.Contains(r) && r) r.gameObject.SendMessage("OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+			seen = now;
+		}
+
 		// Seen when it is shown and some camera is on.
 		public bool isVisible
 		{
