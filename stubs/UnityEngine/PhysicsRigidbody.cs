@@ -246,7 +246,7 @@ namespace UnityEngine
 			if (wheels != null) foreach (WheelCollider w in wheels) w.FollowSpeed(linearVelocity);
 		}
 
-		// Yaw rate (rad/s) of a car whose steered wheels point at steerAngle: speed * tan(angle) / wheelbase.
+		// Yaw rate (rad/s) of a car whose steered wheels point off its forward: speed * tan(angle) / wheelbase.
 		float SteerYaw(List<WheelCollider> wheels, float forwardSpeed)
 		{
 			float steerSum = 0f, steerZ = 0f, fixedZ = 0f;
@@ -255,7 +255,10 @@ namespace UnityEngine
 			foreach (WheelCollider w in wheels)
 			{
 				float z = Vector3.Dot(w.transform.position - t.position, t.forward);
-				if (w.steerAngle != 0f) { steerSum += w.steerAngle; steerZ += z; steered++; }
+				// A wheel steers by steerAngle or by its own transform turned on the body, as in Unity.
+				Vector3 heading = t.InverseTransformDirection(w.Heading());
+				float steer = Mathf.Atan2(heading.x, heading.z) * Mathf.Rad2Deg;
+				if (Mathf.Abs(steer) > 0.01f) { steerSum += steer; steerZ += z; steered++; }
 				else { fixedZ += z; fixedCount++; }
 			}
 			if (steered == 0 || forwardSpeed == 0f) return 0f;
