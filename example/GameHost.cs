@@ -152,8 +152,8 @@ namespace Example
 		}
 
 		// add NAME COMPONENT [FIELD=VALUE ...]: the script with its inspector values, set before its Awake as a scene load
-		// does; a value names a number, flag, enum, text, or an object (under NAME first) whose component of the field's
-		// type goes in. enable NAME COMPONENT on|off: the component's checkbox.
+		// does; a value names a number, flag, enum, text, or an object (active or not, under NAME first) whose component
+		// of the field's type goes in. enable NAME COMPONENT on|off: the component's checkbox.
 		void Component(string verb, List<string> args)
 		{
 			GameObject go = args.Count > 1 ? Find(args[0]) : null;
@@ -190,8 +190,9 @@ namespace Example
 				if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 			}
 			catch (Exception) { return null; }
-			Transform under = go.transform.Find(text);
-			GameObject named = under != null ? under.gameObject : Find(text);
+			// As the inspector takes any object, an inactive one too: under NAME first, then the whole scene.
+			Transform under = go.transform.Find(text) ?? go.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == text);
+			GameObject named = under != null ? under.gameObject : Find(text) ?? Engine.Scene().FirstOrDefault(g => g.name == text || PathOf(g.transform).EndsWith("/" + text));
 			if (named == null) return null;
 			return type == typeof(GameObject) ? named : (object)named.GetComponent(type);
 		}

@@ -178,7 +178,7 @@ namespace Example
 
 		/// <summary>
 		/// A race kart: tagged CPUPlayer, with its rigidbody, both controllers (InfoCar switches them), weapon slot,
-		/// race place, the body's BoxCollider tagged KartCollider, wheels, AI sensors, sounds, and SKIN_1..3 hidden
+		/// race place, the body's BoxCollider tagged KartCollider, wheels, AI sensors, the radar marker, sounds, and SKIN_1..3 hidden
 		/// (the kart screen and StartLevel show one).
 		/// </summary>
 		static GameObject Kart(int i)
@@ -208,6 +208,7 @@ namespace Example
 			Transform[] sensors = new Transform[5];
 			float[] sensorX = { 0f, -1.2f, 1.2f, -0.6f, 0.6f };
 			for (int s = 0; s < 5; s++) sensors[s] = O("Sensor" + s, kart, x: sensorX[s], y: 0.5f, z: s == 1 || s == 2 ? 2f : 2.5f).transform;
+			O("Radar", kart, y: 3f).With<MeshRenderer>(r => r.enabled = false).With<RadarStarter>();
 			AudioSource effects = O("EffectsSound", kart).With<AudioSource>().Get<AudioSource>();
 			AudioSource slip = O("SlipSound", kart).With<AudioSource>().Get<AudioSource>();
 			kart.With<AudioSource>(a => { a.clip = engineClip; a.loop = true; a.playOnAwake = true; });

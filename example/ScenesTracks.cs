@@ -94,7 +94,7 @@ namespace Example
 			});
 
 			// The loop: sixteen waypoints and twelve sensors, the goal at the origin, the grid behind it.
-			layout.waypoints = O("Waypoints").With<WaypointStarter>();
+			layout.waypoints = O("Waypoints").With<WaypointStarter>().With<DrawGizmo>();
 			for (int i = 0; i < 16; i++) Place(O("W" + (i + 1), layout.waypoints), (i + 0.5f) * 360f / 16f).With<WaypointData>();
 			GameObject sensors = O("Sensors").With<SensorStarter>();
 			for (int i = 0; i < 12; i++) Place(O("S" + (i + 1), sensors), (i + 0.5f) * 30f).With<SensorDetector>();
@@ -102,7 +102,7 @@ namespace Example
 			GameObject hud = O("NGUI");
 			GameObject endPanel = O("PanelEndRace", hud, active: false).With<UIPanel>();
 			GameObject results = Label("LbPositions", endPanel);
-			Trigger(O("Goal"), 30f, 6f, 2f).With<LapCounter>(l => { l.panelEndRace = endPanel; l.labelPositions = results.Get<UILabel>(); }).With<Goal>();
+			Trigger(O("Goal"), 30f, 6f, 2f).With<LapCounter>(l => { l.panelEndRace = endPanel; l.labelPositions = results.Get<UILabel>(); }).With<Goal>().With<FixStartPosition>();
 			Trigger(Place(O("AIManager"), 180f), 30f, 6f, 4f).With<AIManager>();
 			Trigger(Place(O("Grass"), 90f, -14f), 8f, 4f, 30f).With<BrekingGrass>();
 			Trigger(Place(O("SlopeStart"), 250f), 30f, 6f, 2f).With<SlopeDetector>();
@@ -116,6 +116,14 @@ namespace Example
 				w.TNTPrefab = w.BOOMExplosion = w.tornadoParticula = w.lataAceite = w.botePintura = w.turboParticula = w.turboDobleParticula = w.globoFalso = bare;
 				w.TirachinasPrefabs.tirachinas = w.TirachinasPrefabs.bola = bare;
 			});
+
+			// Decorations: billboard trees, a windmill, a propeller, the turning sun and a lava pool that plays its sprite sheet.
+			for (int i = 0; i < 4; i++) Place(O("Tree" + (i + 1)), 45f + 90f * i, 20f).With<MeshRenderer>().With<CameraFacingBillboard>();
+			Place(O("Windmill"), 135f, -25f).With<MeshRenderer>().With<Rotation>();
+			Place(O("Propeller"), 200f, 25f).With<MeshRenderer>().With<Rotacion>();
+			O("Sun", y: 80f, z: 300f).With<MeshRenderer>().With<RotationTrack>();
+			Place(O("Lava"), 315f, 30f).With<MeshRenderer>(r => r.material.mainTexture = new Texture2D(512, 256) { name = "lava" })
+				.With<SpriteSheetXals>(x => { x._uvTieX = 4; x._uvTieY = 2; x.IsLoop = true; });
 
 			layout.start = O("Start", tag: "TrackLogic").With<GUIPositioner>();
 			layout.grid = new Transform[8];
@@ -149,6 +157,7 @@ namespace Example
 			// PlayerControllerFinal1 reads "NGUI_InputControls", KartWeapon reads "NGUI": both hold the same controls.
 			inputs.With(input);
 			hud.With(input);
+			Sprite("WheelSprite", wheel, "volante").With<WheelSprite>(w => w.WheelJoystick = inputs.Get<NGUI_SelectInput>());
 			O("PanelSemaphore", hud).With<UIPanel>().With<Semaphore>(s =>
 			{
 				s.bg = Sprite("bg", s.gameObject, "semaforo", active: false).Get<UISprite>();

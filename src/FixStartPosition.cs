@@ -8,9 +8,9 @@ public class FixStartPosition : MonoBehaviour {
         {
 			int a = 0;
             // Only counts below 25 are reset to zero; higher counts stay unchanged.
-            if(other.gameObject.GetComponent<PlayerPositioner>().distanceSensor < 25f)
+            if(other.transform.root.GetComponent<PlayerPositioner>().distanceSensor < 25f)
 			{
-				other.gameObject.GetComponent<PlayerPositioner>().distanceSensor = 0f;
+				other.transform.root.GetComponent<PlayerPositioner>().distanceSensor = 0f;
 				a++;
 			}
 			Debug.Log(a);

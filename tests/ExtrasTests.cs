@@ -1,0 +1,55 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ExtrasTests
+	{
+		const string Wheels = "frontLeftWheel=WheelFL frontRightWheel=WheelFR backLeftWheel=WheelBL backRightWheel=WheelBR";
+
+		[Fact]
+		public void PlayerControllerFinal4DrivesThePlayersKartFromTheSideButtons()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "wait 5");
+				GameObject kart = GameObject.Find("Kart1");
+				string added = s.Do("enable Kart1 PlayerControllerFinal1 off", "add Kart1 PlayerControllerFinal4 centerOfMass=Body " + Wheels);
+				Assert.DoesNotContain("Error", added);
+				Assert.DoesNotContain("cannot set", added);
+				Assert.False(kart.GetComponent<PlayerControllerFinal1>().enabled);
+
+				// Side buttons, the default control type: full throttle while BRAKE is not held.
+				float z = kart.transform.position.z, speed = kart.rigidbody.velocity.magnitude;
+				s.Do("wait 2");
+				Assert.True(kart.rigidbody.velocity.magnitude > speed + 2f);
+				Assert.True(kart.transform.position.z > z + 10f);
+				Assert.Equal(0f, kart.transform.eulerAngles.y, 1);
+
+				GameObject right = GameObject.Find("SideButtons/RIGHT"), brake = GameObject.Find("SideButtons/BRAKE");
+				NGUIHost.Press(right, true);
+				s.Do("wait 2");
+				Assert.InRange(kart.transform.eulerAngles.y, 10f, 120f);
+				NGUIHost.Press(right, false);
+				NGUIHost.Press(brake, true);
+				speed = kart.rigidbody.velocity.magnitude;
+				s.Do("wait 1");
+				Assert.True(kart.rigidbody.velocity.magnitude < speed - 1f);
+			}
+		}
+
+		[Fact]
+		public void FixStartPositionOnTheGoalTakesTheKartFromItsBody()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT");
+				// The kart on the grid is short of the first sensor: the goal resets its distance and logs one reset.
+				Assert.True(GameObject.Find("Kart1").GetComponent<PlayerPositioner>().distanceSensor < 25f);
+				string crossed = s.Do("trigger Kart1/Body Goal");
+				Assert.DoesNotContain("Error", crossed);
+				Assert.Contains("\n1\n", crossed.Replace("\r", ""));
+			}
+		}
+	}
+}
