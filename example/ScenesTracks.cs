@@ -15,8 +15,7 @@ namespace Example
 	{
 		public const int FirstTrackScene = 11;
 		// The loop is a circle of this radius through the goal at the origin, driven towards +z and round to +x.
-		const float LoopRadius = 150f;
-		static GameObject weapon;
+		const float LoopRadius = 200f;
 
 		static partial void RegisterTracks()
 		{
@@ -109,13 +108,7 @@ namespace Example
 			Trigger(Place(O("SlopeEnd"), 260f), 30f, 6f, 2f).With<SlopeDetector>(d => d.isSlopeStart = false);
 			for (int i = 0; i < 4; i++)
 				Place(O("WeaponBox" + (i + 1)), 60f, i * 4f - 6f).With<SphereCollider>(c => c.isTrigger = true).With<MeshRenderer>().With<WeaponCollectionable>();
-			// The weapons' own prefabs and scripts come with issue 8 (branch weapons); until then each weapon is a bare body.
-			O("WeaponsMngr").With<WeaponsManager>(w =>
-			{
-				GameObject bare = weapon ?? (weapon = Engine.Asset(() => O("Weapon").With<Rigidbody>()));
-				w.TNTPrefab = w.BOOMExplosion = w.tornadoParticula = w.lataAceite = w.botePintura = w.turboParticula = w.turboDobleParticula = w.globoFalso = bare;
-				w.TirachinasPrefabs.tirachinas = w.TirachinasPrefabs.bola = bare;
-			});
+			TrackWeapons(hud);
 
 			// Decorations: billboard trees, a windmill, a propeller, the turning sun and a lava pool that plays its sprite sheet.
 			for (int i = 0; i < 4; i++) Place(O("Tree" + (i + 1)), 45f + 90f * i, 20f).With<MeshRenderer>().With<CameraFacingBillboard>();
@@ -181,8 +174,10 @@ namespace Example
 				inGame(pause.gameObject, tipo);
 			foreach (BotonesInGame.TipoBoton tipo in new[] { BotonesInGame.TipoBoton.RETRY, BotonesInGame.TipoBoton.NEXT, BotonesInGame.TipoBoton.MAIN_MENU })
 				inGame(endPanel, tipo);
-			Button("Facebook Button", endPanel).With<UIImageButton>().With<BotonFacebook>(b => b.isEndRace = true);
-			Button("Twiter Button", endPanel).With<UIImageButton>().With<BotonTwitter>(b => b.isEndRace = true);
+			GameObject posted = O("PostedPanel", endPanel, active: false).With<UIPanel>();
+			Label("FacebookMsgLabel", posted);
+			Button("Facebook Button", endPanel).With<UIImageButton>().With<BotonFacebook>(b => { b.isEndRace = true; b.onPostPanel = posted; });
+			Button("Twiter Button", endPanel).With<UIImageButton>().With<BotonTwitter>(b => { b.isEndRace = true; b.onPostPanel = posted; b.image = new Texture2D(256, 256) { name = "kartoon-share" }; });
 			O("BackButton", hud).With<AndroidBackButton>(b => { b.tipo = AndroidBackButton.TipoAccion.POPUP_PAUSE; b.pnlPause = pause; });
 			return layout;
 		}
