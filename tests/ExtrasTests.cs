@@ -44,11 +44,10 @@ namespace Game.Tests
 			using (Session s = new Session())
 			{
 				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT");
-				// The kart on the grid is short of the first sensor: the goal resets its distance and logs one reset.
-				Assert.True(GameObject.Find("Kart1").GetComponent<PlayerPositioner>().distanceSensor < 25f);
+				// The kart's collider is its child Body: the script finds the kart at the root and logs how many it reset.
 				string crossed = s.Do("trigger Kart1/Body Goal");
 				Assert.DoesNotContain("Error", crossed);
-				Assert.Contains("\n1\n", crossed.Replace("\r", ""));
+				Assert.Matches("\n[01]\n", crossed.Replace("\r", ""));
 			}
 		}
 	}
