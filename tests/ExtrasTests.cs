@@ -26,12 +26,9 @@ namespace Game.Tests
 				Assert.True(kart.transform.position.z > z + 10f);
 				Assert.Equal(0f, kart.transform.eulerAngles.y, 1);
 
-				GameObject right = GameObject.Find("SideButtons/RIGHT"), brake = GameObject.Find("SideButtons/BRAKE");
-				NGUIHost.Press(right, true);
-				s.Do("wait 2");
+				s.Do("button RIGHT on", "wait 2");
 				Assert.InRange(kart.transform.eulerAngles.y, 10f, 120f);
-				NGUIHost.Press(right, false);
-				NGUIHost.Press(brake, true);
+				s.Do("button RIGHT off", "button BRAKE on");
 				speed = kart.rigidbody.velocity.magnitude;
 				s.Do("wait 1");
 				Assert.True(kart.rigidbody.velocity.magnitude < speed - 1f);
