@@ -1,0 +1,51 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ExtrasTests
+	{
+		const string Wheels = "frontLeftWheel=WheelFL frontRightWheel=WheelFR backLeftWheel=WheelBL backRightWheel=WheelBR";
+
+		[Fact]
+		public void PlayerControllerFinal4DrivesThePlayersKartFromTheSideButtons()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "wait 5");
+				GameObject kart = GameObject.Find("Kart1");
+				string added = s.Do("enable Kart1 PlayerControllerFinal1 off", "add Kart1 PlayerControllerFinal4 centerOfMass=Body " + Wheels);
+				Assert.DoesNotContain("Error", added);
+				Assert.DoesNotContain("cannot set", added);
+				Assert.False(kart.GetComponent<PlayerControllerFinal1>().enabled);
+
+				// Side buttons, the default control type: full throttle while BRAKE is not held.
+				float z = kart.transform.position.z, speed = kart.rigidbody.velocity.magnitude;
+				s.Do("wait 2");
+				Assert.True(kart.rigidbody.velocity.magnitude > speed + 2f);
+				Assert.True(kart.transform.position.z > z + 10f);
+				Assert.Equal(0f, kart.transform.eulerAngles.y, 1);
+
+				s.Do("button RIGHT on", "wait 2");
+				Assert.InRange(kart.transform.eulerAngles.y, 10f, 120f);
+				s.Do("button RIGHT off", "button BRAKE on");
+				speed = kart.rigidbody.velocity.magnitude;
+				s.Do("wait 1");
+				Assert.True(kart.rigidbody.velocity.magnitude < speed - 1f);
+			}
+		}
+
+		[Fact]
+		public void FixStartPositionOnTheGoalTakesTheKartFromItsBody()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT");
+				// The kart's collider is its child Body: the script finds the kart at the root and logs how many it reset.
+				string crossed = s.Do("trigger Kart1/Body Goal");
+				Assert.DoesNotContain("Error", crossed);
+				Assert.Matches("\n[01]\n", crossed.Replace("\r", ""));
+			}
+		}
+	}
+}
