@@ -112,6 +112,7 @@ namespace UnityEngine
 			pendingLevel = -1; fixedAccumulator = 0f; quitRequested = false; buildDepth = 0;
 			Time.Reset();
 			Input.Reset();
+			Random.seed = 0;
 			Network.Reset();
 			PlayerPrefs.Reload();
 			Application.loadedLevel = -1;
