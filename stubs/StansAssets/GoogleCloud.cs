@@ -88,11 +88,16 @@ public abstract class CloudStateStore<T> : Singletone<T> where T : MonoBehaviour
 			Conflict(stateKey, data);
 			return;
 		}
+		Store(stateKey, data, "updated", "state_updated");
+	}
+
+	// Writes the slot as this device's newest copy and answers with the event.
+	void Store(int stateKey, byte[] data, string done, string eventName) {
 		Write(stateKey, data);
 		PlayerPrefs.SetInt(SeenKey(stateKey), ServerVersion(stateKey));
-		GoogleCloudResult r = new GoogleCloudResult(GP_BrioResponseCode.RESULT_OK, "state " + stateKey + " updated", stateKey);
+		GoogleCloudResult r = new GoogleCloudResult(GP_BrioResponseCode.RESULT_OK, "state " + stateKey + " " + done, stateKey);
 		r.stateData = data;
-		dispatchNextFrame("state_updated", r);
+		dispatchNextFrame(eventName, r);
 	}
 
 	// Writes the merged data when resolvedVersion is still the server's version; otherwise the server
@@ -103,11 +108,7 @@ public abstract class CloudStateStore<T> : Singletone<T> where T : MonoBehaviour
 			Conflict(stateKey, resolvedData);
 			return;
 		}
-		Write(stateKey, resolvedData);
-		PlayerPrefs.SetInt(SeenKey(stateKey), ServerVersion(stateKey));
-		GoogleCloudResult r = new GoogleCloudResult(GP_BrioResponseCode.RESULT_OK, "state " + stateKey + " resolved", stateKey);
-		r.stateData = resolvedData;
-		dispatchNextFrame("state_resolved", r);
+		Store(stateKey, resolvedData, "resolved", "state_resolved");
 	}
 
 	public void deleteState(int stateKey) {

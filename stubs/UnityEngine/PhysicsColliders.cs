@@ -39,24 +39,28 @@ namespace UnityEngine
 
 		Bounds MeasureBounds()
 		{
-			Transform t = transform;
-			Quaternion r = t.rotation;
-			Vector3 s = t.lossyScale;
-			Vector3 center, size;
-			LocalBox(out center, out size);
-			Vector3 middle = t.position + r * Vector3.Scale(s, center);
-			if (IsBall)
-			{
-				float k = Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(middle, size * k);
-			}
-			Vector3 h = Vector3.Scale(size * 0.5f, s);
+			Vector3 middle, h;
+			Quaternion r;
+			WorldBox(out middle, out r, out h);
+			if (IsBall) return new Bounds(middle, h * 2f);
 			Vector3 ax = r * new Vector3(h.x, 0f, 0f), ay = r * new Vector3(0f, h.y, 0f), az = r * new Vector3(0f, 0f, h.z);
 			Vector3 extents = new Vector3(
 				Mathf.Abs(ax.x) + Mathf.Abs(ay.x) + Mathf.Abs(az.x),
 				Mathf.Abs(ax.y) + Mathf.Abs(ay.y) + Mathf.Abs(az.y),
 				Mathf.Abs(ax.z) + Mathf.Abs(ay.z) + Mathf.Abs(az.z));
 			return new Bounds(middle, extents * 2f);
+		}
+
+		// The collider's own box (a ball's cube) in the world: its middle, its turn and its half size.
+		void WorldBox(out Vector3 middle, out Quaternion r, out Vector3 h)
+		{
+			Transform t = transform;
+			r = t.rotation;
+			Vector3 s = t.lossyScale;
+			Vector3 center, size;
+			LocalBox(out center, out size);
+			middle = t.position + r * Vector3.Scale(s, center);
+			h = IsBall ? size * (0.5f * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)))) : Vector3.Scale(size * 0.5f, s);
 		}
 
 		void RememberPose()
@@ -109,13 +113,9 @@ namespace UnityEngine
 		// The eight corners of the collider's own box (a ball's cube) in the world, turned with its transform.
 		internal Vector3[] WorldCorners()
 		{
-			Transform t = transform;
-			Quaternion r = t.rotation;
-			Vector3 s = t.lossyScale;
-			Vector3 center, size;
-			LocalBox(out center, out size);
-			Vector3 middle = t.position + r * Vector3.Scale(s, center);
-			Vector3 h = IsBall ? size * (0.5f * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)))) : Vector3.Scale(size * 0.5f, s);
+			Vector3 middle, h;
+			Quaternion r;
+			WorldBox(out middle, out r, out h);
 			Vector3[] corners = new Vector3[8];
 			int i = 0;
 			for (int x = -1; x <= 1; x += 2)
