@@ -96,7 +96,7 @@ namespace Example
 					.transform.Find("Background").GetComponent<UISprite>().spriteName = "boton-" + tipo.ToString().ToLower();
 			O("BackButton", root).With<AndroidBackButton>(b => { b.tipo = AndroidBackButton.TipoAccion.QUIT; b.loadingMsg = loading; });
 			Button("GooglePlayButton", root).With<UIImageButton>().With<BotonGooglePlay>().transform.Find("Background").GetComponent<UISprite>().spriteName = "Google-Play";
-			Button("GoogleCloudButton", root).With<UIImageButton>().With<BotonGoogleCloud>().transform.Find("Background").GetComponent<UISprite>().spriteName = "GGcloud";
+			Button("GoogleCloudButton", root).With<UIImageButton>().With<BotonGoogleCloud>().transform.Find("Background").GetComponent<UISprite>().spriteName = "GGcloudOFF";
 			O("AdPositionChanger", root).With<AdPositionChanger>(a => a.tipo = GADBannerSize.SMART_BANNER);
 		}
 	}

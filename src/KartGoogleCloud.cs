@@ -541,6 +541,7 @@ public class KartGoogleCloud : Singletone<KartGoogleCloud>{
 			
 		if(result.response == GP_BrioResponseCode.RESULT_OK) {				
 			Debug.Log("OnStateLoaded: OK. Cargados datos de la nube");
+			isSincronized = true;
 
 			// Only a successful load goes through the newer-wins comparison. On error, local data
 			// is left untouched.
@@ -561,6 +562,7 @@ public class KartGoogleCloud : Singletone<KartGoogleCloud>{
 		
 		if(result.response == GP_BrioResponseCode.RESULT_OK) {				
 			Debug.Log("OnStateUpdated OK: Resincronizando oro offline.");
+			isSincronized = true;
 			
 			// After a successful save, all current gold is in the cloud, so it becomes the
 			// baseline for the next conflict merge.

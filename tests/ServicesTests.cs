@@ -51,6 +51,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CloudButtonShowsTheFinishedSyncAndATapThenLoadsNothing()
+		{
+			using (Session s = new Session())
+			{
+				Assert.Contains("sprite UI Root/GoogleCloudButton/Background: GGcloudOFF", s.Do("show"));
+				Assert.Contains("sprite UI Root/GoogleCloudButton/Background: GGcloud\n", s.Do("wait 7.5", "show").Replace("\r", ""));
+				string tapped = s.Do("press GoogleCloudButton", "wait 2.5", "show").Replace("\r", "");
+				Assert.DoesNotContain("Intentado leer de GoogleCloud", tapped);
+				Assert.Contains("sprite UI Root/GoogleCloudButton/Background: GGcloud\n", tapped);
+			}
+		}
+
+		[Fact]
 		public void ShareOnBothNetworksPostsTheTextAndReportsTheSocialAchievement()
 		{
 			// A run starts signed out of both networks (their managers keep it in statics).
