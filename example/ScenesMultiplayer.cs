@@ -42,7 +42,7 @@ namespace Example
 			return row;
 		}
 
-		/// <summary>Scene 10: the Photon lobby (create a room, list and join rooms) and MainMenuVik's OnGUI lobby.</summary>
+		/// <summary>Scene 10: the Photon lobby (pick the room's track, kart and driver on their screens, create a room, list and join rooms).</summary>
 		static void Lobby()
 		{
 			if (roomRow == null) roomRow = Engine.Asset(RoomRow);
@@ -62,6 +62,9 @@ namespace Example
 			Field("RoomName", create).With<ServerNameInput>();
 			Field("Laps", create).With<LapsNumberInput>();
 			Field("MinUsers", create).With<MinUsersInput>();
+			Button("TRACK", create).With<LoadLevelOnClick>(l => l.levelName = "SelectTrackChampion");
+			Button("KART", create).With<LoadLevelOnClick>(l => l.levelName = "SelectKart");
+			Button("CHARACTER", create).With<LoadLevelOnClick>(l => l.levelName = "SelectCharacter");
 			GameObject minButtons = O("MinUsersButtons", create);
 			for (int n = 2; n <= 8; n += 2)
 				Label("Label", Button("Min" + n, minButtons).With<MinUsersButtons>(b => b.minNumUsers = n), n.ToString());
@@ -77,7 +80,6 @@ namespace Example
 			O("IOSBackButton", root).With<IOSBackButtonMenuMP>(b => { b.Panel_Multiplayer = multi; b.Panel_Create = create; b.Panel_Join = join; b.loadingMsg = loading; });
 			O("BackButton", root).With<AndroidBackButton>(b => { b.tipo = AndroidBackButton.TipoAccion.MENU_PPAL; b.loadingMsg = loading; });
 			O("_PhotonMngr").With<PhotonManager>(p => { p.PopupLostConnection = lost; p.PopupJoinRandomFailed = randomFailed; });
-			O("_MainMenuVik").With<MainMenuVik>(v => v.enableButtons = root.GetComponentsInChildren<UIButton>());
 		}
 
 		/// <summary>A scene PhotonView (owned by the master) with its ID.</summary>

@@ -47,5 +47,19 @@ namespace Game.Tests
 				Assert.Matches("\n[01]\n", crossed.Replace("\r", ""));
 			}
 		}
+
+		[Fact]
+		public void JoiningRoomThatDoesNotExistShowsError()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "add UI\\ Root MainMenuVik", "type RoomName nothere", "press Join Room");
+				Assert.Contains("lblError: ...no room available..", s.Do("show"));
+				s.Do("wait 2.5", "gui JOIN ROOM: = nothere", "gui GO", "frames 1");
+				Assert.Contains("lblError: room does not exist or is full.", s.Do("show"));
+				Assert.Null(PhotonNetwork.room);
+				Assert.Equal(Singleton.SCENE_MENU_MULTIPLAYER, Application.loadedLevel);
+			}
+		}
 	}
 }

@@ -30,16 +30,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void JoiningRoomThatDoesNotExistShowsError()
+		public void TrackKartAndDriverPickedFromTheLobbyReachTheRoomAndItsRace()
 		{
 			using (Session s = new Session())
 			{
-				s.Do("press MULTIPLAYER", "type RoomName nothere", "press Join Room");
-				Assert.Contains("lblError: ...no room available..", s.Do("show"));
-				s.Do("wait 2.5", "gui JOIN ROOM: = nothere", "gui GO", "frames 1");
-				Assert.Contains("lblError: room does not exist or is full.", s.Do("show"));
-				Assert.Null(PhotonNetwork.room);
-				Assert.Equal(Singleton.SCENE_MENU_MULTIPLAYER, Application.loadedLevel);
+				string played = s.Do("press MULTIPLAYER", "press TRACK", "press Cake Paradise", "press KART", "press RIGHT", "press RIGHT", "press DOWN", "press NEXT",
+					"press CHARACTER", "press RIGHT", "press NEXT", "press Create Room");
+				Assert.DoesNotContain("Exception", played);
+				Assert.Equal("Track3_MP", PhotonNetwork.room.customProperties["l"]);
+				Assert.Equal("Track3_MP", Application.loadedLevelName);
+				GameObject kart = Race().PlayerCar;
+				Assert.Equal("Kart3", kart.GetComponent<InfoCar>().nameCar);
+				Assert.True(kart.transform.Find("SKIN_2").renderer.enabled && !kart.transform.Find("SKIN_1").renderer.enabled);
+				Assert.StartsWith("Character2_Skin1_MP", kart.GetComponentInChildren<CharacterAnimMPScript>().name);
 			}
 		}
 
