@@ -75,13 +75,23 @@ namespace Example
 					Frames(2);
 					break;
 				case "axis":
-					Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+					// A finger on an EasyJoystick (x, and y if given) or else an input axis held.
+					float[] xy = Numbers(words.Skip(2), 2);
+					GameObject stick = GameObject.Find(words[1]);
+					if (stick != null && stick.GetComponent<EasyJoystick>() != null) stick.GetComponent<EasyJoystick>().HostSetAxis(new Vector2(xy[0], xy[1]));
+					else Input.SetAxis(words[1], xy[0]);
 					break;
 				case "button":
-					// A finger held on an NGUI button (a side button, FIRE...) or else an input button held.
+					// A finger held on an EasyButton, on an NGUI button (a side button, FIRE...), or else an input button held.
 					GameObject held = GameObject.Find(words[1]);
-					if (held != null && held.GetComponent<Collider>() != null) NGUIHost.Press(held, words[2] == "on");
+					if (held != null && held.GetComponent<EasyButton>() != null) held.GetComponent<EasyButton>().HostSetPressed(words[2] == "on");
+					else if (held != null && held.GetComponent<Collider>() != null) NGUIHost.Press(held, words[2] == "on");
 					else Input.SetButton(words[1], words[2] == "on");
+					break;
+				case "tilt":
+					// The phone's tilt as its accelerometer reads it, in g: X (right +), Y, Z; missing ones are 0.
+					float[] g = Numbers(words.Skip(1), 3);
+					Input.acceleration = new Vector3(g[0], g[1], g[2]);
 					break;
 				case "wait":
 					Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime));
@@ -115,7 +125,7 @@ namespace Example
 					Frames(2);
 					break;
 				case "answer":
-					if (!RateUsHost.Answer(rest)) output.WriteLine("no open dialog");
+					if (!RateUsHost.Answer(rest)) output.WriteLine(RateUsHost.IsOpen ? "no answer " + rest + ": rated, remind or declined" : "no open dialog");
 					Frames(2);
 					break;
 				default:
@@ -144,10 +154,22 @@ namespace Example
 			Vector3 was = mover.transform.position;
 			mover.transform.position = trigger.transform.position;
 			// Two fixed steps on it, as a kart driving through gets: OnTriggerEnter, then OnTriggerStay.
-			float step = Time.fixedTime;
-			for (int i = 0; i < 10 && Time.fixedTime < step + 1.5f * Time.fixedDeltaTime; i++) Engine.Frame();
+			FixedSteps(2);
 			if (mover) mover.transform.position = was;
-			Frames(1);
+			// One step off it (OnTriggerExit): a frame of 1/60 s may hold no step of 0.02 s.
+			FixedSteps(1);
+		}
+
+		static void FixedSteps(int n)
+		{
+			float step = Time.fixedTime;
+			for (int i = 0; i < 10 && Time.fixedTime < step + (n - 0.5f) * Time.fixedDeltaTime; i++) Engine.Frame();
+		}
+
+		// The first n numbers of the words, 0 for each missing one.
+		static float[] Numbers(IEnumerable<string> words, int n)
+		{
+			return words.Select(w => float.Parse(w, CultureInfo.InvariantCulture)).Concat(new float[n]).Take(n).ToArray();
 		}
 
 		// The words after a command; a backslash keeps a space inside a name (UI\ Root).

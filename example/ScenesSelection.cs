@@ -118,7 +118,7 @@ namespace Example
 		{
 			GameObject loading; GameObject root = Screen(out loading);
 			GameObject noGas = Panel("NotEnoughGasPanel", root, "Not enough gas!");
-			GameObject reload = Panel("ReloadGasPanel", root, "The tank refills over time, or reload it for " + Singletone<InAppShop>.instance.reloadGasPrice + " gold in the shop");
+			GameObject reload = Panel("ReloadGasPanel", root, "The tank refills one unit every " + Singletone<InAppShop>.instance.gasRechargeTime + " minutes");
 			GameObject shop = Panel("GoToShopPanel", root, "Get more gold in the shop to reload the tank");
 			NotGasButtons(reload, loading, BotonNotGasCharacter.TipoBoton.SHOP, BotonNotGasCharacter.TipoBoton.MAINMENU, BotonNotGasCharacter.TipoBoton.CLOSE);
 			NotGasButtons(shop, loading, BotonNotGasCharacter.TipoBoton.SHOP, BotonNotGasCharacter.TipoBoton.MAINMENU, BotonNotGasCharacter.TipoBoton.CLOSE);

@@ -48,6 +48,23 @@ namespace Game.Tests
 			}
 		}
 
+		[Theory]
+		[InlineData("ACELEROMETER", "tilt 0.5 0 -0.8", "tilt -0.5 0 -0.8")]
+		[InlineData("WHEEL", "axis Joystick 1", "axis Joystick -1")]
+		public void KartTurnsToTheSideTheChosenControlsSay(string controls, string right, string left)
+		{
+			using (Session s = new Session())
+			{
+				// The input is held from the countdown on: the kart drives a second after the green, then turns the other way.
+				s.Do("press OPTIONS", "press " + controls, "press MAIN_MENU", "press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", right, "wait 5");
+				Transform kart = GameObject.Find("Kart1").transform;
+				float heading = kart.eulerAngles.y;
+				Assert.InRange(heading, 10f, 120f);
+				s.Do(left, "wait 1");
+				Assert.True(Mathf.DeltaAngle(heading, kart.eulerAngles.y) < -10f, "heading " + heading + " to " + kart.eulerAngles.y);
+			}
+		}
+
 		// A one-lap race driven round by the player: over the line after the green, past the twelve sensors, over the line.
 		static string DriveOneLap(Session s, params string[] menus)
 		{
