@@ -109,7 +109,11 @@ namespace Example
 			if (networkPrefabs) return;
 			networkPrefabs = true;
 			foreach (GameObject kart in Karts())
-				Net(NetCopy<KartWeapon>(kart)).With<NetworkKart>().With<NetworkRigidbody>().With<KartWeaponMP>();
+			{
+				GameObject copy = Net(NetCopy<KartWeapon>(kart)).With<NetworkKart>().With<NetworkRigidbody>().With<KartWeaponMP>();
+				// Off on the network prefab: InfoCar switches them on for the player's own kart, so a remote copy neither drives itself nor draws.
+				copy.Get<AICarv3>().enabled = copy.Get<PlayerControllerFinal1>().enabled = copy.Get<GUIPlayer>().enabled = false;
+			}
 			foreach (GameObject driver in Characters(1).Concat(Characters(2)))
 			{
 				GameObject copy = Net(NetCopy<CharacterAnimScript>(driver));

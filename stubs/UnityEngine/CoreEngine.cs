@@ -516,6 +516,8 @@ namespace UnityEngine
 			bool stub = IsStub(src.GetType());
 			foreach (FieldInfo f in Fields(src.GetType(), typeof(Component)))
 				if (stub || Serialized(f)) f.SetValue(dst, CloneValue(f.GetValue(src), map, false));
+			// A script keeps its checkbox, as in Unity: one switched off on the prefab is off in the clone.
+			if (src is Behaviour) ((Behaviour)dst).enabled = ((Behaviour)src).enabled;
 		}
 
 		static object CloneValue(object v, Dictionary<object, object> map, bool copyObject)
