@@ -111,6 +111,7 @@ namespace Example
 					foreach (string l in PlayerPrefs.Lines()) output.WriteLine(l);
 					break;
 				case "peer":
+					if (words.Length > 2) { PeerDrives(words[1], words[2]); break; }
 					PhotonHost.AddPeer(rest.Length > 0 ? rest : "Peer");
 					Frames(2);
 					break;
@@ -148,6 +149,15 @@ namespace Example
 			for (int i = 0; i < 10 && Time.fixedTime < step + 1.5f * Time.fixedDeltaTime; i++) Engine.Frame();
 			if (mover) mover.transform.position = was;
 			Frames(1);
+		}
+
+		// peer NAME OBJECT: from now on the peer's client writes that object's place as its kart's.
+		void PeerDrives(string name, string place)
+		{
+			GameObject kart = Find(name), to = Find(place);
+			PhotonView view = kart != null ? kart.GetPhotonView() : null;
+			if (view == null || view.isMine || to == null) { output.WriteLine(to == null ? "no active object " + place : "no peer's kart " + name); return; }
+			Scenes.PeerDrives(kart, to.transform);
 		}
 
 		// The words after a command; a backslash keeps a space inside a name (UI\ Root).

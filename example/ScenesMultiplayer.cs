@@ -22,6 +22,7 @@ namespace Example
 				int track = n;
 				Engine.RegisterScene(FirstTrackScene + 7 + track, "Track" + track + "_MP", () => TrackMP(track));
 			}
+			PhotonHost.peerLoadedLevel = PeerOnTrack;
 		}
 
 		/// <summary>A UIInput field with the label that shows its text.</summary>
@@ -119,6 +120,25 @@ namespace Example
 				GameObject copy = Net(NetCopy<CharacterAnimScript>(driver));
 				copy.With<CharacterAnimMPScript>(c => c.HandBone = copy.transform.Find("HandBone")).With<NetworkDriver>();
 			}
+		}
+
+		/// <summary>
+		/// A peer's client on the room's track, as its StartLevelMP does there: its kart (picked by its actor number) on
+		/// its grid slot with its name and a skin, its driver with the kart's view ID and the slot's rotation, and the
+		/// kart's place written from the grid.
+		/// </summary>
+		static void PeerOnTrack(PhotonPlayer peer)
+		{
+			Transform slot = GameObject.FindWithTag("TrackLogic").GetComponent<StartLevelMP>().positions[System.Array.IndexOf(PhotonNetwork.playerList, peer)];
+			GameObject kart = PhotonHost.PeerInstantiate(peer, Karts()[peer.ID % Karts().Length].name + "_MP", slot.position, slot.rotation, new object[] { peer.name, peer.ID % 3 + 1 });
+			PhotonHost.PeerInstantiate(peer, Characters(1)[peer.ID % CharacterNames1.Length].name + "_MP", Vector3.zero, Quaternion.identity, new object[] { kart.GetPhotonView().viewID, slot.localRotation });
+			PeerDrives(kart, slot);
+		}
+
+		/// <summary>The peer's client writes its kart's place as NetworkRigidbody writes it: position, velocity, rotation, spin.</summary>
+		public static void PeerDrives(GameObject kart, Transform place)
+		{
+			PhotonHost.PeerWrites(kart.GetPhotonView(), place.position, Vector3.zero, place.rotation, Vector3.zero);
 		}
 
 		static GameObject Effect(string name, float seconds)

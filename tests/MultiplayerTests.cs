@@ -67,6 +67,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PeerKartThatLeadsPutsPlayerSecond()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "type UserName Ana", "press Min2", "press Create Room", "frames 3", "peer Bruno");
+				Assert.False(GameObject.Find("Bruno").GetPhotonView().isMine);
+				Assert.Contains("LbPosition: 2/2", s.Do("peer Bruno Goal", "wait 0.3", "show"));
+			}
+		}
+
+		[Fact]
 		public void FinishedMultiplayerRaceGivesItsRewardThenLeavesToMenu()
 		{
 			using (Session s = new Session())

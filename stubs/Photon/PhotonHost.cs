@@ -1,5 +1,6 @@
 // Stand-in for the Photon server (rooms, actors, the way answers and events come back to the client), kept in this
-// process, plus the hooks the host (example/) uses: RegisterPrefab, AddPeer, RemovePeer, Tick, LastSent, Reset.
+// process, plus the hooks the host (example/) uses: RegisterPrefab, AddPeer, RemovePeer, Tick, LastSent, Reset, and the
+// peer's client as the host plays it: peerLoadedLevel, PeerInstantiate, PeerWrites.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -16,6 +17,7 @@ public static class PhotonHost
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 	static readonly Dictionary<int, object[]> instantiationData = new Dictionary<int, object[]>();
 	static readonly Queue<Action> incoming = new Queue<Action>();   // answers and events on their way to the client
+	static readonly Dictionary<int, object[]> peerWrites = new Dictionary<int, object[]>();   // by view ID: what a peer's client writes
 	static Room localServerRoom;   // the room the server has this client in
 	static int lastTickFrame = -1;
 	static double nextSerializeTime;
@@ -31,8 +33,8 @@ public static class PhotonHost
 
 	/// <summary>
 	/// A second player joins this client's current room (the host's `peer` command): playerCount rises, the peer is in
-	/// playerList and otherPlayers, and OnPhotonPlayerConnected(peer) is sent. Answers null when not in a room, or when
-	/// the server would turn the peer away (room closed or full).
+	/// playerList and otherPlayers, OnPhotonPlayerConnected(peer) is sent, then what its client does on the room's level
+	/// (peerLoadedLevel). Answers null when not in a room, or when the server would turn the peer away (room closed or full).
 	/// </summary>
 	public static PhotonPlayer AddPeer(string name)
 	{
@@ -51,8 +53,25 @@ public static class PhotonHost
 		room.AddPlayer(peer);
 		Debug.Log("Photon: peer " + peer + " joined " + room);
 		Post(delegate { SendMonoMessage("OnPhotonPlayerConnected", peer); });
+		// The peer's client loads the room's level; what it instantiates there reaches this client once its queue runs.
+		Post(delegate { if (peerLoadedLevel != null && room.players.Contains(peer)) peerLoadedLevel(peer); });
 		DispatchIncoming();
 		return peer;
+	}
+
+	/// <summary>What a peer's client does once it has loaded the room's level, played by the host (PeerInstantiate, PeerWrites).</summary>
+	public static Action<PhotonPlayer> peerLoadedLevel;
+
+	/// <summary>A peer's PhotonNetwork.Instantiate as it arrives here: a remote copy owned by the peer (isMine false), OnPhotonInstantiate sent.</summary>
+	public static GameObject PeerInstantiate(PhotonPlayer peer, string prefabName, Vector3 position, Quaternion rotation, object[] data)
+	{
+		return PhotonNetwork.Instantiate(peer, prefabName, position, rotation, 0, data);
+	}
+
+	/// <summary>What the peer's client writes for its view from now on: the remote copy reads it in OnPhotonSerializeView on each send tick.</summary>
+	public static void PeerWrites(PhotonView view, params object[] values)
+	{
+		peerWrites[view.viewID] = values;
 	}
 
 	/// <summary>The peer of that name leaves the current room: OnPhotonPlayerDisconnected(peer), then OnMasterClientSwitched if it was master.</summary>
@@ -86,8 +105,9 @@ public static class PhotonHost
 
 	/// <summary>
 	/// One network frame: delivers the answers and events that arrived (while isMessageQueueRunning), then, on each send
-	/// tick (sendRateOnSerialize per second), has every owned view write OnPhotonSerializeView. Runs at most once a
-	/// frame; a hidden "PhotonMono" object calls it from Update, and the host may call it too.
+	/// tick (sendRateOnSerialize per second), has every owned view write OnPhotonSerializeView and each peer's view read
+	/// there what its client writes (PeerWrites). Runs at most once a frame; a hidden "PhotonMono" object calls it from
+	/// Update, and the host may call it too.
 	/// </summary>
 	public static void Tick()
 	{
@@ -110,6 +130,7 @@ public static class PhotonHost
 		rooms.Clear();
 		instantiationData.Clear();
 		incoming.Clear();
+		peerWrites.Clear();
 		localServerRoom = null;
 		lastTickFrame = -1;
 		nextSerializeTime = 0;
@@ -239,8 +260,10 @@ public static class PhotonHost
 		nextSerializeTime = now + 1.0 / PhotonNetwork.sendRateOnSerialize;
 		foreach (PhotonView view in PhotonView.AllRegistered())
 		{
-			if (view == null || !view.isMine || !view.gameObject.activeInHierarchy) continue;
-			view.SerializeOut();
+			object[] written;
+			if (view == null || !view.gameObject.activeInHierarchy) continue;
+			if (view.isMine) view.SerializeOut();
+			else if (peerWrites.TryGetValue(view.viewID, out written)) view.SerializeIn(written);
 		}
 	}
 

@@ -146,10 +146,13 @@ public static class PhotonNetwork
 		}
 	}
 
-	/// <summary>The server's clock in seconds. The server is in this process, so it is this process's clock.</summary>
+	/// <summary>
+	/// The server's clock in seconds: as in PUN, its uptime, which began before this client started. The server is in
+	/// this process, so it is this process's clock plus the hour it ran before.
+	/// </summary>
 	public static double time
 	{
-		get { return Time.realtimeSinceStartup; }
+		get { return 3600.0 + Time.realtimeSinceStartup; }
 	}
 
 	// ---- connection ----
@@ -320,6 +323,12 @@ public static class PhotonNetwork
 	/// <summary>Clones the prefab the host registered under that name; its views get new IDs owned by this player.</summary>
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
 	{
+		return Instantiate(localPlayer, prefabName, position, rotation, group, data);
+	}
+
+	/// <summary>The owner's Instantiate as it arrives here: this player's own, or a peer's remote copy (PhotonHost.PeerInstantiate).</summary>
+	internal static GameObject Instantiate(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
+	{
 		if (!connected || currentRoom == null)
 		{
 			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current connectionState: " + state);
@@ -341,7 +350,7 @@ public static class PhotonNetwork
 		int[] ids = new int[templateViews.Length];
 		for (int i = 0; i < ids.Length; i++)
 		{
-			ids[i] = AllocateViewID(localPlayer.ID, ids, i);
+			ids[i] = AllocateViewID(owner.ID, ids, i);
 			if (ids[i] == 0) return null;
 		}
 		int instantiationId = ids[0];
@@ -381,7 +390,7 @@ public static class PhotonNetwork
 
 		PhotonView[] views = go.GetComponentsInChildren<PhotonView>(true);
 		foreach (PhotonView v in views) v.Register();
-		go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(localPlayer, time, views.Length > 0 ? views[0] : null), SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(owner, time, views.Length > 0 ? views[0] : null), SendMessageOptions.DontRequireReceiver);
 		return go;
 	}
 

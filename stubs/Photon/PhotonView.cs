@@ -371,7 +371,18 @@ public class PhotonView : UnityEngine.MonoBehaviour
 	internal void SerializeOut()
 	{
 		PhotonStream stream = new PhotonStream(true, null);
-		PhotonMessageInfo info = new PhotonMessageInfo(PhotonNetwork.player, PhotonNetwork.time, this);
+		if (Serialize(stream, PhotonNetwork.player)) lastSent = stream.ToArray();
+	}
+
+	/// <summary>A remote copy on a send tick of its owner: the same scripts read what the owner's client wrote.</summary>
+	internal void SerializeIn(object[] received)
+	{
+		Serialize(new PhotonStream(false, received), owner);
+	}
+
+	bool Serialize(PhotonStream stream, PhotonPlayer sender)
+	{
+		PhotonMessageInfo info = new PhotonMessageInfo(sender, PhotonNetwork.time, this);
 		bool anyWriter = false;
 		if (observed != null)
 		{
@@ -393,7 +404,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 				CallSerialize(method, script, stream, info);
 			}
 		}
-		if (anyWriter) lastSent = stream.ToArray();
+		return anyWriter;
 	}
 
 	/// <summary>As a Unity message: an exception in one script is logged and the tick goes on.</summary>
