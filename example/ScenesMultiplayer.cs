@@ -116,6 +116,8 @@ namespace Example
 				GameObject copy = Net(NetCopy<KartWeapon>(kart)).With<NetworkKart>().With<NetworkRigidbody>().With<KartWeaponMP>();
 				// Off on the network prefab: InfoCar switches them on for the player's own kart, so a remote copy neither drives itself nor draws.
 				copy.Get<AICarv3>().enabled = copy.Get<PlayerControllerFinal1>().enabled = copy.Get<GUIPlayer>().enabled = false;
+				// The skins are on: the network scripts show one by switching their renderers.
+				for (int s = 1; s <= 3; s++) copy.transform.Find("SKIN_" + s).gameObject.SetActive(true);
 			}
 			foreach (GameObject driver in Characters(1).Concat(Characters(2)))
 			{

@@ -41,7 +41,7 @@ namespace Game.Tests
 				Assert.Equal("Track3_MP", Application.loadedLevelName);
 				GameObject kart = Race().PlayerCar;
 				Assert.Equal("Kart3", kart.GetComponent<InfoCar>().nameCar);
-				Assert.True(kart.transform.Find("SKIN_2").renderer.enabled && !kart.transform.Find("SKIN_1").renderer.enabled);
+				Assert.True(kart.transform.Find("SKIN_2").renderer.isVisible && !kart.transform.Find("SKIN_1").renderer.isVisible);
 				Assert.StartsWith("Character2_Skin1_MP", kart.GetComponentInChildren<CharacterAnimMPScript>().name);
 			}
 		}
