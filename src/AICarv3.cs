@@ -538,6 +538,9 @@ public class AICarv3 : MonoBehaviour {
 			localVelocity.x = 0;
 			localVelocity.z = Mathf.MoveTowards(localVelocity.z, targetSpeed / 3.6f, targetSpeed / 3.6f * Time.deltaTime);
 			rigidbody.velocity = transform.TransformDirection(localVelocity);
+			// Las ruedas vuelven al frente: tras el aceite seguirían giradas y el kart giraria con ellas.
+			frontLeftWheel.transform.localEulerAngles = Vector3.zero;
+			frontRightWheel.transform.localEulerAngles = Vector3.zero;
 			return;
 		}
 		

@@ -48,6 +48,24 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void ARaceKartSpunOnOilDrivesOnRoundItsWaypointsAndFinishesItsLap()
+		{
+			using (Session s = new Session())
+			{
+				Singleton.GetInstance().numberOfLaps = 1;
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "wait 5");
+				GameObject kart = GameObject.FindWithTag("TrackLogic").GetComponent<StartLevel>().carsAI[0];
+				PlayerPositioner place = kart.GetComponent<PlayerPositioner>();
+				for (int i = 0; i < 40 && place.nsensors < 10; i++) s.Do("wait 0.5");
+
+				// Oil past the tenth sensor: the kart spins, then has two sensors and the goal ahead.
+				s.Do("trigger " + kart.name + " T_OilTest");
+				for (int i = 0; i < 16 && place.lap < 2; i++) s.Do("wait 0.5");
+				Assert.Equal(2, place.lap);
+			}
+		}
+
 		// A one-lap race driven round by the player: over the line after the green, past the twelve sensors, over the line.
 		static string DriveOneLap(Session s, params string[] menus)
 		{
