@@ -228,7 +228,7 @@ namespace Example
 				})
 				.With<PlayerControllerFinal1>(p =>
 				{
-					p.maxSpeed = 60f + 80f * KartBars[i, 0]; p.acceleration = 60f + 50f * KartBars[i, 1]; p.controlCar = 2f + 2f * KartBars[i, 3];
+					p.maxSpeed = 100f + 150f * KartBars[i, 0]; p.acceleration = 60f + 50f * KartBars[i, 1]; p.controlCar = 2f + 2f * KartBars[i, 3];
 					p.engineAS = engine; p.effectsAS = effects; p.slipAS = slip;
 				})
 				.With<GUIPlayer>().With<KartWeapon>().With<PlayerPositioner>();

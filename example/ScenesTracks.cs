@@ -101,7 +101,7 @@ namespace Example
 			GameObject hud = O("NGUI");
 			GameObject endPanel = O("PanelEndRace", hud, active: false).With<UIPanel>();
 			GameObject results = Label("LbPositions", endPanel);
-			Trigger(O("Goal"), 30f, 6f, 2f).With<LapCounter>(l => { l.panelEndRace = endPanel; l.labelPositions = results.Get<UILabel>(); }).With<Goal>().With<FixStartPosition>();
+			Trigger(O("Goal"), 45f, 6f, 2f).With<LapCounter>(l => { l.panelEndRace = endPanel; l.labelPositions = results.Get<UILabel>(); }).With<Goal>().With<FixStartPosition>();
 			Trigger(Place(O("AIManager"), 180f), 30f, 6f, 4f).With<AIManager>();
 			Trigger(Place(O("Grass"), 90f, -14f), 8f, 4f, 30f).With<BrekingGrass>();
 			Trigger(Place(O("SlopeStart"), 250f), 30f, 6f, 2f).With<SlopeDetector>();
