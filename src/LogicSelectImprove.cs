@@ -82,19 +82,19 @@ public class LogicSelectImprove : MonoBehaviour {
 
 	/// <summary>
 	/// Redirects the index away from a finished line before drawing it, e.g. a finished motor at 0
-	/// shows turbo at 1.
+	/// steps right past a finished turbo and wheels line as the right arrow does.
 	/// </summary>
 	private void ShowImprovement()
 	{
 		if(index == 0 && Singletone<InAppShop>.instance.purchasedMotorType == InAppShop.MotorType.Titanium)
 		{
 			//Retrasamos el motor en el menú. Siempre despues de titanium viene lo mismo. YAs ta gastao.
-			index = 1;
+			GoToRight();
 		}
 		else if(index == 1 && Singletone<InAppShop>.instance.purchasedTurboType == InAppShop.TurboType.GT)
 		{
-			// Each redirect is a single step with no recheck, so the line it lands on can also be
-			// finished and is then shown with its none entry.
+			// This and the redirects below are a single step with no recheck, so the line they
+			// land on can also be finished and is then shown with its none entry.
 			index = 2;
 		}
 		else if(index == 2 && Singletone<InAppShop>.instance.purchasedWheelType == InAppShop.WheelType.Pro)

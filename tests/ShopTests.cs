@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +67,20 @@ namespace Game.Tests
 				Assert.Contains("label UI Root/BuyedMsg: Gold purchased.", shown);
 				Assert.Contains("label UI Root/Gold: x 450", shown);
 				Assert.Contains("int\tgold\t450", shown);
+			}
+		}
+
+		[Fact]
+		public void FinishedMotorAndTurboOpenOnTheWheels()
+		{
+			string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+			File.WriteAllText(prefs, "int\tpuchasedMotor\t3\nint\tpuchasedTurbo\t3\n");
+			using (Session s = new Session(prefs))
+			{
+				string shown = s.Do("load 9", "show", "press BUY", "prefs");
+				Assert.Contains("label UI Root/Description: Wheels 1", shown);
+				Assert.Contains("label UI Root/Price: x 30", shown);
+				Assert.Contains("int\tpuchasedWheels\t1", shown);
 			}
 		}
 	}
