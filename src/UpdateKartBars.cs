@@ -28,7 +28,7 @@ public class UpdateKartBars : MonoBehaviour
 				PBTires.value =		kartChosen.GetComponent<InfoCar>().tires;
 				PBControl.value =	kartChosen.GetComponent<InfoCar>().control;
 
-				kartChosen = kartChosenPrev;
+				kartChosenPrev = kartChosen;
 			}
 			else if(Singletone<InAppShop>.instance != null)
 			{

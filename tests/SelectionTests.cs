@@ -85,5 +85,15 @@ namespace Game.Tests
 				Assert.Equal(Singleton.SCENE_MENU, Application.loadedLevel);
 			}
 		}
+
+		[Fact]
+		public void KartBarsKeepThePickedKart()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press RIGHT", "frames 1");
+				Assert.Same(GameObject.Find("LogicSelectKart").GetComponent<LogicSelectKart>().kartChosen, GameObject.Find("KartBars").GetComponent<UpdateKartBars>().kartChosen);
+			}
+		}
 	}
 }
