@@ -127,6 +127,7 @@ public class ConnectGooglePlay : MonoBehaviour {
 		}
 		
 		if (!Singletone<GooglePlayManager>.IsDestroyed) {		
+			Singletone<GooglePlayManager>.instance.removeEventListener("achievement_updated", OnAchivmentUpdated);
 			Singletone<GooglePlayManager>.instance.removeEventListener("player_loaded", OnPlayerInfoLoaded);
 			Singletone<GooglePlayManager>.instance.removeEventListener ("score_submited", OnScoreSubmited);
 			

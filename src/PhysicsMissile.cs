@@ -40,8 +40,8 @@ public class PhysicsMissile : MonoBehaviour {
 		// el misil mira hacia el target y se empuja hacia delante
 		rigidbody.AddRelativeForce (new Vector3(0, 0, accuracy));
 
-		// VelocityChange adds speed every frame regardless of mass, so velocity keeps growing
-		// while the missile is alive.
+		// VelocityChange adds speed every frame regardless of mass; the body's drag (and on
+		// network missiles a SimpleVelocityLimiter) holds it to a top speed.
 		rigidbody.AddRelativeForce (new Vector3(0, 0, speed),ForceMode.VelocityChange);
 
 		if(FinalRaceCamerasMngr.isPlayerArrived && FinalRaceCamerasMngr.isEndRace) {

@@ -76,6 +76,7 @@ public class SpriteSheetXals : MonoBehaviour {
 		CurrentFrame = 0;
 		MyTime = 0;	
 		FirstTime = true;
+		_lastFrame = -1;
 	}
 	
 	void Update()
@@ -95,7 +96,8 @@ public class SpriteSheetXals : MonoBehaviour {
 		// Modulo wraps the index, e.g. 12 frames at 10 fps after 1.35 s gives frame 13 % 12 = 1.
 		CurrentFrame = (int)(MyTime * _fps) % NumberFrames;
 
-		if (!IsLoop &&( CurrentFrame == (NumberFrames-1)))
+		// A non-looping animation stops once the offset above has shown its last cell.
+		if (!IsLoop &&( _lastFrame == (NumberFrames-1)))
 			FirstTime = false;
 		
 		// Split into horizontal and vertical index
