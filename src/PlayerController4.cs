@@ -180,9 +180,8 @@ public class PlayerController4 : MonoBehaviour
 		actualBrakeForce = 0f;
 		if (brake > 0f)
 		{
-			 // At vel 0 or below this is zero or negative, so holding the brake at rest or in
-			 // reverse gives little or no brake torque.
-			 actualBrakeForce = (vel < maxSpeed) ? brakeForce * (vel / maxSpeed) : brakeForce;
+			 // Grows with speed, forwards or in reverse, to the full brakeForce at maxSpeed.
+			 actualBrakeForce = (Mathf.Abs(vel) < maxSpeed) ? brakeForce * (Mathf.Abs(vel) / maxSpeed) : brakeForce;
 		}
 		
 		// Air drag applies only when coasting, so it never fights throttle or brakes.

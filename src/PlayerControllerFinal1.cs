@@ -181,7 +181,7 @@ public class PlayerControllerFinal1 : MonoBehaviour {
 			float basicBrakeForce = (maxSpeed * 0.278f) * brakeForce * 0.01f;
 			actualBrakeForce = basicBrakeForce * 0.33f;
 			float newBreakForceRatio = basicBrakeForce * 0.08f + (float)vel / maxSpeed;
-			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : 0.0f;
+			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : actualBrakeForce + newBreakForceRatio;
 		}
 
 		// Full lock is 20 degrees at rest and 6 at maxSpeed with the default curve.

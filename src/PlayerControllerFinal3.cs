@@ -212,9 +212,10 @@ public class PlayerControllerFinal3 : MonoBehaviour {
 			float basicBrakeForce = (maxSpeed * 0.278f) * brakeForce * 0.01f;
 			actualBrakeForce = basicBrakeForce*0.33f;
 			float newBreakForceRatio = basicBrakeForce * 0.08f + (float)vel / maxSpeed;
-			// Grows with speed and is 0 from maxSpeed up. With the defaults, vel 50 gives 9.174 *
-			// 0.5 + 2.724 = 7.311, while vel 0 gives only 2.224.
-			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : 0.0f;
+			// Grows with speed and keeps growing from maxSpeed up. With the defaults, vel 50 gives
+			// 9.174 * 0.5 + 2.724 = 7.311, vel 100 gives 9.174 + 3.224 = 12.398, while vel 0 gives
+			// only 2.224.
+			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : actualBrakeForce + newBreakForceRatio;
 		}
 
 		// The curve narrows the steering as speed rises. With the default curve and maxSteerAngle

@@ -212,10 +212,11 @@ public class PlayerControllerFinal4 : MonoBehaviour {
 			// Same km/h to m/s base as the acceleration, 27.8 with the defaults.
 			float basicBrakeForce = (maxSpeed * 0.278f) * brakeForce * 0.01f;
 			actualBrakeForce = basicBrakeForce*0.33f;
-			float newBreakForceRatio = basicBrakeForce * 0.08f + (float)vel / maxSpeed;
-			// Grows with speed, from 2.224 at rest to 7.311 at vel 50 with the defaults. It is
-			// then scaled by a tenth of the mass, like the motor torque.
-			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : 0.0f;
+			float newBreakForceRatio = basicBrakeForce * 0.08f + (float)Mathf.Abs(vel) / maxSpeed;
+			// Grows with speed, forwards or in reverse, from 2.224 at rest to 7.311 at vel 50 or -50
+			// and 12.398 at maxSpeed with the defaults. It is then scaled by a tenth of the mass,
+			// like the motor torque.
+			actualBrakeForce = Mathf.Abs(vel) < maxSpeed ? actualBrakeForce * ((float)Mathf.Abs(vel) / maxSpeed) + newBreakForceRatio : actualBrakeForce + newBreakForceRatio;
 
 			//Nuevo...
 			actualBrakeForce = actualBrakeForce * (rigidbody.mass * 0.1f);

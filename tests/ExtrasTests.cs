@@ -35,6 +35,31 @@ namespace Game.Tests
 			}
 		}
 
+		// The wheel-torque controllers brake the kart while it rolls backwards and at their top speed.
+		[Theory]
+		[InlineData("PlayerControllerFinal4")]
+		[InlineData("PlayerController4")]
+		public void WheelTorqueControllerBrakesRollingBackwardsAndAtTopSpeed(string controller)
+		{
+			using (Session s = new Session())
+			{
+				// PlayerControllerFinal1 reverses while BRAKE is held from the green; then the controller takes over.
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "button BRAKE on", "wait 6");
+				Transform kart = GameObject.Find("Kart1").transform;
+				float speed = kart.InverseTransformDirection(kart.rigidbody.velocity).z;
+				Assert.True(speed < -2f, "speed " + speed);
+				s.Do("enable Kart1 PlayerControllerFinal1 off", "add Kart1 " + controller + " centerOfMass=Body maxSpeed=40 wheelRadious=0.1 " + Wheels, "wait 0.5");
+				Assert.True(kart.InverseTransformDirection(kart.rigidbody.velocity).z > speed + 1f);
+
+				// Full throttle takes it to its top speed, 40 km/h, where braking still slows it.
+				s.Do("button BRAKE off", "wait 2");
+				speed = kart.InverseTransformDirection(kart.rigidbody.velocity).z;
+				Assert.True(speed * 3.6f >= 40f, "speed " + speed);
+				s.Do("button BRAKE on", "wait 0.5");
+				Assert.True(kart.InverseTransformDirection(kart.rigidbody.velocity).z < speed - 2f);
+			}
+		}
+
 		[Fact]
 		public void FixStartPositionOnTheGoalTakesTheKartFromItsBody()
 		{

@@ -83,6 +83,21 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void BrakeSlowsThePlayersKartAboveItsTopSpeedAfterATurbo()
+		{
+			using (Session s = new Session())
+			{
+				// Kart1's top speed is 190 km/h; a turbo takes it past that, and it brakes as the turbo ends.
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "wait 9", "trigger Kart1/Body Turbo", "wait 2");
+				Rigidbody kart = GameObject.Find("Kart1").rigidbody;
+				float speed = kart.velocity.magnitude * 3.6f;
+				Assert.True(speed > 200f, "speed " + speed);
+				s.Do("button BRAKE on", "wait 0.5");
+				Assert.True(kart.velocity.magnitude * 3.6f < 180f, "speed " + speed + " to " + kart.velocity.magnitude * 3.6f);
+			}
+		}
+
 		// A one-lap race driven round by the player: over the line after the green, past the twelve sensors, over the line.
 		static string DriveOneLap(Session s, params string[] menus)
 		{
