@@ -89,9 +89,9 @@ public class PlayerController : MonoBehaviour
 		actualAcceleration = 0;
 		if (v != 0) 
 		{
-			// Thrust falls off linearly toward maxSpeed with a floor of 5. At vel 125 of 250 it is
-			// 3000 × 0.5 + 5 = 1505.
-			actualAcceleration = vel < maxSpeed ? acceleration * (1f - ((float)vel / maxSpeed)) + 5 : 0;
+			// Thrust falls off linearly toward maxSpeed, forwards or in reverse, with a floor of 5.
+			// At vel 125 or -125 of 250 it is 3000 × 0.5 + 5 = 1505.
+			actualAcceleration = Mathf.Abs(vel) < maxSpeed ? acceleration * (1f - ((float)Mathf.Abs(vel) / maxSpeed)) + 5 : 0;
 		}
 
 		actualBrakeForce = 0;

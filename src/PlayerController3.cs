@@ -189,9 +189,9 @@ public class PlayerController3 : MonoBehaviour
 		
 		if (v != 0f)
 		{
-			// vel is an int but maxSpeed is a float, so the ratio is fractional; at vel 125 this
-			// gives 3000 * 0.5 + 5 = 1505, and zero at or above maxSpeed.
-			actualAcceleration = (vel < maxSpeed) ? acceleration * (1f - (vel / maxSpeed)) + 5f : 0f;
+			// vel is an int but maxSpeed is a float, so the ratio is fractional; at vel 125 or -125
+			// this gives 3000 * 0.5 + 5 = 1505, and zero at or above maxSpeed either way.
+			actualAcceleration = (Mathf.Abs(vel) < maxSpeed) ? acceleration * (1f - (Mathf.Abs(vel) / maxSpeed)) + 5f : 0f;
 		}
 		actualBrakeForce = 0f;
 		if (brake > 0f)

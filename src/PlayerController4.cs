@@ -173,9 +173,9 @@ public class PlayerController4 : MonoBehaviour
 		
 		if (v != 0f)
 		{
-			// The +100 floor keeps some torque near top speed; at vel 125 this gives 300 * 0.5 +
-			// 100 = 250.
-			actualAcceleration = (vel < maxSpeed) ? acceleration * (1f - (vel / maxSpeed)) + 100f : 0f;
+			// The +100 floor keeps some torque near top speed; at vel 125 or -125 this gives 300 *
+			// 0.5 + 100 = 250, and zero at or above maxSpeed either way.
+			actualAcceleration = (Mathf.Abs(vel) < maxSpeed) ? acceleration * (1f - (Mathf.Abs(vel) / maxSpeed)) + 100f : 0f;
 		}
 		actualBrakeForce = 0f;
 		if (brake > 0f)
@@ -211,7 +211,8 @@ public class PlayerController4 : MonoBehaviour
 			backRightWheel.brakeTorque = 0f;
 		}
 		
-			if (v == 0f)
+			// No throttle, or throttle inside the dead zone, releases the motor.
+			if (Mathf.Abs(v) <= InputController.keyboardDeadZone)
 		{
 			frontLeftWheel.motorTorque = 0f;
 			frontRightWheel.motorTorque = 0f;
@@ -220,8 +221,6 @@ public class PlayerController4 : MonoBehaviour
 		}
 		else if (v != 0f)
 		{
-			// Throttle inside the dead zone but not zero keeps the last motorTorque, because
-			// neither branch writes it.
 			if (v > InputController.keyboardDeadZone)
 			{
 				frontLeftWheel.motorTorque = actualAcceleration;

@@ -199,10 +199,10 @@ public class PlayerControllerFinal3 : MonoBehaviour {
 			// 0.278 * 100 * 0.01 = 27.8, so this start value is 5.56.
 			actualAcceleration = basicAcceleration*0.2f;
 			float newAccelerationRatio = basicAcceleration * 0.08f + (((float)vel / maxSpeed) * 0.5f);
-			// Tapers off as vel nears maxSpeed and is 0 from maxSpeed up. With the defaults, at
-			// vel 0 it is 5.56 * 1 + 2.224 = 7.784, and at vel 50 it is 5.56 * 0.5 + 2.474 =
-			// 5.254.
-			actualAcceleration = vel < maxSpeed ? actualAcceleration * (1.0f - ((vel / maxSpeed))) + newAccelerationRatio : 0.0f;
+			// Tapers off as the speed, forwards or in reverse, nears maxSpeed and is 0 from maxSpeed
+			// up. With the defaults, at vel 0 it is 5.56 * 1 + 2.224 = 7.784, and at vel 50 it is
+			// 5.56 * 0.5 + 2.474 = 5.254.
+			actualAcceleration = Mathf.Abs(vel) < maxSpeed ? actualAcceleration * (1.0f - ((Mathf.Abs(vel) / maxSpeed))) + newAccelerationRatio : 0.0f;
 		}
 		
 		actualBrakeForce = 0.0f;

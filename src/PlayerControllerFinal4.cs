@@ -197,10 +197,11 @@ public class PlayerControllerFinal4 : MonoBehaviour {
 			// this start value is 5.56.
 			actualAcceleration = basicAcceleration*0.2f;
 			float newAccelerationRatio = basicAcceleration * 0.08f + (((float)vel / maxSpeed) * 0.5f);
-			// Tapers to 0 at maxSpeed: 7.784 at rest and 5.254 at vel 50 with the defaults.
+			// Tapers to 0 at maxSpeed, forwards or in reverse: 7.784 at rest and 5.254 at vel 50
+			// with the defaults.
 			// Torque, unlike ForceMode.Acceleration, depends on mass, so the result is then scaled
 			// by a tenth of the mass. With a mass of 100, 7.784 becomes 77.84.
-			actualAcceleration = vel < maxSpeed ? actualAcceleration * (1.0f - ((vel / maxSpeed))) + newAccelerationRatio : 0.0f;
+			actualAcceleration = Mathf.Abs(vel) < maxSpeed ? actualAcceleration * (1.0f - ((Mathf.Abs(vel) / maxSpeed))) + newAccelerationRatio : 0.0f;
 
 			//Nuevo...
 			actualAcceleration = actualAcceleration * (rigidbody.mass * 0.1f);
@@ -261,8 +262,9 @@ public class PlayerControllerFinal4 : MonoBehaviour {
 			backRightWheel.brakeTorque = 0f;
 		}
 		
-		// All four wheels are driven, and a negative torque drives backwards.
-		if(v == 0)
+		// All four wheels are driven, and a negative torque drives backwards. No throttle, or
+		// throttle inside the dead zone, releases the motor.
+		if(Mathf.Abs(v) <= InputController.keyboardDeadZone)
 		{
 			frontLeftWheel.motorTorque = 0;
 			frontRightWheel.motorTorque = 0;
@@ -270,8 +272,6 @@ public class PlayerControllerFinal4 : MonoBehaviour {
 			backRightWheel.motorTorque = 0;
 		}
 		else if(v != 0){ //Acceleration
-			// A v inside the dead zone writes nothing, so the wheels keep the previous step's
-			// motor torque.
 			if(v > InputController.keyboardDeadZone){
 				frontLeftWheel.motorTorque = actualAcceleration;
 				frontRightWheel.motorTorque = actualAcceleration;
