@@ -199,10 +199,10 @@ public class PlayerControllerFinal3 : MonoBehaviour {
 			// 0.278 * 100 * 0.01 = 27.8, so this start value is 5.56.
 			actualAcceleration = basicAcceleration*0.2f;
 			float newAccelerationRatio = basicAcceleration * 0.08f + (((float)vel / maxSpeed) * 0.5f);
-			// Tapers off as vel nears maxSpeed and is 0 from maxSpeed up. With the defaults, at
-			// vel 0 it is 5.56 * 1 + 2.224 = 7.784, and at vel 50 it is 5.56 * 0.5 + 2.474 =
-			// 5.254.
-			actualAcceleration = vel < maxSpeed ? actualAcceleration * (1.0f - ((vel / maxSpeed))) + newAccelerationRatio : 0.0f;
+			// Tapers off as the speed, forwards or in reverse, nears maxSpeed and is 0 from maxSpeed
+			// up. With the defaults, at vel 0 it is 5.56 * 1 + 2.224 = 7.784, and at vel 50 it is
+			// 5.56 * 0.5 + 2.474 = 5.254.
+			actualAcceleration = Mathf.Abs(vel) < maxSpeed ? actualAcceleration * (1.0f - ((Mathf.Abs(vel) / maxSpeed))) + newAccelerationRatio : 0.0f;
 		}
 		
 		actualBrakeForce = 0.0f;
@@ -212,9 +212,10 @@ public class PlayerControllerFinal3 : MonoBehaviour {
 			float basicBrakeForce = (maxSpeed * 0.278f) * brakeForce * 0.01f;
 			actualBrakeForce = basicBrakeForce*0.33f;
 			float newBreakForceRatio = basicBrakeForce * 0.08f + (float)vel / maxSpeed;
-			// Grows with speed and is 0 from maxSpeed up. With the defaults, vel 50 gives 9.174 *
-			// 0.5 + 2.724 = 7.311, while vel 0 gives only 2.224.
-			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : 0.0f;
+			// Grows with speed and keeps growing from maxSpeed up. With the defaults, vel 50 gives
+			// 9.174 * 0.5 + 2.724 = 7.311, vel 100 gives 9.174 + 3.224 = 12.398, while vel 0 gives
+			// only 2.224.
+			actualBrakeForce = vel < maxSpeed ? actualBrakeForce * ((float)vel / maxSpeed) + newBreakForceRatio : actualBrakeForce + newBreakForceRatio;
 		}
 
 		// The curve narrows the steering as speed rises. With the default curve and maxSteerAngle
