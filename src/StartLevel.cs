@@ -18,6 +18,7 @@ public class StartLevel : MonoBehaviour
 	/// </summary>
 	public int playerRealPosition = 8;
 	private bool isSingleton = true;
+	private bool isRaceStarted = false;
 
 	void Awake () 
 	{
@@ -231,10 +232,11 @@ public class StartLevel : MonoBehaviour
 		}
 		
 		countdown = Time.time - startCountdown;
-		// This 0.1s window can span several frames, so the mode switches may run more than once.
-		// Control is handed over at 4s.
-		if((countdown >= 4.0f) && (countdown < 4.1f))
+		// Control is handed over once, on the first frame at or after 4s, however long that frame
+		// is.
+		if((countdown >= 4.0f) && !isRaceStarted)
 		{
+			isRaceStarted = true;
 			//SET ALL KART IN IA MODE
 			if(isSingleton)
 			{

@@ -133,5 +133,22 @@ namespace Game.Tests
 				Assert.Equal("Track1", Singleton.GetInstance().currentTrack);
 			}
 		}
+
+		[Fact]
+		public void ControlIsHandedOverWhenALongFrameStepsOverTheFourthSecond()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT");
+				StartLevel start = GameObject.FindWithTag("TrackLogic").GetComponent<StartLevel>();
+				while (start.countdown < 3.95f) s.Do("frames 1");
+
+				// One frame of 0.2 s, as a slow phone gives, takes the countdown from under 4 s to past 4.1 s.
+				s.Do("frames 1 0.2");
+				Assert.True(start.countdown >= 4.1f, "countdown " + start.countdown);
+				Assert.True(start.PlayerCar.GetComponent<PlayerControllerFinal1>().enabled);
+				Assert.All(AIKarts(), k => Assert.True(k.GetComponent<AICarv3>().enabled));
+			}
+		}
 	}
 }
