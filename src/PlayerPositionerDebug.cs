@@ -98,9 +98,8 @@ public class PlayerPositionerDebug : MonoBehaviour
 					float mag = resVector.magnitude;
 					float multi = 1.0f;
 					// Negative when the projected point lies behind the sensor along its line,
-					// which turns the distance negative. This relies on vectorRecta.x being
-					// non-zero.
-					float calcBackForward = (resultPoint.x - puntoRecta.x)/ vectorRecta.x;
+					// which turns the distance negative.
+					float calcBackForward = Vector2.Dot(resVector, vectorRecta);
 					if(calcBackForward < 0)
 						multi = -1;
 					player.distanceSensor = mag * multi; 

@@ -228,19 +228,19 @@ public class PositionerManager : MonoBehaviour
         Vector3 temppos = calculatePoint(puntoRecta, vectorRecta, jpos2d, vectorPlayer);
         Vector2 n2d = new Vector2(temppos.x, temppos.z);
         // Distance from the segment start to the kart's projection, which is how far along the
-        // segment the kart is.
+        // segment the kart is; negative when the projection lies behind the start.
         float d = Vector2.Distance(n2d, puntoRecta);
 
         //check if the point is back or forward;
 
         float sign = 1;
-        float div = (temppos.x - puntoRecta.x) / vectorRecta.x;
+        float div = Vector2.Dot(n2d - puntoRecta, vectorRecta);
         if (div < 0)
         {
             sign = -1;
         }
 
-        pp.distanceSensor = d;
+        pp.distanceSensor = d * sign;
         pp.waypointPos = temppos;
 
 

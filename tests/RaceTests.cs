@@ -150,5 +150,19 @@ namespace Game.Tests
 				Assert.All(AIKarts(), k => Assert.True(k.GetComponent<AICarv3>().enabled));
 			}
 		}
+
+		[Fact]
+		public void AKartFurtherBehindTheSensorItLastPassedRanksBehind()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT");
+				// In the countdown the player (last on the grid) and the kart on pole pass S1 and are set back on the grid:
+				// both are on the way to S2, behind S1, the player the further back.
+				GameObject pole = GameObject.FindWithTag("TrackLogic").GetComponent<StartLevel>().carsAI[0];
+				string places = s.Do("trigger Kart1 S1", "trigger " + pole.name + " S1", "show");
+				Assert.Contains("label NGUI/PanelHUD/LbPosition: 2/8", places);
+			}
+		}
 	}
 }
