@@ -114,12 +114,13 @@ public class BotonesInGame : MonoBehaviour
 				case TipoBoton.RETRY:
 				{
 				
-                    // The time scale is restored before the level loads, or the new race would
-                    // start frozen.
-                    Time.timeScale = 1f;
-                    // Each race costs fuel; with an empty tank the refill panel is shown instead.
+                    // Each race costs fuel; with an empty tank the refill panel is shown instead and
+                    // a paused race stays paused.
                     if (Singletone<InAppShop>.instance.gasTank > 0)
                     {
+                        // The time scale is restored before the level loads, or the new race would
+                        // start frozen.
+                        Time.timeScale = 1f;
                         Application.LoadLevel(Application.loadedLevel);
                     }
                     else

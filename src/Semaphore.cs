@@ -153,7 +153,7 @@ public class Semaphore : MonoBehaviour {
 				red1.gameObject.SetActive(true);
 				seg2Ejecutado = true;
 				// Reproducir la pista de sonido
-				SoundMngrScript.ForcePlay(redFX, Camera.main.transform, Singleton.GetInstance().volumeFX, 1f);
+				SoundMngrScript.ForcePlay(redFX, Camera.main.transform, volumeFX, 1f);
 			}
 			break;
 		case 3:
@@ -161,7 +161,7 @@ public class Semaphore : MonoBehaviour {
 				red2.gameObject.SetActive(true);
 				seg3Ejecutado = true;
 				// Reproducir la pista de sonido
-				SoundMngrScript.ForcePlay(redFX, Camera.main.transform, Singleton.GetInstance().volumeFX, 1f);
+				SoundMngrScript.ForcePlay(redFX, Camera.main.transform, volumeFX, 1f);
 			}
 			break;
 		case 4:
@@ -171,7 +171,7 @@ public class Semaphore : MonoBehaviour {
 				green.gameObject.SetActive(true);
 				seg4Ejecutado = true;
 				// Reproducir la pista de sonido
-				SoundMngrScript.ForcePlay(greenFX, Camera.main.transform, Singleton.GetInstance().volumeFX, 1f);
+				SoundMngrScript.ForcePlay(greenFX, Camera.main.transform, volumeFX, 1f);
 			}
 			break;
 		// Final stage: the lights are hidden and one fuel unit is spent and saved to the cloud,

@@ -202,9 +202,10 @@ public class SoundManager : MonoBehaviour {
 				else
 				{
 					// Only the engine is switched on; effects and slip sources keep their current
-					// enabled state.
+					// enabled state, and a weapon sound still playing is not cut off.
 					kartsAudioSources[i].engineAS.enabled   = true;
-					kartsAudioSources[i].effectsAS.clip     = null;
+					if(!kartsAudioSources[i].effectsAS.isPlaying)
+						kartsAudioSources[i].effectsAS.clip     = null;
 				}
 			}
 		}
