@@ -33,7 +33,7 @@ namespace Example
 		/// <summary>Ends the run as closing the app does: the prefs are saved.</summary>
 		public void Stop() { PlayerPrefs.Save(); }
 
-		public void Frames(int n) { for (int i = 0; i < n && !Engine.quitRequested; i++) Engine.Frame(); }
+		public void Frames(int n, float frameTime = Engine.FrameTime) { for (int i = 0; i < n && !Engine.quitRequested; i++) Engine.Frame(frameTime); }
 
 		public void Run(TextReader input)
 		{
@@ -97,7 +97,8 @@ namespace Example
 					Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime));
 					break;
 				case "frames":
-					Frames(int.Parse(rest));
+					// frames N SECONDS: frames of that length, as a slow device runs them.
+					Frames(int.Parse(words[1]), words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : Engine.FrameTime);
 					break;
 				case "gui":
 					int eq = rest.IndexOf(" = ");

@@ -39,6 +39,7 @@ public class StartLevelMP : Photon.MonoBehaviour {
 	LapCounterMP lapCounterScript;  // Referencia a script de laps.
 
 	public bool disableCountdown = true; //when true disables the start countdown of the level
+	bool hasEndedCountdown; //true once the semaphore countdown has enabled the controls
 	bool isSingleton = true; //true if the Singleton class is present in the level
 
 	public bool isInRace;
@@ -374,14 +375,15 @@ public class StartLevelMP : Photon.MonoBehaviour {
 	void Countdown()
     {
 		
-		// Zero means the semaphore clock has not started. The end block runs in every frame
-		// between 4 and 4.1 s, so it can run more than once.
-		if ( this.startCountdown == 0) this.startCountdown = Time.time;
+		// Zero means the semaphore clock has not started. The end block runs once, in the first
+		// frame at or after 4 s, however long that frame is.
+		if ( this.startCountdown == 0) { this.startCountdown = Time.time; this.hasEndedCountdown = false; }
 		
 		this.countdown = Time.time - this.startCountdown;
 
-		if ( this.countdown >= 4 && this.countdown < 4.1)
+		if ( this.countdown >= 4 && !this.hasEndedCountdown)
 		{
+			this.hasEndedCountdown = true;
 			// fin de la cuenta atrás
 			this.CancelInvoke("RepositionPlayerKart");
 			this.PlayerCar.GetComponent<InfoCar>().SetPlayer(); 	// Habilitamos el uso de las flechas de control de velocidad.

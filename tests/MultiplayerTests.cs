@@ -100,5 +100,18 @@ namespace Game.Tests
 				Assert.False(PhotonNetwork.connected);
 			}
 		}
+
+		[Fact]
+		public void SemaphoreEndingInALongFrameStillStartsTheRace()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "type UserName Ana", "press Min2", "press Create Room", "frames 3", "peer", "wait 15");
+				for (int i = 0; i < 600 && !(Race().isInRace && Race().countdown >= 3.9f); i++) s.Do("frames 1");
+				// A slow phone's frame of a quarter second carries the semaphore from 3.9 s past 4.1 s.
+				s.Do("frames 1 0.25", "frames 2");
+				Assert.True(Race().PlayerCar.GetComponent<PlayerControllerFinal1>().enabled);
+			}
+		}
 	}
 }

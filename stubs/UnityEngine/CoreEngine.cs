@@ -65,13 +65,13 @@ namespace UnityEngine
 		/// <summary>The live objects of the loaded scenes, in creation order.</summary>
 		public static List<GameObject> Scene() { return sceneObjects.Where(g => !g.destroyed).ToList(); }
 
-		/// <summary>Runs one frame of 1/60 s: Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame.</summary>
-		public static void Frame()
+		/// <summary>Runs one frame of 1/60 s (or of frameTime, as a slow device's frame): Start, FixedUpdate and physics, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame.</summary>
+		public static void Frame(float frameTime = FrameTime)
 		{
 			Time.frameCount++;
-			Time.realtime += FrameTime;
-			Time.unscaledDelta = FrameTime;
-			Time.delta = FrameTime * Time.timeScale;
+			Time.realtime += frameTime;
+			Time.unscaledDelta = frameTime;
+			Time.delta = frameTime * Time.timeScale;
 			Time.now += Time.delta;
 			Time.sinceLevelLoad += Time.delta;
 
