@@ -243,6 +243,8 @@ public class KartWeapon : MonoBehaviour {
 	}
 
 	void HideIconOnly() {
+		// An item picked up since BOOM went off keeps its icon.
+		if(ActiveWeapon != weaponTypes.None) return;
 		WeaponSprite.spriteName = WeaponsMngrScript.WeaponIcons.vacio;
 	    WeaponSprite.MarkAsChangedLite();
 	}

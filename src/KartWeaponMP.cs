@@ -135,6 +135,8 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 	}
 
 	void HideIconOnly(){
+		// An item picked up since BOOM went off keeps its icon.
+		if(ActiveWeapon != weaponTypes.None) return;
 		WeaponSprite.spriteName = WeaponsMngrScript.WeaponIcons.vacio;
 		WeaponSprite.MarkAsChangedLite();
 	}
@@ -391,8 +393,8 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 			}
 		}
 
-		// Clears this kart's item and icon on every other client. The local client already cleared
-		// them in Update.
+		// Clears this kart's item on every other client, whose HUD icon shows that client's own
+		// item. The local client already cleared item and icon in Update.
 		photonView.RPC("QuitWeaponAndIcon", PhotonTargets.Others);
 		
 		Invoke("SetMarkersToFalse",0.2f);
@@ -401,7 +403,8 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 	}
 
 	[RPC] void QuitWeaponAndIcon(){
-		HideWeaponIcon();
+		// Runs on another player's copy of this kart: the shared HUD sprite there is not this kart's.
+		ActiveWeapon = weaponTypes.None;
 	}
 
 	/// <summary>

@@ -92,6 +92,7 @@ public class NetworkDriver : Photon.MonoBehaviour
 				Quaternion InitialRotation = (Quaternion)data[1];
 				
 		        PhotonView startPos = PhotonView.Find(PlayerPos);
+		        if (startPos == null) return;
 		        transform.parent = startPos.gameObject.transform;
 		        
 				transform.localPosition = Singleton.GetInstance().positionCharactersLowPoly;

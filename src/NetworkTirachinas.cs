@@ -14,7 +14,8 @@ public class NetworkTirachinas : Photon.MonoBehaviour
 
     /// <summary>
     /// On remote copies, hangs this object from a named bone of another racer. Spawn data must be
-    /// [view ID as int, bone name as string], in that order.
+    /// [view ID as int, bone name as string], in that order. A racer or bone not found here leaves
+    /// the object where it spawned.
     /// </summary>
     void OnPhotonInstantiate(PhotonMessageInfo info)
     {
@@ -36,6 +37,7 @@ public class NetworkTirachinas : Photon.MonoBehaviour
                 if (target == null)
                 {
                     Debug.Log("NO ENCUENTRO EL CHARACTER VIEW");
+                    return;
                 }
 
                 Transform hand = FindInChildren(target.gameObject, handName);
@@ -43,6 +45,7 @@ public class NetworkTirachinas : Photon.MonoBehaviour
                 if (hand == null)
                 {
                     Debug.Log("NO ENCUENTRO EL HAND BONE TRANSFORM");
+                    return;
                 }
 
                 transform.parent = hand;

@@ -14,7 +14,8 @@ public class NetworkWeaponGeneric : Photon.MonoBehaviour
 
     /// <summary>
     /// On remote copies, parents the weapon to the racer whose view ID is spawn-data item 0. It is
-    /// placed at a fixed offset and tilted -90° on X. The owner's copy is left as spawned.
+    /// placed at a fixed offset and tilted -90° on X. The owner's copy, or one whose racer is not
+    /// here, is left as spawned.
     /// </summary>
     void OnPhotonInstantiate(PhotonMessageInfo info)
     {
@@ -29,6 +30,7 @@ public class NetworkWeaponGeneric : Photon.MonoBehaviour
             {
                 int viewId = (int)instObjectData[0];
                 PhotonView target = PhotonView.Find(viewId);
+                if (target == null) return;
 
                 transform.parent = target.gameObject.transform;
                 transform.localPosition = new Vector3(-0.6f, 1.9f, -4.5f); 

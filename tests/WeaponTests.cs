@@ -58,5 +58,38 @@ namespace Game.Tests
 				Assert.True(Mathf.Abs(Mathf.DeltaAngle(heading, target.eulerAngles.y)) < 20f, "the kart did not get its heading back");
 			}
 		}
+
+		[Fact]
+		public void APeersTornadoLeavesThePlayersItemIconOnItsHud()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "type UserName Ana", "press Min2", "press Create Room", "frames 3", "peer Bruno");
+				// The box's draw with this seed: the TNT.
+				Random.seed = 2;
+				Assert.Contains("SpriteVacio: TNT", s.Do("trigger Ana WeaponBox1", "show"));
+				// Bruno's client fires the tornado and tells its kart's copies to drop Bruno's item.
+				PhotonHost.PeerRPC(PhotonNetwork.otherPlayers[0], GameObject.Find("Bruno").GetPhotonView(), "QuitWeaponAndIcon");
+				Assert.Contains("SpriteVacio: TNT", s.Do("show"));
+			}
+		}
+
+		[Fact]
+		public void APeersSlingshotOrTurboWhoseRacerIsNotHereStaysWhereItSpawned()
+		{
+			using (Session s = new Session())
+			{
+				s.Do("press MULTIPLAYER", "type UserName Ana", "press Min2", "press Create Room", "frames 3", "peer Bruno");
+				PhotonPlayer bruno = PhotonNetwork.otherPlayers[0];
+				int driver = GameObject.Find("Bruno").GetComponentInChildren<NetworkDriver>().photonView.viewID;
+				// A view of Bruno's that has not reached this client yet, and a bone his driver lacks.
+				GameObject[] weapons = {
+					PhotonHost.PeerInstantiate(bruno, "Tirachinas_MP", Vector3.zero, Quaternion.identity, new object[] { driver + 50, "HandBone" }),
+					PhotonHost.PeerInstantiate(bruno, "Tirachinas_MP", Vector3.zero, Quaternion.identity, new object[] { driver, "LeftHand" }),
+					PhotonHost.PeerInstantiate(bruno, "TurboParticula_MP", Vector3.zero, Quaternion.identity, new object[] { driver + 50 }) };
+				Assert.DoesNotContain("Exception", s.Output.ToString());
+				Assert.All(weapons, w => Assert.Null(w.transform.parent));
+			}
+		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Photon server (rooms, actors, the way answers and events come back to the client), kept in this
 // process, plus the hooks the host (example/) uses: RegisterPrefab, AddPeer, RemovePeer, Tick, LastSent, Reset, and the
-// peer's client as the host plays it: peerLoadedLevel, PeerInstantiate, PeerWrites.
+// peer's client as the host plays it: peerLoadedLevel, PeerInstantiate, PeerWrites, PeerRPC.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -72,6 +72,13 @@ public static class PhotonHost
 	public static void PeerWrites(PhotonView view, params object[] values)
 	{
 		peerWrites[view.viewID] = values;
+	}
+
+	/// <summary>A peer's RPC through a view, as it arrives here when its targets include this client: the [RPC] method runs on this client's copy.</summary>
+	public static void PeerRPC(PhotonPlayer peer, PhotonView view, string methodName, params object[] parameters)
+	{
+		Post(delegate { if (view != null) view.ExecuteRpc(methodName, parameters ?? new object[0], peer); });
+		DispatchIncoming();
 	}
 
 	/// <summary>The peer of that name leaves the current room: OnPhotonPlayerDisconnected(peer), then OnMasterClientSwitched if it was master.</summary>

@@ -269,7 +269,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 		if (reachesThisClient) ExecuteRpc(methodName, parameters, PhotonNetwork.player);
 	}
 
-	void ExecuteRpc(string methodName, object[] args, PhotonPlayer sender)
+	internal void ExecuteRpc(string methodName, object[] args, PhotonPlayer sender)
 	{
 		PhotonMessageInfo info = new PhotonMessageInfo(sender, PhotonNetwork.time, this);
 		int receivers = 0;
