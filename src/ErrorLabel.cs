@@ -32,7 +32,8 @@ public class ErrorLabel : Photon.MonoBehaviour
 	{
 		MyLabel.text = _msg;
 		transform.localScale = myScale;
-		// Each call starts its own fade, so an earlier timer can clear a newer message early.
+		// A newer message restarts the fade, so it shows for the full showTime.
+		StopAllCoroutines();
 		StartCoroutine(FadeOut());
 	}
 	

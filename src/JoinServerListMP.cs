@@ -29,6 +29,7 @@ public class JoinServerListMP : MonoBehaviour
 			if (!PhotonNetwork.connected) {
 				failConnectMesage = "Not conected to MasterServer";
 				Debug.Log("Not conected to MasterServer");
+				pnlError.BroadcastMessage("ShowError", failConnectMesage);
 				return;
 			}
 			
@@ -55,6 +56,7 @@ public class JoinServerListMP : MonoBehaviour
 							// This status goes to the root, while errors below go to the
 							// PanelError object.
 							transform.root.BroadcastMessage("ShowError", failConnectMesage);
+							failConnectMesage = string.Empty;
 							PhotonNetwork.JoinRoom(PhotonMngr.roomName);
 						}
 						else if (dataItem.playerCount == 8)

@@ -21,6 +21,7 @@ public class JoinServerMP : MonoBehaviour
 			if (!PhotonNetwork.connected) {
 				failConnectMesage = "Not conected to MasterServer";
 				Debug.Log("Not conected to MasterServer");
+				transform.parent.parent.BroadcastMessage("ShowError", failConnectMesage);
 				return;
 			}
 			

@@ -94,7 +94,7 @@ public class MainMenuVik : Photon.MonoBehaviour
 			// The room is visible, open, holds two players and stores "levelName" as a
 			// lobby-visible property, which both OnCreatedRoom and OnJoinedRoom read to choose the
 			// scene.
-			PhotonNetwork.CreateRoom(roomName, true, true, 2, new ExitGames.Client.Photon.Hashtable{{"levelName", "HeroMultiplayer1"}}, new string[]{"HeroMultiplayer1"});
+			PhotonNetwork.CreateRoom(roomName, true, true, 2, new ExitGames.Client.Photon.Hashtable{{"levelName", "HeroMultiplayer1"}}, new string[]{"levelName"});
 
 		}
 		GUILayout.EndHorizontal();

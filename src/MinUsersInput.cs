@@ -16,20 +16,22 @@ public class MinUsersInput : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies typed values as they change; an empty field is skipped so it can be edited.
+	/// Applies a typed value once editing ends; an empty field, or one still being typed in, is
+	/// skipped so it can be edited.
 	/// </summary>
 	void Update() 
 	{
-		if (MyInput.value == string.Empty)
+		if (MyInput.value == string.Empty || MyInput.selected)
 		{
 			return;
 		}
 		
-		if (minNumUsers.ToString() != MyInput.value)
+		int typed;
+		// Text that is not a number, such as a lone minus sign, is not applied.
+		if (minNumUsers.ToString() != MyInput.value && int.TryParse(MyInput.value, out typed))
 		{
-			// int.Parse throws on non-numeric text such as "a".
-			PhotonMngr.minNumUsers = int.Parse(MyInput.value);
-			minNumUsers = int.Parse(MyInput.value);
+			PhotonMngr.minNumUsers = typed;
+			minNumUsers = typed;
 			// Values of 3 or less become 4, so the minimum is never below 4.
 			if (minNumUsers <= 3)
 			{
