@@ -249,10 +249,10 @@ public class AICarv3 : MonoBehaviour {
 		isInGrassZone = _active;
 		
 		if(isInGrassZone){
-			// Only the targets drop, to 80%: a maxSpeedOrig of 100 gives 80. maxSpeed itself is
-			// only restored when leaving the zone.
-			maxSpeedTarget = maxSpeedOrig * 0.8f;
-			accelerationTarget = accelerationOrig * 0.8f;
+			// Speed and acceleration drop to 80%: a maxSpeedOrig of 100 gives 80. Both are restored
+			// when leaving the zone.
+			maxSpeed = maxSpeedTarget = maxSpeedOrig * 0.8f;
+			acceleration = accelerationTarget = accelerationOrig * 0.8f;
 		}else{			
 			//RESET Parameters
 			maxSpeed = maxSpeedOrig;
@@ -278,8 +278,8 @@ public class AICarv3 : MonoBehaviour {
 			
 			maxSpeed = maxSpeedOrig * turboMultiplier;
 			// The push shrinks as the kart nears the new cap. At 60 km/h with a cap of 100×1.2 =
-			// 120, the force is 500×0.5 = 250. Above the cap it turns negative.
-			rigidbody.AddRelativeForce (0, 0, turboBoostForce * (1 - velocity / maxSpeed),ForceMode.Acceleration);
+			// 120, the force is 500×0.5 = 250. At or above the cap there is none.
+			rigidbody.AddRelativeForce (0, 0, turboBoostForce * Mathf.Max(0, 1 - velocity / maxSpeed),ForceMode.Acceleration);
 		}else{
 			internalTurboTime = Time.deltaTime;
 			maxSpeed = maxSpeedOrig;
@@ -326,10 +326,10 @@ public class AICarv3 : MonoBehaviour {
 	public void StopCarIA(){
 		isStopCarMode = true;
 
-		// Reverse force is only applied above 100 km/h. Stop mode also freezes the position
-		// lookups in Update.
+		// Reverse force is only applied above 100 km/h, and grows with the gap to the cap. Stop mode
+		// also freezes the position lookups in Update.
 		if(velocity > 100)
-		rigidbody.AddRelativeForce (0, 0, -turboBoostForce * (1 - velocity / maxSpeed),ForceMode.Acceleration);
+		rigidbody.AddRelativeForce (0, 0, -turboBoostForce * Mathf.Abs(1 - velocity / maxSpeed),ForceMode.Acceleration);
 		
 	}
 	
@@ -427,6 +427,7 @@ public class AICarv3 : MonoBehaviour {
 		// Base speed for rubber-banding, turbo and grass. It is captured once, so later edits to
 		// maxSpeed in the inspector do not change it.
 		maxSpeedOrig = maxSpeed;
+		accelerationOrig = acceleration;
 		internalSensorsTime = Time.time + deactivateTimeSensors;
 	}
 	
@@ -441,13 +442,13 @@ public class AICarv3 : MonoBehaviour {
 		
 		// Actualiza velocidad del carro comparándolo si puede aventajar al jugador
 		if(IACarPosition > PlayerPosition){
-			// The cap is 20 below base for each place of gap. With base 100, kart 5th and player
-			// 3rd, the cap is 60; with kart 2nd and player 5th, it is 100 + 20×(−3) = 40. Equal
-			// positions leave maxSpeed as it was. This runs every frame and overwrites any turbo
-			// cap while the positions differ.
-			maxSpeed = maxSpeedOrig - 20*(IACarPosition - PlayerPosition);
+			// The cap is 20 below base for each place of gap, and never below 1. With base 100, kart
+			// 5th and player 3rd, the cap is 60; with kart 2nd and player 5th, it is 100 + 20×(−3) =
+			// 40; five or more places apart, it is 1. Equal positions leave maxSpeed as it was. This
+			// runs every frame and overwrites any turbo cap while the positions differ.
+			maxSpeed = Mathf.Max(maxSpeedOrig - 20*(IACarPosition - PlayerPosition), 1);
 		}else if(IACarPosition < PlayerPosition){
-			maxSpeed = maxSpeedOrig + 20*(IACarPosition - PlayerPosition);
+			maxSpeed = Mathf.Max(maxSpeedOrig + 20*(IACarPosition - PlayerPosition), 1);
 		}
 		
 		// Metodo necesario para que el AI vuelva a la normalidad despues del Boost
@@ -489,7 +490,8 @@ public class AICarv3 : MonoBehaviour {
 			rigidbody.centerOfMass = centerOfMass;
 		}
 		
-		if(updateWheelsAllways){
+		// Not while on oil, whose curves have no grip until SetOilModeIA restores them.
+		if(updateWheelsAllways && !isInOilMode){
 			UpdateWheelColliderData();	
 		}
 		
@@ -545,15 +547,17 @@ public class AICarv3 : MonoBehaviour {
 		}
 		
 		// Aplica la fuerza motora
-		motorForce = Mathf.Clamp(-(2*velocity^2)+maxSpeed, -maxSpeed, maxSpeed);
+		// It falls with the square of the speed and balances where 2v² = maxSpeed (7 km/h for a cap of
+		// 100); the square keeps the sign of velocity, so a kart rolling backwards is pushed forwards.
+		motorForce = Mathf.Clamp(-(2*velocity*Mathf.Abs(velocity))+maxSpeed, -maxSpeed, maxSpeed);
 			
 		// Motor force is clamped to plus or minus maxSpeed.
 		if(!isStopCarMode){
 			rigidbody.AddRelativeForce(0, 0, motorForce);
 		} else if(velocity > 0){
 			// Stop-mode braking example: at 50 km/h with a cap of 100, the force is −(50×0.5)×10 =
-			// −250.
-			rigidbody.AddRelativeForce(0, 0, -(velocity * (1 - velocity / maxSpeed)) * 10);
+			// −250; above the cap it still brakes, −(150×0.5)×10 = −750 at 150 km/h.
+			rigidbody.AddRelativeForce(0, 0, -(velocity * Mathf.Abs(1 - velocity / maxSpeed)) * 10);
 		}
 
 		// Aplica un ángulo de viraje a las ruedas
@@ -653,24 +657,24 @@ public class AICarv3 : MonoBehaviour {
 		
 		 // Left 
 		Vector3 sensorLeftDirection = (sensorLeft.position - (pos + sensorsCenterPosition)).normalized;
-		Debug.DrawRay(sensorLeft.position, sensorLeftDirection * distanceCenterSensors, Color.blue);
+		Debug.DrawRay(sensorLeft.position, sensorLeftDirection * distanceSensors, Color.blue);
 		hittedLeft = false;
 		
-		if(Physics.Raycast(sensorLeft.position,   sensorLeftDirection * distanceCenterSensors, out hitLeft, distanceCenterSensors)){
+		if(Physics.Raycast(sensorLeft.position,   sensorLeftDirection * distanceSensors, out hitLeft, distanceSensors)){
 			
-			Debug.DrawRay(sensorLeft.position, sensorLeftDirection * distanceCenterSensors, Color.red);
+			Debug.DrawRay(sensorLeft.position, sensorLeftDirection * distanceSensors, Color.red);
 			hittedLeft = true;
 			
 		}
 		
 		// Right 
 		Vector3 sensorRightDirection = (sensorRight.position - (pos + sensorsCenterPosition)).normalized;
-		Debug.DrawRay(sensorRight.position, sensorRightDirection * distanceCenterSensors, Color.blue);
+		Debug.DrawRay(sensorRight.position, sensorRightDirection * distanceSensors, Color.blue);
 		hittedRight = false;
 		
-		if(Physics.Raycast(sensorRight.position, sensorRightDirection * distanceCenterSensors, out hitRight, distanceCenterSensors)){
+		if(Physics.Raycast(sensorRight.position, sensorRightDirection * distanceSensors, out hitRight, distanceSensors)){
 			
-			Debug.DrawRay(sensorRight.position, sensorRightDirection * distanceCenterSensors, Color.red);
+			Debug.DrawRay(sensorRight.position, sensorRightDirection * distanceSensors, Color.red);
 			hittedRight = true;
 			
 		}//End If
@@ -821,10 +825,10 @@ public class AICarv3 : MonoBehaviour {
 			
 			if(steerAngle == 1){					
 				// A full ±1 is scaled down with speed: 0.23×(1 − 50/100) = 0.115 at 50 km/h with a
-				// cap of 100.
-				steerAngle = maxOilTurn * ( 1 - velocity / maxSpeed);
+				// cap of 100, and to 0 at or above the cap.
+				steerAngle = maxOilTurn * Mathf.Max(0, 1 - velocity / maxSpeed);
 			}else if(steerAngle == -1){
-				steerAngle = -(maxOilTurn * ( 1 - velocity / maxSpeed));
+				steerAngle = -(maxOilTurn * Mathf.Max(0, 1 - velocity / maxSpeed));
 			}
 				
 		}
@@ -927,8 +931,9 @@ public class AICarv3 : MonoBehaviour {
 		if(Time.time <= internalIATurboTime){
 			canGoTowaypoint = false;
 			
-			// Example turn: 0.28×(1 − 60/100) = 0.112 at 60 km/h with a cap of 100.
-			steerAngle = maxTurboTurn * ( 1 - velocity / maxSpeed);
+			// Example turn: 0.28×(1 − 60/100) = 0.112 at 60 km/h with a cap of 100; none at or above
+			// the cap.
+			steerAngle = maxTurboTurn * Mathf.Max(0, 1 - velocity / maxSpeed);
 			
 			if (DestAngle < 0){
 				steerAngle = -steerAngle;

@@ -179,5 +179,38 @@ namespace Game.Tests
 				Assert.Contains("label NGUI/PanelHUD/LbPosition: 2/8", places);
 			}
 		}
+
+		[Fact]
+		public void KartsFiveOrMorePlacesAheadOfTheBrakingPlayerSteerWithinFullLockPastTheTurboPad()
+		{
+			using (Session s = new Session())
+			{
+				// The player brakes on the grid and stays last; the leaders take the first turbo pad, steering for it.
+				s.Do("press QUICK_RACE", "press RIGHT", "press RIGHT", "press NEXT", "press NEXT", "press NEXT", "button BRAKE on", "wait 4");
+				AICarv3[] ai = AIKarts().Select(k => k.GetComponent<AICarv3>()).ToArray();
+				for (int f = 0; f < 480; f++)
+				{
+					s.Do("frames 1");
+					foreach (AICarv3 a in ai) Assert.InRange(a.GetHorizontalAxis(), -1f, 1f);
+				}
+				Assert.Contains(AIKarts(), k => k.GetComponent<PlayerPositioner>().nsensors >= 5);
+			}
+		}
+
+		[Fact]
+		public void AfterTheFinishTheComputerDrivesThePlayersKartOnWhereItsMotorForceBalances()
+		{
+			using (Session s = new Session())
+			{
+				Singleton.GetInstance().numberOfLaps = 1;
+				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "wait 4.2", "trigger Kart1 Goal", "wait 10");
+				for (int i = 1; i <= 12; i++) s.Do("trigger Kart1 S" + i);
+				// Braking to the line at about 45 km/h; then the force, maxSpeed − 2v², balances the drag near 7 km/h.
+				s.Do("button BRAKE on", "wait 2", "trigger Kart1 Goal", "button BRAKE off", "wait 6");
+				GameObject kart = GameObject.Find("Kart1");
+				Assert.True(kart.GetComponent<AICarv3>().enabled);
+				Assert.InRange(kart.transform.InverseTransformDirection(kart.rigidbody.velocity).z * 3.6f, 1f, 8f);
+			}
+		}
 	}
 }
