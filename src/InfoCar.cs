@@ -42,8 +42,8 @@ public class InfoCar : MonoBehaviour {
 		}
 		
 		ejecutado = "Infocar: Ejecutado Set IA";
-		// Each call schedules its own clear, so an earlier pending DeleteLabel can wipe a newer
-		// label before its two seconds pass.
+		// Each call drops the pending clear and schedules its own, so a label lasts its two seconds.
+		CancelInvoke ("DeleteLabel");
 		Invoke ("DeleteLabel", 2f);
     }
 	
@@ -63,6 +63,7 @@ public class InfoCar : MonoBehaviour {
 		}
 		
 		ejecutado = "Infocar: Ejecutado Set Player";
+		CancelInvoke ("DeleteLabel");
 		Invoke ("DeleteLabel", 2f);
     }
 	
@@ -83,6 +84,7 @@ public class InfoCar : MonoBehaviour {
 		}
 		
 		ejecutado = "Infocar: Ejecutado Set Garage";
+		CancelInvoke ("DeleteLabel");
 		Invoke ("DeleteLabel", 2f);
     }
 	
@@ -102,6 +104,7 @@ public class InfoCar : MonoBehaviour {
 		}
 		
 		ejecutado = "Infocar: Ejecutado Set NONE";
+		CancelInvoke ("DeleteLabel");
 		Invoke ("DeleteLabel", 2f);
     }
 	

@@ -52,14 +52,14 @@
 			float dot		=	Vector3.Dot(fwd, _vel);
 			 
 			 if(Mathf.Abs(dot)>15){
-					// Each wheel gets only one skid mark object, parented to it and toggled on and
-					// off after that.
-					if(SlipPrefab && mySlip == null){
+					// Each wheel gets only one skid mark object, made where it touches the ground,
+					// parented to it and shown only while the wheel is on the ground after that.
+					if(SlipPrefab && mySlip == null && isGrounded){
 						mySlip 					= (GameObject) Instantiate (SlipPrefab, wheelHit.point, Quaternion.identity);
 						mySlip.transform.parent	= transform;
 					}
 					else if(mySlip){
-						mySlip.SetActive(true);
+						mySlip.SetActive(isGrounded);
 					}
 				//Play audio
 				if(isPlaySound && slipAS.enabled && slipAS.clip != SoundMngrScript.Derrape && Time.time >= internalTimePlay && playerScript && !playerScript.IsInOilMode() && playerScript.GetBrake() == 0f && playerScript.enabled){
