@@ -114,7 +114,7 @@ public class PhotonManager : Photon.MonoBehaviour
 			}
 			
 			
-			PhotonNetwork.LoadLevel(1);
+			PhotonNetwork.LoadLevel(Singleton.SCENE_MENU);
 		}
 		
 		private void OnConnectedToPhoton()

@@ -698,7 +698,7 @@ public class StartLevelMP : Photon.MonoBehaviour {
 		}
 		
 		// we will load 1 calls OnConnectedToMaster() when the server accepted this new client.
-		PhotonNetwork.LoadLevel(1);
+		PhotonNetwork.LoadLevel(Singleton.SCENE_MENU);
 
 
 	}
