@@ -28,13 +28,12 @@ public class CreateServerMP : MonoBehaviour
 			roomProperties.Add("n", Singleton.GetInstance().trackNameSelectedMP);
 			roomProperties.Add("m", PhotonMngr.minNumUsers);
 			roomProperties.Add ("nl",Singleton.GetInstance().numberLapsMP);
-			ExitGames.Client.Photon.Hashtable myRoomPropertiesForLobby = roomProperties;
 			// Only these keys are listed for the lobby; "n", the track name, is sent with the room
 			// but not published to the room list.
 			string[] myLobbyPropsToPublish = new string[] { "l", "m","nl" };
 			// The room is created visible and open with a maximum of 8 players, which matches the
 			// full-room check in the join scripts.
-			PhotonNetwork.CreateRoom(PhotonMngr.roomName, true, true, 8, myRoomPropertiesForLobby, myLobbyPropsToPublish);
+			PhotonNetwork.CreateRoom(PhotonMngr.roomName, true, true, 8, roomProperties, myLobbyPropsToPublish);
 		}
 	}
 }

@@ -498,9 +498,7 @@ public class LapCounterMP : Photon.MonoBehaviour
 			int seconds = (int) time % 60;
 			int fraction = (int) (time * 100) % 100;
 	
-			string strTime = string.Format ("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
-			
-			return strTime;
+			return string.Format ("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
 		}
 		
 		

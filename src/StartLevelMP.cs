@@ -129,7 +129,7 @@ public class StartLevelMP : Photon.MonoBehaviour {
 
 		// The lap counter is looked up under this object's parent, so this component must not sit
 		// at the root.
-		lapCounterScript = (LapCounterMP) transform.parent.GetComponentInChildren<LapCounterMP>();
+		lapCounterScript = transform.parent.GetComponentInChildren<LapCounterMP>();
 
 		labelMsgMP = GameObject.Find("LbMsgMP").GetComponent<UILabel>();
 		labelMsgMP.text = string.Empty;
@@ -275,7 +275,7 @@ public class StartLevelMP : Photon.MonoBehaviour {
 
 			// The prefab name is the kart name plus "_MP" and is loaded by name, so a prefab with
 			// that exact name must exist.
-			this.PlayerCar = (GameObject) PhotonNetwork.Instantiate( Singleton.GetInstance().kartSelectedMP.name+"_MP", this.positions[tempPosicion].position,this.positions[tempPosicion].rotation,0,networkInstantiationData);
+			this.PlayerCar = PhotonNetwork.Instantiate( Singleton.GetInstance().kartSelectedMP.name+"_MP", this.positions[tempPosicion].position,this.positions[tempPosicion].rotation,0,networkInstantiationData);
 
 
 			// While the message queue is paused, incoming RPCs and instantiations stay queued.
@@ -318,7 +318,7 @@ public class StartLevelMP : Photon.MonoBehaviour {
 			instantiationData[0] = PlayerCar.GetPhotonView().viewID;
 			instantiationData[1] = this.positions[tempPosicion].localRotation;
 
-			this.characterSelected = (GameObject)PhotonNetwork.Instantiate(Singleton.GetInstance().characterSelectedMP.name+"_MP",Vector3.zero,Quaternion.identity, 0, instantiationData);
+			this.characterSelected = PhotonNetwork.Instantiate(Singleton.GetInstance().characterSelectedMP.name+"_MP",Vector3.zero,Quaternion.identity, 0, instantiationData);
 			this.characterSelected.transform.parent = this.PlayerCar.transform;
 			this.characterSelected.transform.localPosition = Singleton.GetInstance().positionCharactersLowPoly;
 			this.characterSelected.transform.localRotation = this.positions[tempPosicion].localRotation;
