@@ -42,7 +42,7 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 		photonView = GetComponent<PhotonView>();
 		WeaponSprite = GameObject.Find("SpriteVacio").GetComponent<UISprite>();
 		WeaponsMngrScript = GameObject.Find("WeaponsMngrMP").GetComponent<WeaponsManager>();
-		InputScript = GameObject.Find("NGUI").GetComponent<NGUI_SelectInput>();;
+		InputScript = GameObject.Find("NGUI").GetComponent<NGUI_SelectInput>();
 		GameObject positionMngr = GameObject.Find("_PositionerMngr");
 		if(positionMngr){
 			carsPositioner = positionMngr.GetComponent<PositionerManager>();
