@@ -46,13 +46,13 @@ public class GloboWeaponModeMP : Photon.MonoBehaviour {
 	{
 		// Only the owner reacts, and only to a BoxCollider tagged KartCollider.
 		if (photonView.isMine && other.CompareTag ("KartCollider") && other.GetType () == typeof(BoxCollider)) {
-						GameObject other2 = other.transform.root.gameObject;
+						GameObject target = other.transform.root.gameObject;
 						// These are sent to all so every copy of the hit kart gets 2 s of slowing
 						// at a 0.6 multiplier.
-						other2.GetPhotonView ().RPC ("SetSlowTimeMP", PhotonTargets.All, 2.0f);
-						other2.GetPhotonView ().RPC ("SetSlowMultiplierMP", PhotonTargets.All, 0.6f);
-						other2.GetPhotonView ().RPC ("SetSlowModeMP", PhotonTargets.All, true);
-						other2.GetPhotonView ().RPC ("PlayGloboFalseDmgSoundEffect", PhotonTargets.All, null);
+						target.GetPhotonView ().RPC ("SetSlowTimeMP", PhotonTargets.All, 2.0f);
+						target.GetPhotonView ().RPC ("SetSlowMultiplierMP", PhotonTargets.All, 0.6f);
+						target.GetPhotonView ().RPC ("SetSlowModeMP", PhotonTargets.All, true);
+						target.GetPhotonView ().RPC ("PlayGloboFalseDmgSoundEffect", PhotonTargets.All, null);
 						
 						PhotonNetwork.Destroy (this.gameObject);
 				}
