@@ -253,10 +253,10 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 
 		Vector3 posicion = transform.position;
 		posicion.y += 6f;
-		GameObject globo = PhotonNetwork.Instantiate(WeaponsMngrScript.botePintura.name, posicion, Quaternion.identity, 0);
+		GameObject bote = PhotonNetwork.Instantiate(WeaponsMngrScript.botePintura.name, posicion, Quaternion.identity, 0);
 
 		if(target!=null){
-			globo.SendMessage("SetTarget", target.transform);
+			bote.SendMessage("SetTarget", target.transform);
 		}
 		Invoke("SetMarkersToFalse",0.2f);
 
