@@ -38,10 +38,10 @@ public class NetworkBotePintura : Photon.MonoBehaviour
 				vel.enabled = false;
 			}
 			
-			PinturaInstantiate laya = GetComponent<PinturaInstantiate>();
-			if (laya != null)
+			PinturaInstantiate pinturaScript = GetComponent<PinturaInstantiate>();
+			if (pinturaScript != null)
 			{
-				laya.enabled = false;
+				pinturaScript.enabled = false;
 			}
 		}
 	}
