@@ -88,12 +88,12 @@ public class NetworkDriver : Photon.MonoBehaviour
 					return;
 				}
 				
-				int PlayerPos = (int)data[0]; 
+				int kartViewID = (int)data[0]; 
 				Quaternion InitialRotation = (Quaternion)data[1];
 				
-		        PhotonView startPos = PhotonView.Find(PlayerPos);
-		        if (startPos == null) return;
-		        transform.parent = startPos.gameObject.transform;
+		        PhotonView kartView = PhotonView.Find(kartViewID);
+		        if (kartView == null) return;
+		        transform.parent = kartView.gameObject.transform;
 		        
 				transform.localPosition = Singleton.GetInstance().positionCharactersLowPoly;
 				transform.localRotation = InitialRotation;
