@@ -61,7 +61,7 @@ public class NetworkKart : Photon.MonoBehaviour
 				}
 				
 		        string kartName = (string)data[0];
-		        int charId = (int)data[1];
+		        int skinId = (int)data[1];
 				
 				
 				this.name = kartName;
@@ -78,7 +78,7 @@ public class NetworkKart : Photon.MonoBehaviour
 				transform.transform.Find ("SKIN_2").renderer.enabled = false;
 				transform.transform.Find ("SKIN_3").renderer.enabled = false;
 				
-				transform.Find ("SKIN_"+ charId.ToString()).renderer.enabled = true;
+				transform.Find ("SKIN_"+ skinId.ToString()).renderer.enabled = true;
 
 			}
 		}
