@@ -42,7 +42,7 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 		photonView = GetComponent<PhotonView>();
 		WeaponSprite = GameObject.Find("SpriteVacio").GetComponent<UISprite>();
 		WeaponsMngrScript = GameObject.Find("WeaponsMngrMP").GetComponent<WeaponsManager>();
-		InputScript = GameObject.Find("NGUI").GetComponent<NGUI_SelectInput>();;
+		InputScript = GameObject.Find("NGUI").GetComponent<NGUI_SelectInput>();
 		GameObject positionMngr = GameObject.Find("_PositionerMngr");
 		if(positionMngr){
 			carsPositioner = positionMngr.GetComponent<PositionerManager>();
@@ -253,10 +253,10 @@ public class KartWeaponMP : Photon.MonoBehaviour {
 
 		Vector3 posicion = transform.position;
 		posicion.y += 6f;
-		GameObject globo = PhotonNetwork.Instantiate(WeaponsMngrScript.botePintura.name, posicion, Quaternion.identity, 0);
+		GameObject bote = PhotonNetwork.Instantiate(WeaponsMngrScript.botePintura.name, posicion, Quaternion.identity, 0);
 
 		if(target!=null){
-			globo.SendMessage("SetTarget", target.transform);
+			bote.SendMessage("SetTarget", target.transform);
 		}
 		Invoke("SetMarkersToFalse",0.2f);
 
