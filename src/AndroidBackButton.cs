@@ -32,7 +32,7 @@ public class AndroidBackButton : MonoBehaviour {
 					break;
 				case TipoAccion.MENU_PPAL:
 					loadingMsg.SetActive(true);
-					Application.LoadLevel(1);
+					Application.LoadLevel(Singleton.SCENE_MENU);
 		            break;
 				case TipoAccion.POPUP_PAUSE:
 					if (Singleton.isMultiplayer) {
@@ -63,39 +63,39 @@ public class AndroidBackButton : MonoBehaviour {
 				case TipoAccion.BACK:
 					loadingMsg.SetActive(true);
 					// Multiplayer always goes back to scene 10, whatever scene is loaded.
-					if (Singleton.isMultiplayer) { Application.LoadLevel(10); }
-					else if (Application.loadedLevel == 2 || Application.loadedLevel == 3 || Application.loadedLevel ==6)
+					if (Singleton.isMultiplayer) { Application.LoadLevel(Singleton.SCENE_MENU_MULTIPLAYER); }
+					else if (Application.loadedLevel == Singleton.SCENE_SELECT_TRACK_QUICK || Application.loadedLevel == Singleton.SCENE_SELECT_TRACK_CHAMPION || Application.loadedLevel ==Singleton.SCENE_OPTIONS)
 					{
-						Application.LoadLevel(1);
+						Application.LoadLevel(Singleton.SCENE_MENU);
 					}
-					else if (Application.loadedLevel == 4)
+					else if (Application.loadedLevel == Singleton.SCENE_SELECT_KARTS)
 					{
 						// Scene 4 goes back to scene 3 in a championship and to scene 2 otherwise.
 						if (Singleton.GetInstance().gameType == Singleton.type.ChampionShip)
 						{
-							Application.LoadLevel(3);
+							Application.LoadLevel(Singleton.SCENE_SELECT_TRACK_CHAMPION);
 						}
 						else
 						{
-							Application.LoadLevel(2);
+							Application.LoadLevel(Singleton.SCENE_SELECT_TRACK_QUICK);
 						}
 					}
-					else if (Application.loadedLevel == 5)
+					else if (Application.loadedLevel == Singleton.SCENE_SELECT_CHARACTERS)
 					{
-						Application.LoadLevel(4);
+						Application.LoadLevel(Singleton.SCENE_SELECT_KARTS);
 					}
-					else if (Application.loadedLevel == 8)
+					else if (Application.loadedLevel == Singleton.SCENE_IN_APP)
 					{
-						Application.LoadLevel(9);
+						Application.LoadLevel(Singleton.SCENE_IMPROVEMENTS);
 					}
-					else if (Application.loadedLevel == 9)
+					else if (Application.loadedLevel == Singleton.SCENE_IMPROVEMENTS)
 					{
-						Application.LoadLevel(1);
+						Application.LoadLevel(Singleton.SCENE_MENU);
 					}
 					else 
 					{
 						// Any scene not listed falls back to scene 1.
-						Application.LoadLevel(1);
+						Application.LoadLevel(Singleton.SCENE_MENU);
 					}
 					break;
 			}

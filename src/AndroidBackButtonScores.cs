@@ -34,7 +34,7 @@ public class AndroidBackButtonScores : MonoBehaviour {
 				case TipoAccion.MENU_PPAL:
 					loadingMsg1.SetActive(true);
 					loadingMsg2.SetActive(true);
-					Application.LoadLevel(1);
+					Application.LoadLevel(Singleton.SCENE_MENU);
 		            break;
 				case TipoAccion.POPUP_PAUSE:
 					break;
@@ -44,7 +44,7 @@ public class AndroidBackButtonScores : MonoBehaviour {
 					{
 						loadingMsg1.SetActive(true);
 						loadingMsg2.SetActive(true);
-						Application.LoadLevel(1);
+						Application.LoadLevel(Singleton.SCENE_MENU);
 					}
 					else if(panelTracks.activeSelf)
 					{

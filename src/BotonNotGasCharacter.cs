@@ -17,11 +17,11 @@ public class BotonNotGasCharacter : MonoBehaviour {
 			switch(tipo){
 			case TipoBoton.MAINMENU:
 				loadingMsg.SetActive(true);
-				Application.LoadLevel(1);
+				Application.LoadLevel(Singleton.SCENE_MENU);
 				break;
 			case TipoBoton.SHOP:
 				loadingMsg.SetActive(true);
-				Application.LoadLevel(8);
+				Application.LoadLevel(Singleton.SCENE_IN_APP);
 				break;
 			case TipoBoton.CLOSE:
 				// Close hides this button's parent, which is the dialog holding it.

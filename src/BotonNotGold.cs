@@ -26,7 +26,7 @@ public class BotonNotGold : MonoBehaviour
 				switch (tipo) {
 				case TipoBoton.SHOP:
 					loadingMsg.SetActive (true);
-					Application.LoadLevel (8);
+					Application.LoadLevel (Singleton.SCENE_IN_APP);
 					break;
 				case TipoBoton.CLOSE:
 					// Closes the popup by hiding this button's parent, so the button must sit

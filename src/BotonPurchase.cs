@@ -18,7 +18,7 @@ public class BotonPurchase : MonoBehaviour {
             if (isPressed == false)
             {
                 // Scene 9 is loaded by build index, so reordering build scenes changes the target.
-                Application.LoadLevel(9);
+                Application.LoadLevel(Singleton.SCENE_IMPROVEMENTS);
                 loadingMsg.SetActive(true);
 
             }

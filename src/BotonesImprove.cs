@@ -46,14 +46,14 @@ public class BotonesImprove : MonoBehaviour {
 					}
 					// Scene 1 is the main menu here and scene 8 the gold shop, matching the
 					// back-key routing.
-					Application.LoadLevel(1);
+					Application.LoadLevel(Singleton.SCENE_MENU);
 					break;
 				case TipoBoton.SHOP:	
 					if(loadingMsg != null)
 					{
 						loadingMsg.SetActive(true);
 					}
-					Application.LoadLevel(8);
+					Application.LoadLevel(Singleton.SCENE_IN_APP);
 					break;
 				}
 			}

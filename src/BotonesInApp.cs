@@ -45,7 +45,7 @@ public class BotonesInApp : MonoBehaviour {
 						{
 							loadingMsg.SetActive(true);
 						}
-						Application.LoadLevel(9);
+						Application.LoadLevel(Singleton.SCENE_IMPROVEMENTS);
 						break;
 				}
 			}

@@ -33,7 +33,7 @@ public class BotonesMenu : MonoBehaviour
 					loadingMsg.SetActive(true);
 					// Scene numbers are build indices, so reordering scenes in the build settings
 					// would break these jumps.
-					Application.LoadLevel(3);
+					Application.LoadLevel(Singleton.SCENE_SELECT_TRACK_CHAMPION);
 				}
 				break;
 				case TipoBoton.QUICK_RACE:
@@ -41,19 +41,19 @@ public class BotonesMenu : MonoBehaviour
 				{
 					Singleton.GetInstance().gameType = Singleton.type.QuickRace;
 					loadingMsg.SetActive(true);
-					Application.LoadLevel(2);
+					Application.LoadLevel(Singleton.SCENE_SELECT_TRACK_QUICK);
 				}
 				break;
 				case TipoBoton.OPTIONS:
 				{
 					loadingMsg.SetActive(true);
-					Application.LoadLevel(6);
+					Application.LoadLevel(Singleton.SCENE_OPTIONS);
 				}
 				break;
 				case TipoBoton.SCORES:
 				{
 					loadingMsg.SetActive(true);
-					Application.LoadLevel(7);
+					Application.LoadLevel(Singleton.SCENE_SCORES);
 				}
 				break;
 				case TipoBoton.MULTIPLAYER:
@@ -62,13 +62,13 @@ public class BotonesMenu : MonoBehaviour
 					// The flag has to be set before the load so that scenes in the new level read
 					// multiplayer mode in their Start.
 					Singleton.isMultiplayer= true;
-					Application.LoadLevel(10);
+					Application.LoadLevel(Singleton.SCENE_MENU_MULTIPLAYER);
 				}
 				break;
 				case TipoBoton.SHOP:
 				{
 				    loadingMsg.SetActive(true);
-					Application.LoadLevel(9);				
+					Application.LoadLevel(Singleton.SCENE_IMPROVEMENTS);				
 				}
 				break;
 			}

@@ -101,7 +101,7 @@ public class BotonesOpciones : MonoBehaviour
 				case TipoBoton.MAIN_MENU:
 				{
 					loadingMsg.SetActive(true);
-					Application.LoadLevel(1);
+					Application.LoadLevel(Singleton.SCENE_MENU);
 				}
 				break;
 			}

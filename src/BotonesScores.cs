@@ -309,7 +309,7 @@ public class BotonesScores : MonoBehaviour
 				{
 					loadingMsg1.SetActive(true);
 					loadingMsg2.SetActive(true);
-					Application.LoadLevel(1);				
+					Application.LoadLevel(Singleton.SCENE_MENU);				
 				}
 				break;
 			}

@@ -54,7 +54,7 @@ public class BotonesSelectCharacter : MonoBehaviour {
 					string characterSelectedName = names[logic.index];
 					if(Singleton.isMultiplayer){
 						Singleton.GetInstance().characterSelectedMP = characterSelected;
-						Application.LoadLevel(10);
+						Application.LoadLevel(Singleton.SCENE_MENU_MULTIPLAYER);
 					}else{
 						Singleton.GetInstance().characterSelected = characterSelected;
 						Singleton.GetInstance().characterSelectedName = characterSelectedName;

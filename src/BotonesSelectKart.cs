@@ -64,14 +64,14 @@ public class BotonesSelectKart : MonoBehaviour
 							Singleton.GetInstance().kartSelectedMP = logic.kartChosen;
 							Singleton.GetInstance().skinSelectedMP = logic.skinChosen;
 					// Multiplayer continues to scene 10, single player to scene 5, by build index.
-					Application.LoadLevel(10);
+					Application.LoadLevel(Singleton.SCENE_MENU_MULTIPLAYER);
 		
 						}
 						else
 						{
 							Singleton.GetInstance().kartSelected = logic.kartChosen;
 							Singleton.GetInstance().skinSelected = logic.skinChosen;
-							Application.LoadLevel(5);
+							Application.LoadLevel(Singleton.SCENE_SELECT_CHARACTERS);
 
 						}
 					break;

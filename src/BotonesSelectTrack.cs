@@ -38,7 +38,7 @@ public class BotonesSelectTrack : MonoBehaviour {
 						Singleton.GetInstance().trackSelected = logic.infoTrack.idName;
 						Singleton.GetInstance().trackNameSelected = logic.infoTrack.trackName;
 						Singleton.GetInstance().currentTrack = logic.infoTrack.idName;
-						Application.LoadLevel(4);
+						Application.LoadLevel(Singleton.SCENE_SELECT_KARTS);
 					}
 					break;
 			}

@@ -72,7 +72,7 @@ public class GooglePlayScores : MonoBehaviour {
 			case TipoBoton.BACK:
 				
 				// Loads the scene at build index 1.
-				Application.LoadLevel(1);
+				Application.LoadLevel(Singleton.SCENE_MENU);
 				
 				break;
 			}

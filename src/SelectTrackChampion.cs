@@ -39,14 +39,14 @@ public class SelectTrackChampion : MonoBehaviour {
 				Singleton.GetInstance().trackNameSelectedMP = trackName + "_MP";
 				Singleton.GetInstance().currentTrack = trackID;
 
-				Application.LoadLevel(10);
+				Application.LoadLevel(Singleton.SCENE_MENU_MULTIPLAYER);
 
 			} else {
 				Singleton.GetInstance().trackSelected = trackID;
 				Singleton.GetInstance().trackNameSelected = trackName;
 				Singleton.GetInstance().currentTrack = trackID;
 				
-				Application.LoadLevel(4);
+				Application.LoadLevel(Singleton.SCENE_SELECT_KARTS);
 			}
 			
 		}
