@@ -33,7 +33,7 @@ public class BorrarDatos : MonoBehaviour {
 
 				// Assumes exactly 8 tracks; tracks 0 to 2 stay unlocked, and a medal type of -1
 				// means no medal.
-				for (int i=0;i<8;i++) //desbloqueamos sólo los 3 primeros y borramos medallas.
+				for (int i=0;i<Singleton.NUM_PISTAS;i++) //desbloqueamos sólo los 3 primeros y borramos medallas.
 				{
 					Singleton.GetInstance().trackList[i].isLocked = (i < 3) ? false : true;
 					Singleton.GetInstance().trackList[i].medalType = -1;

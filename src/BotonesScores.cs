@@ -327,7 +327,7 @@ public class BotonesScores : MonoBehaviour
 		string textScores = string.Empty;
 		Debug.Log("Scores - scoreSelected: "+Singleton.typeScoreSelected+" - Track: "+Singleton.trackScoreSelected);
 		
-		for (int i = 0; i < 5; i++) { 
+		for (int i = 0; i < Singleton.NUM_SCORES; i++) { 
 			textScores += (i+1) + ".   ";
 			// The first row gets three extra spaces before the name and again before the time.
 			if(i == 0){ textScores += "   "; }

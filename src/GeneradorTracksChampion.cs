@@ -38,7 +38,7 @@ public class GeneradorTracksChampion : MonoBehaviour {
 	void LoadTrackData() {
 		// Assumes tracks and trackList both hold at least eight entries; fewer throws an index
 		// error.
-		for(int i = 0; i < 8; i++) {
+		for(int i = 0; i < Singleton.NUM_PISTAS; i++) {
 			
 			// Both modes leave every track unlocked.
 			if(Singleton.isMultiplayer) {
@@ -72,7 +72,7 @@ public class GeneradorTracksChampion : MonoBehaviour {
 	
 	void UpdateScreen() {
 		
-		for(int i = 0; i < 8; i++) {
+		for(int i = 0; i < Singleton.NUM_PISTAS; i++) {
 			
 			infoTrack = tracks[i];
 

@@ -51,7 +51,7 @@ public class LogicSelectTrack : MonoBehaviour {
 	void LoadTrackData() {
 		// A fixed count of eight is used here, while browsing uses tracks.Length; entries past the
 		// eighth keep their inspector values.
-		for(int i = 0; i < 8; i++) {
+		for(int i = 0; i < Singleton.NUM_PISTAS; i++) {
 			tracks[i].isLocked = Singleton.GetInstance().trackList[i].isLocked;
 			tracks[i].bestTime = Singleton.GetInstance().trackList[i].bestTime;
 
