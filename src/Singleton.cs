@@ -1,5 +1,4 @@
 using UnityEngine; 
-using System.Collections.Generic;
 using System.Diagnostics;
 
 public class Singleton : MonoBehaviour
@@ -357,8 +356,6 @@ public class Singleton : MonoBehaviour
 	[Comment("Configuracion de las pistas", "Datos de la configuracion las pistas incluidas en el juego", "Color.blue", 15)]
 	public int Comentario2;
 	public InfoTrack[] tracks;
-	private static Dictionary<string, int> dd;
-	private static Dictionary<string, int> df;
 	#region //////// Metodos
 	private void Awake() 
 	{
