@@ -64,19 +64,19 @@ public class BotonesSelectCharacter : MonoBehaviour {
 						Singleton.GetInstance().characteresIASelected = new GameObject[logic.characteresLowPolySkin1.Length-1];
 						Singleton.GetInstance().charactersIASelectedNames = new string[logic.characteresLowPolySkin1.Length-1];
 						int i=0;
-						for(int aux = 0; aux != logic.characteresLowPolySkin1.Length; aux++){
-							if(aux != logic.index){
+						for(int characterIndex = 0; characterIndex != logic.characteresLowPolySkin1.Length; characterIndex++){
+							if(characterIndex != logic.index){
 								// Each rival independently gets skin 1 or 2 with equal chance.
 								if(Random.value < 0.5f){
-									Singleton.GetInstance().characteresIASelected[aux-i] = logic.characteresLowPolySkin1[aux];
-									Singleton.GetInstance().charactersIASelectedNames[aux-i] = logic.nameSkin1[aux];
+									Singleton.GetInstance().characteresIASelected[characterIndex-i] = logic.characteresLowPolySkin1[characterIndex];
+									Singleton.GetInstance().charactersIASelectedNames[characterIndex-i] = logic.nameSkin1[characterIndex];
 								}else{
-									Singleton.GetInstance().characteresIASelected[aux-i] = logic.characteresLowPolySkin2[aux];
-									Singleton.GetInstance().charactersIASelectedNames[aux-i] = logic.nameSkin2[aux];
+									Singleton.GetInstance().characteresIASelected[characterIndex-i] = logic.characteresLowPolySkin2[characterIndex];
+									Singleton.GetInstance().charactersIASelectedNames[characterIndex-i] = logic.nameSkin2[characterIndex];
 								}
 							}else{
 								// After passing the player's own index, later characters shift
-								// down one slot through aux-i.
+								// down one slot through characterIndex-i.
 								i=1;
 							}
 						}

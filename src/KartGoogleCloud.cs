@@ -73,12 +73,12 @@ public class KartGoogleCloud : Singletone<KartGoogleCloud>{
 			UTF8Encoding encoding = new UTF8Encoding();
 			// The bytes are read as UTF-8 JSON and go through the same newer-wins check as the
 			// Google state.
-			string name = encoding.GetString(data.bytesValue);
+			string jsonString = encoding.GetString(data.bytesValue);
 			print("************************** Nuevo string **********************************");
-			print(name);
+			print(jsonString);
 
 
-			UpdateLocalState(name);
+			UpdateLocalState(jsonString);
 
 
 			}
