@@ -76,16 +76,16 @@ public class GeneradorTracksChampion : MonoBehaviour {
 			
 			infoTrack = tracks[i];
 
-			GameObject chasis = (GameObject)Instantiate(trackPrefab);
+			GameObject trackCell = (GameObject)Instantiate(trackPrefab);
 
-			chasis.transform.parent = this.transform;
-			chasis.transform.localScale = trackPrefab.transform.localScale;
+			trackCell.transform.parent = this.transform;
+			trackCell.transform.localScale = trackPrefab.transform.localScale;
 
 			// The grid is repositioned after each new cell is parented, so it stays laid out as
 			// cells are added.
 			GetComponent<UIGrid>().Reposition();
 
-			UILabel[] labels = chasis.GetComponentsInChildren<UILabel>();
+			UILabel[] labels = trackCell.GetComponentsInChildren<UILabel>();
 			
 			// Children are matched by exact name. If the prefab lacks one of these names, the
 			// field keeps the previous cell's reference.
@@ -96,7 +96,7 @@ public class GeneradorTracksChampion : MonoBehaviour {
 				}
 			}
 			
-			UISprite[] sprites = chasis.GetComponentsInChildren<UISprite>();
+			UISprite[] sprites = trackCell.GetComponentsInChildren<UISprite>();
 			
 			foreach( UISprite sprite in sprites) {
 				if (sprite.name == MINIATURE_NAME) {
@@ -146,13 +146,13 @@ public class GeneradorTracksChampion : MonoBehaviour {
 			trackName.text = infoTrack.trackName;
 
 			//Add Track Script and set (ID, TrackName)
-			chasis.GetComponentInChildren<SelectTrackChampion>().trackID = infoTrack.idName;
-			chasis.GetComponentInChildren<SelectTrackChampion>().trackName = infoTrack.trackName;
+			trackCell.GetComponentInChildren<SelectTrackChampion>().trackID = infoTrack.idName;
+			trackCell.GetComponentInChildren<SelectTrackChampion>().trackName = infoTrack.trackName;
 
 			if(Singleton.isMultiplayer) {
-				chasis.GetComponentInChildren<SelectTrackChampion>().isLocked = false;
+				trackCell.GetComponentInChildren<SelectTrackChampion>().isLocked = false;
 			} else {
-				chasis.GetComponentInChildren<SelectTrackChampion>().isLocked = false;
+				trackCell.GetComponentInChildren<SelectTrackChampion>().isLocked = false;
 			}
 
 		}

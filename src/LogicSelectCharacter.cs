@@ -131,10 +131,10 @@ public class LogicSelectCharacter : MonoBehaviour
 
 		// indexColor is kept when switching characters, so the new character opens on the same
 		// skin slot.
-		Texture2D text = characters[index].GetComponent<InfoCharacter>().skins[indexColor];
+		Texture2D texture = characters[index].GetComponent<InfoCharacter>().skins[indexColor];
         
-        characters[index].GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture = text;
-        Debug.Log(text.name);
+        characters[index].GetComponentInChildren<SkinnedMeshRenderer>().material.mainTexture = texture;
+        Debug.Log(texture.name);
 
         // Only two skin names exist per character; any indexColor other than 0 shows the second
         // name.

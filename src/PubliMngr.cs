@@ -126,11 +126,11 @@ public class PubliMngr : Singletone<PubliMngr>   {
 
 			if (bannerInstance != null) {
 			
-			TextAnchor posicion1 = bannerInstance.anchor;
+			TextAnchor posicionActual = bannerInstance.anchor;
 			
 			Singletone<AndroidAdMobController>.instance.DestroyBanner( bannerInstance.id );
 				
-			bannerInstance = Singletone<AndroidAdMobController>.instance.CreateAdBanner( posicion1 ,size);
+			bannerInstance = Singletone<AndroidAdMobController>.instance.CreateAdBanner( posicionActual ,size);
 			
 			}
 			

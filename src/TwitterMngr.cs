@@ -98,8 +98,8 @@ public class TwitterMngr : Singletone<TwitterMngr> {
    private void OnPostFailed() {
       Debug.Log("Opps, post failed, something was wrong");
       onPostPanel.SetActive(true);
-      UILabel go = GameObject.Find("FacebookMsgLabel").GetComponent<UILabel>();
-      go.text = "Twitter \nmessage failed";
+      UILabel label = GameObject.Find("FacebookMsgLabel").GetComponent<UILabel>();
+      label.text = "Twitter \nmessage failed";
       
    }
    
@@ -111,8 +111,8 @@ public class TwitterMngr : Singletone<TwitterMngr> {
       Singletone<GooglePlayManager>.instance.reportAchievement("achievement_social");
 
       onPostPanel.SetActive(true);
-      UILabel go = GameObject.Find("FacebookMsgLabel").GetComponent<UILabel>();
-      go.text = "Twitter \nmessage posted";
+      UILabel label = GameObject.Find("FacebookMsgLabel").GetComponent<UILabel>();
+      label.text = "Twitter \nmessage posted";
       
    }
 
