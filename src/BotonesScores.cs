@@ -309,7 +309,7 @@ public class BotonesScores : MonoBehaviour
 				{
 					loadingMsg1.SetActive(true);
 					loadingMsg2.SetActive(true);
-					Application.LoadLevel(1);				
+					Application.LoadLevel(Singleton.SCENE_MENU);				
 				}
 				break;
 			}
@@ -327,7 +327,7 @@ public class BotonesScores : MonoBehaviour
 		string textScores = string.Empty;
 		Debug.Log("Scores - scoreSelected: "+Singleton.typeScoreSelected+" - Track: "+Singleton.trackScoreSelected);
 		
-		for (int i = 0; i < 5; i++) { 
+		for (int i = 0; i < Singleton.NUM_SCORES; i++) { 
 			textScores += (i+1) + ".   ";
 			// The first row gets three extra spaces before the name and again before the time.
 			if(i == 0){ textScores += "   "; }
