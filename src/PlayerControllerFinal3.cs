@@ -221,9 +221,9 @@ public class PlayerControllerFinal3 : MonoBehaviour {
 		// The curve narrows the steering as speed rises. With the default curve and maxSteerAngle
 		// 20, full lock is 20 degrees at rest and 6 degrees at maxSpeed.
 		wheelAngle = velSteerCurve.Evaluate(vel / maxSpeed) * maxSteerAngle * h;
-		float deltaAcceleration = frontLeftWheel.steerAngle;
+		float wheelSteerAngle = frontLeftWheel.steerAngle;
 		
-		float dif = Mathf.Abs(deltaAcceleration - wheelAngle);
+		float dif = Mathf.Abs(wheelSteerAngle - wheelAngle);
 		// LerpAngle moves by the fraction controlCar * deltaTime / dif of the gap. So the wheels
 		// turn at a steady controlCar degrees per second (3 by default). They land on the target
 		// once the gap is smaller than one frame's step.

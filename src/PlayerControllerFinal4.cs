@@ -226,9 +226,9 @@ public class PlayerControllerFinal4 : MonoBehaviour {
 		// With the default curve and maxSteerAngle 20, full lock is 20 degrees at rest and 6
 		// degrees at maxSpeed.
 		wheelAngle = velSteerCurve.Evaluate(vel / maxSpeed) * maxSteerAngle * h;
-		float deltaAcceleration = frontLeftWheel.steerAngle;
+		float wheelSteerAngle = frontLeftWheel.steerAngle;
 		
-		float dif = Mathf.Abs(deltaAcceleration - wheelAngle);
+		float dif = Mathf.Abs(wheelSteerAngle - wheelAngle);
 		// The step per frame works out to controlCar * deltaTime degrees, so the wheels turn at a
 		// steady controlCar degrees per second.
 		float time = controlCar / dif;
