@@ -43,13 +43,13 @@
 	   		isGrounded	=	CorrespondingCollider.GetGroundHit(out wheelHit);
 		
 
-			// fwd is the kart's right axis and y is dropped, so dot is the horizontal sideways
+			// right is the kart's right axis and y is dropped, so dot is the horizontal sideways
 			// speed.
-			Vector3 fwd		=	transform.parent.right;
+			Vector3 right	=	transform.parent.right;
 			Vector3 vel		=	transform.parent.rigidbody.velocity;
 			
 			Vector3 _vel	=	new Vector3(vel.x, 0f, vel.z);
-			float dot		=	Vector3.Dot(fwd, _vel);
+			float dot		=	Vector3.Dot(right, _vel);
 			 
 			 if(Mathf.Abs(dot)>15){
 					// Each wheel gets only one skid mark object, made where it touches the ground,
