@@ -27,42 +27,42 @@ public class PlayerController : MonoBehaviour
 
 	void UpdateWheelColliderData()
 	{
-		WheelFrictionCurve fBack = new WheelFrictionCurve();
-		fBack.extremumSlip = fwdWheelcurveOptions.fwdExtremumSlip;
-		fBack.extremumValue = fwdWheelcurveOptions.fwdExtremumValue;
-		fBack.asymptoteSlip = fwdWheelcurveOptions.fwdAsymptoteSlip;
-		fBack.asymptoteValue = fwdWheelcurveOptions.fwdAsymptoteValue;
-		fBack.stiffness = fwdWheelcurveOptions.fwdStiffness;
+		WheelFrictionCurve fwdWheelFrictionCurve = new WheelFrictionCurve();
+		fwdWheelFrictionCurve.extremumSlip = fwdWheelcurveOptions.fwdExtremumSlip;
+		fwdWheelFrictionCurve.extremumValue = fwdWheelcurveOptions.fwdExtremumValue;
+		fwdWheelFrictionCurve.asymptoteSlip = fwdWheelcurveOptions.fwdAsymptoteSlip;
+		fwdWheelFrictionCurve.asymptoteValue = fwdWheelcurveOptions.fwdAsymptoteValue;
+		fwdWheelFrictionCurve.stiffness = fwdWheelcurveOptions.fwdStiffness;
 		
-		WheelFrictionCurve sBack = new WheelFrictionCurve();
-		sBack.extremumSlip = fwdWheelcurveOptions.sideExtremumSlip;
-		sBack.extremumValue = fwdWheelcurveOptions.sideExtremumValue;
-		sBack.asymptoteSlip = fwdWheelcurveOptions.sideAsymptoteSlip;
-		sBack.asymptoteValue = fwdWheelcurveOptions.sideAsymptoteValue;
-		sBack.stiffness = fwdWheelcurveOptions.sideStiffness;
+		WheelFrictionCurve sideWheelFrictionCurve = new WheelFrictionCurve();
+		sideWheelFrictionCurve.extremumSlip = fwdWheelcurveOptions.sideExtremumSlip;
+		sideWheelFrictionCurve.extremumValue = fwdWheelcurveOptions.sideExtremumValue;
+		sideWheelFrictionCurve.asymptoteSlip = fwdWheelcurveOptions.sideAsymptoteSlip;
+		sideWheelFrictionCurve.asymptoteValue = fwdWheelcurveOptions.sideAsymptoteValue;
+		sideWheelFrictionCurve.stiffness = fwdWheelcurveOptions.sideStiffness;
 		
-		frontLeftWheel.forwardFriction = fBack;
-		frontLeftWheel.sidewaysFriction = sBack;
-		frontRightWheel.forwardFriction = fBack;
-		frontRightWheel.sidewaysFriction = sBack;
+		frontLeftWheel.forwardFriction = fwdWheelFrictionCurve;
+		frontLeftWheel.sidewaysFriction = sideWheelFrictionCurve;
+		frontRightWheel.forwardFriction = fwdWheelFrictionCurve;
+		frontRightWheel.sidewaysFriction = sideWheelFrictionCurve;
 		
 		
-		fBack.extremumSlip = backWheelcurveOptions.fwdExtremumSlip;
-		fBack.extremumValue = backWheelcurveOptions.fwdExtremumValue;
-		fBack.asymptoteSlip = backWheelcurveOptions.fwdAsymptoteSlip;
-		fBack.asymptoteValue = backWheelcurveOptions.fwdAsymptoteValue;
-		fBack.stiffness = backWheelcurveOptions.fwdStiffness;
+		fwdWheelFrictionCurve.extremumSlip = backWheelcurveOptions.fwdExtremumSlip;
+		fwdWheelFrictionCurve.extremumValue = backWheelcurveOptions.fwdExtremumValue;
+		fwdWheelFrictionCurve.asymptoteSlip = backWheelcurveOptions.fwdAsymptoteSlip;
+		fwdWheelFrictionCurve.asymptoteValue = backWheelcurveOptions.fwdAsymptoteValue;
+		fwdWheelFrictionCurve.stiffness = backWheelcurveOptions.fwdStiffness;
 		
-		sBack.extremumSlip = backWheelcurveOptions.sideExtremumSlip;
-		sBack.extremumValue = backWheelcurveOptions.sideExtremumValue;
-		sBack.asymptoteSlip = backWheelcurveOptions.sideAsymptoteSlip;
-		sBack.asymptoteValue = backWheelcurveOptions.sideAsymptoteValue;
-		sBack.stiffness = backWheelcurveOptions.sideStiffness;
+		sideWheelFrictionCurve.extremumSlip = backWheelcurveOptions.sideExtremumSlip;
+		sideWheelFrictionCurve.extremumValue = backWheelcurveOptions.sideExtremumValue;
+		sideWheelFrictionCurve.asymptoteSlip = backWheelcurveOptions.sideAsymptoteSlip;
+		sideWheelFrictionCurve.asymptoteValue = backWheelcurveOptions.sideAsymptoteValue;
+		sideWheelFrictionCurve.stiffness = backWheelcurveOptions.sideStiffness;
 		
-		backLeftWheel.forwardFriction = fBack;
-		backLeftWheel.sidewaysFriction = sBack;
-		backRightWheel.forwardFriction = fBack;
-		backRightWheel.sidewaysFriction = sBack;
+		backLeftWheel.forwardFriction = fwdWheelFrictionCurve;
+		backLeftWheel.sidewaysFriction = sideWheelFrictionCurve;
+		backRightWheel.forwardFriction = fwdWheelFrictionCurve;
+		backRightWheel.sidewaysFriction = sideWheelFrictionCurve;
 	}
 
 	void Start () 
