@@ -10,17 +10,17 @@ public class AIManager : MonoBehaviour {
 		if(other.CompareTag("KartCollider") && other.GetType() == typeof(BoxCollider)){
 
 			Transform car = other.transform.root;
-			AICarv3 asset = car.GetComponent<AICarv3>();
+			AICarv3 aiCar = car.GetComponent<AICarv3>();
 			// First-lap karts get the shared bonus, which then shrinks by 0.01 to 0.1 per kart. On
 			// later laps speed is multiplied by 0 to 1.16, so it can drop.
 			if(car.GetComponent<PlayerPositioner>().lap == 1){
 				//first lap
-				asset.speed *= initialBonus;
+				aiCar.speed *= initialBonus;
 				initialBonus -= Random.Range(0.01f, 0.1f);
 
 			}else{
 				//next laps
-				asset.speed *= Random.Range(0f, bonus);
+				aiCar.speed *= Random.Range(0f, bonus);
 			}
 		}
 	}
