@@ -15,7 +15,6 @@
        
        void FixedUpdate () {
      
-        // step 1
         // find the wheel's sprung mass position at rest (when the suspension is neither compressed nor stretched)
       
       	//mask
