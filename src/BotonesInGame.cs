@@ -25,7 +25,7 @@ public class BotonesInGame : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-	    SoundMngrScript = GameObject.Find("SoundMngr").GetComponent<SoundManager>() as SoundManager;
+	    SoundMngrScript = GameObject.Find("SoundMngr").GetComponent<SoundManager>();
 		
 		if( !Singleton.isMultiplayer)
 		{
@@ -47,7 +47,7 @@ public class BotonesInGame : MonoBehaviour
 		{
 			 // This is only looked up in multiplayer, so the Resume branch depends on this same
 			 // check.
-			 LapCounterMPScript= GameObject.Find("Goal").GetComponent<LapCounterMP>() as LapCounterMP;
+			 LapCounterMPScript= GameObject.Find("Goal").GetComponent<LapCounterMP>();
 			 if(tipo==TipoBoton.NEXT)
 			{
 				gameObject.SetActive(false);

@@ -27,7 +27,7 @@ public class CameraFacingBillboard : MonoBehaviour
     {
 		if( target == null )
 		{
-			MyMainCamera = Camera.main as Camera;
+			MyMainCamera = Camera.main;
 			target = MyMainCamera.transform;
 		}
 	

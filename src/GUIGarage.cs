@@ -36,8 +36,8 @@ public class GUIGarage : MonoBehaviour
 	{
 		// Removes the previous spawned car before creating the next; on the first call car3D is
 		// still null.
-		Destroy( (GameObject) car3D);
-		car3D = (GameObject) Instantiate( (GameObject) cars[index], initialPosition, Quaternion.identity );
+		Destroy( car3D);
+		car3D = (GameObject) Instantiate( cars[index], initialPosition, Quaternion.identity );
 		infoCar = car3D.GetComponent<InfoCar>();
 		// A new car always starts on colour 0, so an index from the previous car cannot exceed
 		// this car's colour list.

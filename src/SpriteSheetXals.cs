@@ -56,12 +56,12 @@ public class SpriteSheetXals : MonoBehaviour {
 		{
 			// Integer division: 8 frames over 3 seconds gives 2 fps; a TimePlaying larger than the
 			// frame count gives 0 fps and the animation stays on frame 0.
-			_fps = (int)NumberFrames / TimePlaying;
+			_fps = NumberFrames / TimePlaying;
 		}
 		else
 		{
 			// With TimePlaying at 0, _fps must not be 0 or this divides by zero.
-			TimePlaying = (int)NumberFrames / _fps;
+			TimePlaying = NumberFrames / _fps;
 			
 		}
 
