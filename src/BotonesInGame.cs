@@ -20,7 +20,7 @@ public class BotonesInGame : MonoBehaviour
 	private SoundManager SoundMngrScript;
 	private LapCounterMP LapCounterMPScript;
 	
-	private int i;
+	private int trackNumber;
 	
 	// Use this for initialization
 	void Start () 
@@ -32,7 +32,7 @@ public class BotonesInGame : MonoBehaviour
 			string trackNameComplete = Singleton.GetInstance().trackSelected;
 			// The track number is parsed from the name after 'k', e.g. "Track3" gives 3. A name
 			// without a 'k' followed by digits throws.
-			i = int.Parse(trackNameComplete.Split('k')[1]);
+			trackNumber = int.Parse(trackNameComplete.Split('k')[1]);
 		}
 		
 		// In multiplayer, Retry is turned into a "close" button that behaves like Resume, because
@@ -58,10 +58,10 @@ public class BotonesInGame : MonoBehaviour
 		if( !Singleton.isMultiplayer && tipo==TipoBoton.NEXT 
 			 && Singleton.GetInstance().gameType == Singleton.type.ChampionShip)
 		{			
-			// Since i is 1-based, trackList[i] is the next track, e.g. i = 3 checks trackList[3],
-			// the fourth track. When i >= 8 the test stops before indexing, so the list is never
+			// Since trackNumber is 1-based, trackList[trackNumber] is the next track, e.g. trackNumber = 3 checks trackList[3],
+			// the fourth track. When trackNumber >= 8 the test stops before indexing, so the list is never
 			// read past its end.
-			if(i >= 8 || Singleton.GetInstance().trackList[i].isLocked)
+			if(trackNumber >= 8 || Singleton.GetInstance().trackList[trackNumber].isLocked)
 			{
 				gameObject.SetActive(false);
 			}
@@ -131,21 +131,21 @@ public class BotonesInGame : MonoBehaviour
 				{
                     Time.timeScale = 1f;
 
-                    if (i < 8)
+                    if (trackNumber < 8)
                     {
                         if (Singletone<InAppShop>.instance.gasTank > 0)
                         {
-                            Singleton.GetInstance().trackSelected = "Track" + (i + 1);
+                            Singleton.GetInstance().trackSelected = "Track" + (trackNumber + 1);
                             Singleton.GetInstance().currentTrack = Singleton.GetInstance().trackSelected;
-                            // tracks[i] is the next track for the same 1-based reason, e.g. i = 3
+                            // tracks[trackNumber] is the next track for the same 1-based reason, e.g. trackNumber = 3
                             // selects "Track4" and tracks[3].
-                            Singleton.GetInstance().trackNameSelected = Singleton.GetInstance().tracks[i].trackName;
+                            Singleton.GetInstance().trackNameSelected = Singleton.GetInstance().tracks[trackNumber].trackName;
                             Application.LoadLevel(Singleton.GetInstance().trackSelected);
                         }
                         else
                             notEnoughtGas.gameObject.SetActive(true);
                     }
-                    else if (i == 8)
+                    else if (trackNumber == 8)
                     {
                         // After the eighth track, the next race wraps round to Track1.
                         if (Singletone<InAppShop>.instance.gasTank > 0)
