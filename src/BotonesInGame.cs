@@ -164,13 +164,12 @@ public class BotonesInGame : MonoBehaviour
 				{
 					if(Singleton.isMultiplayer)
 					{
-					    GameObject tmp = GameObject.FindGameObjectWithTag("TrackLogic");
-						tmp.SendMessage("ILeaveTheGame");
+						GameObject.FindGameObjectWithTag("TrackLogic").SendMessage("ILeaveTheGame");
 					}
 					else
 					{
 						Time.timeScale = 1f;
-						Application.LoadLevel(1);
+						Application.LoadLevel(Singleton.SCENE_MENU);
 					}
 				}
 				break;
