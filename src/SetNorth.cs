@@ -11,16 +11,16 @@ public class SetNorth : MonoBehaviour
 	{
 		if(other.tag == "KartCollider")
 		{
-			GameObject aux = other.transform.root.gameObject;
+			GameObject kart = other.transform.root.gameObject;
 			Vector3 myForward = this.transform.forward;
-			Vector3 kartVelocity = aux.rigidbody.velocity.normalized;
+			Vector3 kartVelocity = kart.rigidbody.velocity.normalized;
 			float angle = Vector3.Angle( myForward, kartVelocity );
 			// Vector3.Angle returns 0 to 180, so the lower bound never excludes anything.
 			if(angle <= 90 && angle >= -90)
 			{
-				aux.GetComponent<PlayerPositionerDebug>().north = north;
-				aux.GetComponent<PlayerPositionerDebug>().sensor = this.transform;
-				aux.GetComponent<PlayerPositioner>().nsensors++;	
+				kart.GetComponent<PlayerPositionerDebug>().north = north;
+				kart.GetComponent<PlayerPositionerDebug>().sensor = this.transform;
+				kart.GetComponent<PlayerPositioner>().nsensors++;	
 			}
 		}
 	}

@@ -11,15 +11,15 @@ public class SetSensor : MonoBehaviour
 	{
 		if(other.tag == "KartCollider")
 		{
-			GameObject aux = other.transform.root.gameObject;
+			GameObject kart = other.transform.root.gameObject;
 			Vector3 myForward = this.transform.forward;
-			Vector3 kartVelocity = aux.rigidbody.velocity.normalized;
+			Vector3 kartVelocity = kart.rigidbody.velocity.normalized;
 			float angle = Vector3.Angle( myForward, kartVelocity );
 			if(angle > 90 || angle < -90)
 			{
-				aux.GetComponent<PlayerPositionerDebug>().north = this.transform;
-				aux.GetComponent<PlayerPositionerDebug>().sensor = sensor;
-				aux.GetComponent<PlayerPositioner>().nsensors++;
+				kart.GetComponent<PlayerPositionerDebug>().north = this.transform;
+				kart.GetComponent<PlayerPositionerDebug>().sensor = sensor;
+				kart.GetComponent<PlayerPositioner>().nsensors++;
 			}
 		}
 	}
