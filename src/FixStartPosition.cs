@@ -6,14 +6,14 @@ public class FixStartPosition : MonoBehaviour {
 		
 		if(other.CompareTag("KartCollider"))
         {
-			int a = 0;
+			int resets = 0;
             // Only counts below 25 are reset to zero; higher counts stay unchanged.
             if(other.transform.root.GetComponent<PlayerPositioner>().distanceSensor < 25f)
 			{
 				other.transform.root.GetComponent<PlayerPositioner>().distanceSensor = 0f;
-				a++;
+				resets++;
 			}
-			Debug.Log(a);
+			Debug.Log(resets);
 			
         }
 	}

@@ -34,10 +34,10 @@ public class GUIPositioner : MonoBehaviour {
 
         int i = allCars.IndexOf(PPositioner);
 
-        // f is the number of karts behind, so the result equals index + 1; with no id 0 kart the
+        // kartsBehind counts the karts behind, so the result equals index + 1; with no id 0 kart the
         // result is 0.
-        int f = allCars.Count - (i + 1);
-        return allCars.Count - f;
+        int kartsBehind = allCars.Count - (i + 1);
+        return allCars.Count - kartsBehind;
 
     }
 

@@ -58,9 +58,9 @@ public class LapCounter : MonoBehaviour
             // Vector3.Angle returns 0 to 180, so the test below only rejects karts moving more
             // than 90 degrees against the line's forward direction, for example driving backwards
             // over it.
-            float distance = Vector3.Angle(v1, v2);
+            float angle = Vector3.Angle(v1, v2);
 
-            if (distance <= 90 && distance >= -90)
+            if (angle <= 90 && angle >= -90)
             {
                 if (!ppos.blockLapCounter)
                 {

@@ -111,10 +111,10 @@ public class PlayerPositionerDebug : MonoBehaviour
 			// IndexOf returns -1 when this kart's PlayerPositioner was not gathered in Inicialize,
 			// which only collects "CPUPlayer" objects.
 			int actualPlayerPositionInList = positionsPlayers.IndexOf(this.gameObject.GetComponent<PlayerPositioner>());
-			// Example: with 8 grid slots, 7 karts listed and this kart at index 4, resuestTemp is
+			// Example: with 8 grid slots, 7 karts listed and this kart at index 4, kartsBehind is
 			// 2 and tempPosition is 6.
-			int resuestTemp = positionsPlayers.Count - (actualPlayerPositionInList + 1);
-			tempPosition = position - resuestTemp;
+			int kartsBehind = positionsPlayers.Count - (actualPlayerPositionInList + 1);
+			tempPosition = position - kartsBehind;
 		}
 	}
 }

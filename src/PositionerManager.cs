@@ -234,8 +234,8 @@ public class PositionerManager : MonoBehaviour
         //check if the point is back or forward;
 
         float sign = 1;
-        float div = Vector2.Dot(n2d - puntoRecta, vectorRecta);
-        if (div < 0)
+        float dot = Vector2.Dot(n2d - puntoRecta, vectorRecta);
+        if (dot < 0)
         {
             sign = -1;
         }
