@@ -494,8 +494,7 @@ public class LapCounter : MonoBehaviour
         int fraction = (int)(time * 100) % 100;
 
 
-        string formattedTime = String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
-        return formattedTime;
+        return String.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, fraction);
     }
 
 
