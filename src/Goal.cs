@@ -14,8 +14,8 @@ public class Goal : MonoBehaviour
 	Dictionary<int, int> players = new Dictionary<int, int>();
 	
 #region Para testear la cosa del sentido de la carrera
-	private Vector3 sensorMagnitude;
-	private Vector3 carMagnitude;
+	private Vector3 sensorDirection;
+	private Vector3 carDirection;
 	
 	public bool pintar;
 #endregion
@@ -42,9 +42,9 @@ public class Goal : MonoBehaviour
 			GameObject Player = other.transform.root.gameObject;
 			PlayerPositioner playerPostioner = Player.GetComponent<PlayerPositioner>();
 			
-			sensorMagnitude = this.transform.forward;
-			carMagnitude = Player.rigidbody.velocity.normalized;
-			float angleBetween = Vector3.Angle(sensorMagnitude,carMagnitude);
+			sensorDirection = this.transform.forward;
+			carDirection = Player.rigidbody.velocity.normalized;
+			float angleBetween = Vector3.Angle(sensorDirection,carDirection);
 			// Vector3.Angle returns 0 to 180, so up to 90° from this trigger's forward counts as
 			// forward travel.
 			if(angleBetween <= 90f && angleBetween >= -90f)
