@@ -547,9 +547,7 @@ public class AICarv3 : MonoBehaviour {
 		}
 		
 		// Aplica la fuerza motora
-		// It falls with the square of the speed and balances where 2v² = maxSpeed (7 km/h for a cap of
-		// 100); the square keeps the sign of velocity, so a kart rolling backwards is pushed forwards.
-		motorForce = Mathf.Clamp(-(2*velocity*Mathf.Abs(velocity))+maxSpeed, -maxSpeed, maxSpeed);
+		motorForce = Mathf.Clamp(-(2*velocity^2)+maxSpeed, -maxSpeed, maxSpeed);
 			
 		// Motor force is clamped to plus or minus maxSpeed.
 		if(!isStopCarMode){

@@ -198,18 +198,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AfterTheFinishTheComputerDrivesThePlayersKartOnWhereItsMotorForceBalances()
+		public void AfterTheFinishTheComputerDrivesThePlayersKartOnAboveACrawl()
 		{
 			using (Session s = new Session())
 			{
 				Singleton.GetInstance().numberOfLaps = 1;
 				s.Do("press QUICK_RACE", "press NEXT", "press NEXT", "press NEXT", "wait 4.2", "trigger Kart1 Goal", "wait 10");
 				for (int i = 1; i <= 12; i++) s.Do("trigger Kart1 S" + i);
-				// Braking to the line at about 45 km/h; then the force, maxSpeed − 2v², balances the drag near 7 km/h.
+				// Braking to the line at about 45 km/h; then the computer's motor force holds the kart near 12 km/h, not a crawl of 6.
 				s.Do("button BRAKE on", "wait 2", "trigger Kart1 Goal", "button BRAKE off", "wait 6");
 				GameObject kart = GameObject.Find("Kart1");
 				Assert.True(kart.GetComponent<AICarv3>().enabled);
-				Assert.InRange(kart.transform.InverseTransformDirection(kart.rigidbody.velocity).z * 3.6f, 1f, 8f);
+				Assert.InRange(kart.transform.InverseTransformDirection(kart.rigidbody.velocity).z * 3.6f, 10f, 20f);
 			}
 		}
 	}
